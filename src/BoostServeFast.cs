@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FTRuntime;
 
 /// <summary>
 /// Groceries boost: serves every customer who still has food ordered and uses one charge per press

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FTRuntime;
 
 /// <summary>
 /// Happy-hour boost: for timeStopBoost seconds it sets customers' timers to a happy-hour state,

@@ -49,6 +49,35 @@ public class DailyObject
         this.reward = reward;
     }
 
+    /// <summary>
+    /// The row form of DailyTaskControl.listDaily: type, tier, target (level1 and level2, the goal
+    /// shown in the name and measured by the progress bar), name and content keys, reward1 and
+    /// reward2, shown flag, excluded types, reward icon names, reward amounts {tickets, whisk, coin,
+    /// boostCake}, reward3, and the unlock level. The tier, shown flag and icon names have no field.
+    /// </summary>
+    public DailyObject(DailyType dailyTypeObj, int tier, int level, string nameObj, string contentObj, int reward1Obj,
+        int reward2Obj, bool shown, int[] excludeIDObj, string[] rewardNames, int[] rewards, int reward3Obj, int unlockAt)
+        : this(dailyTypeObj, tier, level, nameObj, contentObj, reward1Obj, reward2Obj, shown, excludeIDObj, rewardNames,
+            rewards, reward3Obj, 0, unlockAt)
+    {
+    }
+
+    /// <summary>
+    /// The longer row form adds IsEndLess before the unlock level.
+    /// </summary>
+    public DailyObject(DailyType dailyTypeObj, int tier, int level, string nameObj, string contentObj, int reward1Obj,
+        int reward2Obj, bool shown, int[] excludeIDObj, string[] rewardNames, int[] rewards, int reward3Obj, int IsEndLess,
+        int unlockAt)
+        : this(dailyTypeObj, nameObj, contentObj, level, reward1Obj, reward2Obj, reward3Obj, 0, 0, level, unlockAt,
+            IsEndLess, new ModelReward())
+    {
+        this.excludeID = excludeIDObj;
+        this.reward.tickets = rewards[0];
+        this.reward.whisk = rewards[1];
+        this.reward.coin = rewards[2];
+        this.reward.boostCake = rewards[3];
+    }
+
     public DailyObject()
     {
     }

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using GameSupport;
-using MobileNativePopups.NativePopups.Model;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

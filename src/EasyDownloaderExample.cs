@@ -104,6 +104,7 @@ public class EasyDownloaderExample : MonoBehaviour
 		}
 		else
 		{
+			UploadAndDownload.onDownloadComplete += OnDownloadComplete;
 			UploadAndDownload.onUploadComplete += OnUploadComplete;
 			UploadAndDownload.onError += OnError;
 			UploadAndDownload.onProgress += OnProgress;

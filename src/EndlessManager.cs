@@ -170,7 +170,7 @@ public class EndlessManager : MonoBehaviour
 		if (numLevel > 0)
 		{
 			TopBar.instance.PlayEffectRoundUpEndless();
-			if (GameSupport.GameData.gameState == GameSupport.GameSupportUI.GameState.Display)
+			if (GameSupport.GameData.gameState == GameSupport.GameState.Display)
 			{
 				PlayerPrefs.SetInt("KEY_LEVEL_ENDLESS", numLevel);
 			}

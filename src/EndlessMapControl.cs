@@ -25,7 +25,7 @@ public class EndlessMapControl : MonoBehaviour
 	{
 		GameSetting.isEndlessLv = false;
 		GetLevelOpenEndless();
-		if (SupportEndless.StateEndless != SupportEndless.EndlessState.None)
+		if (SupportEndless.StateEndless != State_Endless.Normal)
 		{
 			DOVirtual.DelayedCall(1.3f, () =>
 			{

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using GameSupport;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 /// <summary>

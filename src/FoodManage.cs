@@ -6,6 +6,11 @@ using UnityEngine.UI;
 
 public class FoodManage : MonoBehaviour
 {
+    public enum ListFoodSuccuss
+    {
+        Burger = 1, Chesebuger = 2, Lettucebuger = 3, Baconbuger = 4, Tomatobuger = 5, Soup = 6, Coke = 8
+    }
+
     public static FoodManage instance;
     public GameObject Tomato;
     public GameObject Lettuce;

@@ -1,9 +1,7 @@
 using UnityEngine;
-using AlreniaLib;
 using UnityEngine.UI;
 using UnityEngine.U2D;
 using DG.Tweening;
-using Syvaza;
 
 public class FoodManage4 : MonoBehaviour {
 	public static FoodManage4 instance;

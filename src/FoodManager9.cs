@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TigerForge;
 using Spine;
 using Spine.Unity;
 

@@ -13,7 +13,30 @@ using System.Linq;
 public class GameSetting : MonoBehaviour {
     public enum GameState
     {
-        isPlaying, isPause, isGameover
+        isPlaying, isPause, isGameover, isStart = isPlaying, runGame = isPlaying
+    }
+
+    public static class StateProcess
+    {
+        public const GameState RUNNING = GameState.isPlaying;
+    }
+
+    /// <summary>
+    /// Names of the goal types (isFinish) 1 to 20: coin goals, gem goals and heart goals.
+    /// </summary>
+    public const int IDPRODUCT_COIN1 = 1, IDPRODUCT_COIN2 = 2, IDPRODUCT_COIN3 = 3, IDPRODUCT_COIN4 = 4,
+        IDPRODUCT_COIN5 = 5, IDPRODUCT_COIN6 = 6, IDPRODUCT_COIN7 = 7, IDPRODUCT_COIN8 = 8,
+        IDPRODUCT_DIAMOND1 = 9, IDPRODUCT_DIAMOND5 = 10, IDPRODUCT_DIAMOND7 = 11, IDPRODUCT_DIAMOND9 = 12,
+        IDPRODUCT_DIAMOND10 = 13, IDPRODUCT_DIAMOND11 = 14, IDPRODUCT_HANDDLE_HEART_1 = 15,
+        IDPRODUCT_HANDDLE_HEART_2 = 16, IDPRODUCT_HANDDLE_HEART_3 = 17, IDPRODUCT_HANDDLE_HEART_4 = 18,
+        IDPRODUCT_HANDDLE_HEART_5 = 19, IDPRODUCT_HANDDLE_HEART_6 = 20;
+
+    /// <summary>
+    /// The Mexican kitchen's goal types whose trash penalty refreshes the coin bar.
+    /// </summary>
+    public enum Finish
+    {
+        LooptheLoop = 1, Burrito, Taco, Cheese, Salad, Soda, Guanamole, CookieTimer
     }
 
     public static int Square_Pan_Num;
@@ -907,7 +930,7 @@ public class GameSetting : MonoBehaviour {
         return false;
     }
 
-    public static void LogEvent(string eventStr, float numberPush)
+    public static void LogEvent(string eventStr, float numberPush = 1)
     {
     }
 
@@ -1122,9 +1145,12 @@ public class GameSetting : MonoBehaviour {
 
     public enum TypeError
     {
+        NONE,
         NoTrash,
         NoBurn,
-        NoCusLeave
+        NoCusLeave,
+        NoCookFood,
+        NoCus
     }
 
     /// <summary>

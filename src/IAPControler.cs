@@ -9,7 +9,7 @@ using UnityEngine.Purchasing.Security;
 using UnityEngine.Purchasing.Extension;
 using UnityEngine.UI;
 #pragma warning disable
-public enum IAP_State { None, Call_IAP, Success, Fail }
+public enum IAP_State { None, Call_IAP, Success, Fail, IAP_store_opened_during_gameplay, IAP_store_opened_upgrade_screen, IAP_store_clicked_on_map_UI, IAP_store_opened_customization_screen }
 
 public class IAPControler : MonoBehaviour, IStoreListener
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TigerForge;
 
 /// <summary>
 /// Static order state kept for the level; it lives across scene loads because all of it is static.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DarkTonic.MasterAudio;
 
 public class Initialise : MonoBehaviour {
     public string ddnaDevKey = string.Empty;

@@ -215,8 +215,8 @@ public class ItemHappiness : MonoBehaviour
         }
         if (id == 5)
         {
-            AchievementControl.AddScoreAchiment(AchievementType.Type19);
-            AchievementControl.AddScoreAchievement(AchievementType.Type19);
+            AchievementControl.AddScoreAchiment(AchievementType.Type19, 1);
+            AchievementControl.AddScoreAchievement(AchievementType.Type19, 1);
             if (AchievementControl.intance)
             {
                 AchievementControl.intance.OnUpdateAchievement(AchievementType.Type19);

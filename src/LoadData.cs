@@ -547,8 +547,7 @@ public class LoadData : MonoBehaviour {
 
     public void  LoadShowLevel()
 	{
-        // The connection is opened but no query runs; it is closed at the end along with _reader,
-        // which therefore must already hold a reader from an earlier query.
+        // The connection is opened but no query runs; it is closed at the end.
         ConnectDB();
 
         levelOpen = GameConstan.GetLevelUnlock();
@@ -616,7 +615,6 @@ public class LoadData : MonoBehaviour {
         {
             Drag_Level[i].gameObject.SetActive(false);
         }
-        _reader.Close();
 		_conn.Close();
 	}
 

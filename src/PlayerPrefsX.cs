@@ -46,6 +46,11 @@ public class PlayerPrefsX
 		return Convert.ToInt64(PlayerPrefs.GetString(name, defaultValue.ToString()));
 	}
 
+	public static int GetInt(string name)
+	{
+		return PlayerPrefs.GetInt(name);
+	}
+
 	public static int GetInt(string name, int defaultValue)
 	{
 		int result;

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.IO;
-using TelroLin;
 
 /// <summary>
 /// Facebook connect popup. The first successful login grants a one-time reward, guarded by the

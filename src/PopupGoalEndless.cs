@@ -1,4 +1,5 @@
 using DG.Tweening;
+using GameSupport;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

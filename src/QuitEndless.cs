@@ -1,4 +1,5 @@
 using DG.Tweening;
+using GameSupport;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using DigitalRuby.SoundManagerNamespace;
 
 /// <summary>
 /// Shows a coin or gem reward of numberReward; the reward is granted on close, not on open.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TelroLin;
 using UnityEngine.UI;
 
 public class RewardPromote : MonoBehaviour

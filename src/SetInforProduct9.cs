@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TigerForge;
 using GameSupport;
 using DG.Tweening;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using GameMaster;
 using Facebook.Unity;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.Purchasing;
 using System;
-using UnityEngine.Serialization;
 using System.Linq;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

@@ -3,7 +3,6 @@ using System.IO;
 using System;
 using Mono.Data.Sqlite;
 using GameSupport;
-using GameMiniGame;
 /// <summary>
 /// Drives the lives countdown, including refills for time spent away, and at startup loads shop,
 /// reward and offer tables from the local SQLite file into static settings.

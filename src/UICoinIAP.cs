@@ -3,7 +3,6 @@ using DG.Tweening;
 using GameSupport;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Pantry coin-pack popup: buying is enabled only while the pack is available and enough pantry

@@ -109,7 +109,7 @@ public class UIEffectCoinGem : MonoBehaviour
     {
         if ((bool)GameManage.instance)
         {
-            GameManage.instance.OnSetActiveTopbarMap(isActive: false);
+            GameManage.instance.OnSetActiveTopbarMap(toActive: false);
         }
         animationBox.gameObject.SetActive(value: false);
         volcanoParticle.SetActive(value: false);
@@ -197,7 +197,7 @@ public class UIEffectCoinGem : MonoBehaviour
     {
         if ((bool)GameManage.instance)
         {
-            GameManage.instance.OnSetActiveTopbarMap(isActive: false);
+            GameManage.instance.OnSetActiveTopbarMap(toActive: false);
         }
         if ((bool)MapController.instance)
         {

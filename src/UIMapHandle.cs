@@ -4,16 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using GameSupport;
-using BonusCustomPopup;
 using System;
-using SOIAP;
 using UnityEngine.Networking;
-using PopupMoreCoin;
-using GifofulDownloader;
 using DG.Tweening;
-using MobilePopups;
-using MobileNativePopups.Demo;
-using NewYearPopup;
 
 /// <summary>
 /// Map screen controller. It is reachable through Instance, and the first one created stays while

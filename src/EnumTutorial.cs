@@ -1,0 +1,33 @@
+/// <summary>The tutorial steps of TutorialController; tut n is step n.</summary>
+public enum EnumTutorial
+{
+    tut0 = 0,
+    tut1 = 1,
+    tut2 = 2,
+    tut3 = 3,
+    tut4 = 4,
+    tut5 = 5,
+    tut6 = 6,
+    tut7 = 7,
+    tut8 = 8,
+    tut9 = 9,
+    tut10 = 10,
+    tut11 = 11,
+    tut12 = 12,
+    tut13 = 13,
+    tut14 = 14,
+    tut15 = 15,
+    tut16 = 16,
+    tut17 = 17,
+    tut18 = 18,
+    tut19 = 19,
+    tut20 = 20,
+    tut21 = 21,
+    tut22 = 22,
+    tut23 = 23,
+    tut24 = 24,
+    tut25 = 25,
+    tut26 = 26,
+    tut27 = 27,
+    tut28 = 28
+}

@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The game's texts by key. The table is the text asset Resources/Localization: one entry per
+/// line, "KEY&lt;TAB&gt;text", where "\n" in the text stands for a line break and lines starting
+/// with '#' are comments. The table holds one language; every language code falls back to it.
+/// The chosen code is kept in PlayerPrefs "DEFAULT_LANGUAGE" (codes EN, DE, CN, ES, FR, IT, JA,
+/// KO, PT, RU, as SettingControler.ChooseLanguage sets them).
+/// </summary>
+public static class LocalizationText
+{
+    const string KEY_LANGUAGE = "DEFAULT_LANGUAGE";
+    const string DEFAULT_CODE = "EN";
+    const string TABLE_PATH = "Localization";
+
+    static Dictionary<string, string> table;
+    static readonly HashSet<string> reportedMissing = new HashSet<string>();
+    static string currentLanguage;
+
+    /// <summary>The text for key; a key missing from the table comes back as itself.</summary>
+    public static string GetText(string key)
+    {
+        if (key == null)
+        {
+            return string.Empty;
+        }
+        if (table == null)
+        {
+            table = LoadTable();
+        }
+        string text;
+        if (table.TryGetValue(key, out text))
+        {
+            return text;
+        }
+        if (reportedMissing.Add(key))
+        {
+            Debug.LogWarning("LocalizationText: no text for key \"" + key + "\"");
+        }
+        return key;
+    }
+
+    /// <summary>Makes code the language in use and stores it under DEFAULT_LANGUAGE.</summary>
+    public static void SetLanguage(string code)
+    {
+        if (string.IsNullOrEmpty(code))
+        {
+            code = DEFAULT_CODE;
+        }
+        currentLanguage = code;
+        PlayerPrefs.SetString(KEY_LANGUAGE, code);
+    }
+
+    /// <summary>The language code in use: the one set last, else the stored one, else EN.</summary>
+    public static string GetLanguage()
+    {
+        if (string.IsNullOrEmpty(currentLanguage))
+        {
+            currentLanguage = PlayerPrefs.GetString(KEY_LANGUAGE, DEFAULT_CODE);
+            if (string.IsNullOrEmpty(currentLanguage))
+            {
+                currentLanguage = DEFAULT_CODE;
+            }
+        }
+        return currentLanguage;
+    }
+
+    static Dictionary<string, string> LoadTable()
+    {
+        Dictionary<string, string> result = new Dictionary<string, string>();
+        TextAsset asset = Resources.Load<TextAsset>(TABLE_PATH);
+        if (asset == null || string.IsNullOrEmpty(asset.text))
+        {
+            Debug.LogError("LocalizationText: the table Resources/" + TABLE_PATH + " is missing or empty");
+            return result;
+        }
+        string[] lines = asset.text.Split('\n');
+        for (int i = 0; i < lines.Length; i++)
+        {
+            string line = lines[i].TrimEnd('\r');
+            if (line.Length == 0 || line[0] == '#')
+            {
+                continue;
+            }
+            int tab = line.IndexOf('\t');
+            if (tab <= 0)
+            {
+                continue;
+            }
+            string key = line.Substring(0, tab);
+            string text = line.Substring(tab + 1).Replace("\\n", "\n");
+            // A key listed twice keeps its last text.
+            result[key] = text;
+        }
+        return result;
+    }
+}

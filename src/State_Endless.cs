@@ -1,0 +1,6 @@
+/// <summary>Whether the endless mode is played plainly or with its upgrades (SupportEndless.StateEndless).</summary>
+public enum State_Endless
+{
+    Normal,
+    Upgrade
+}

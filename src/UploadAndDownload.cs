@@ -1,0 +1,229 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+using UnityEngine;
+
+/// <summary>
+/// File transfers of the boot scene: Download fetches a URL (or, fromDisk, a local file) and can
+/// save it under downloadDirectory; UploadBytes / UploadFile post a file to an upload script as a
+/// form ("folder" and "file" fields). Progress, completion and errors are raised through the
+/// static events, on the main thread. One download and one upload at a time.
+/// </summary>
+public class UploadAndDownload : MonoBehaviour
+{
+    /// <summary>A finished download.</summary>
+    public class Data
+    {
+        public string url;
+        public string fileName;
+        public byte[] bytes;
+        /// <summary>Where the file was saved, or null when it was not.</summary>
+        public string savedPath;
+    }
+
+    public static event Action<Data> onDownloadComplete;
+    /// <summary>The saved file's full path.</summary>
+    public static event Action<string> onSaved;
+    /// <summary>Download progress, 0..1.</summary>
+    public static event Action<float> onProgress;
+    /// <summary>The upload script's answer.</summary>
+    public static event Action<string> onUploadComplete;
+    /// <summary>Upload progress, 0..1.</summary>
+    public static event Action<float> onUploadProgress;
+    public static event Action<string> onError;
+
+    /// <summary>Folder that downloads are saved in (persistentDataPath when empty).</summary>
+    public string downloadDirectory;
+
+    public bool IsDownloading { get; private set; }
+    public bool IsUploading { get; private set; }
+
+    IEnumerator downloadRoutine;
+    IEnumerator uploadRoutine;
+    WWW currentDownload;
+
+    /// <summary>
+    /// Fetches url (a local file path when fromDisk); with saveToDisk the bytes are written to
+    /// downloadDirectory/fileName and onSaved reports the path before onDownloadComplete.
+    /// </summary>
+    public void Download(string url, bool saveToDisk, bool fromDisk, string fileName)
+    {
+        if (IsDownloading)
+        {
+            RaiseError("A download is already running: " + url);
+            return;
+        }
+        string source = url;
+        if (fromDisk && !url.StartsWith("file://"))
+        {
+            source = "file://" + url;
+        }
+        downloadRoutine = OnDownload(url, source, saveToDisk, fileName);
+        StartCoroutine(downloadRoutine);
+    }
+
+    IEnumerator OnDownload(string url, string source, bool saveToDisk, string fileName)
+    {
+        IsDownloading = true;
+        currentDownload = new WWW(source);
+        while (!currentDownload.isDone)
+        {
+            if (onProgress != null)
+            {
+                onProgress(currentDownload.progress);
+            }
+            yield return null;
+        }
+        WWW www = currentDownload;
+        currentDownload = null;
+        IsDownloading = false;
+        downloadRoutine = null;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            www.Dispose();
+            RaiseError("Download of " + url + " failed: " + www.error);
+            yield break;
+        }
+        Data data = new Data();
+        data.url = url;
+        data.fileName = fileName;
+        data.bytes = www.bytes;
+        www.Dispose();
+        if (onProgress != null)
+        {
+            onProgress(1f);
+        }
+        if (saveToDisk)
+        {
+            string folder = string.IsNullOrEmpty(downloadDirectory) ? Application.persistentDataPath : downloadDirectory;
+            string path = Path.Combine(folder, string.IsNullOrEmpty(fileName) ? Path.GetFileName(new Uri(url).LocalPath) : fileName);
+            try
+            {
+                Directory.CreateDirectory(folder);
+                File.WriteAllBytes(path, data.bytes);
+            }
+            catch (Exception e)
+            {
+                RaiseError("Saving " + path + " failed: " + e.Message);
+                yield break;
+            }
+            data.savedPath = path;
+            if (onSaved != null)
+            {
+                onSaved(path);
+            }
+        }
+        if (onDownloadComplete != null)
+        {
+            onDownloadComplete(data);
+        }
+    }
+
+    /// <summary>Posts bytes as fileName to the upload script at phpUrl, into folder.</summary>
+    public void UploadBytes(string phpUrl, string folder, string fileName, byte[] bytes)
+    {
+        if (IsUploading)
+        {
+            RaiseError("An upload is already running: " + fileName);
+            return;
+        }
+        uploadRoutine = OnUpload(phpUrl, folder, fileName, bytes);
+        StartCoroutine(uploadRoutine);
+    }
+
+    /// <summary>Posts the file at filePath to the upload script at phpUrl, into folder.</summary>
+    public void UploadFile(string phpUrl, string folder, string filePath)
+    {
+        byte[] bytes;
+        try
+        {
+            bytes = File.ReadAllBytes(filePath);
+        }
+        catch (Exception e)
+        {
+            RaiseError("Reading " + filePath + " failed: " + e.Message);
+            return;
+        }
+        UploadBytes(phpUrl, folder, Path.GetFileName(filePath), bytes);
+    }
+
+    IEnumerator OnUpload(string phpUrl, string folder, string fileName, byte[] bytes)
+    {
+        IsUploading = true;
+        if (onUploadProgress != null)
+        {
+            onUploadProgress(0f);
+        }
+        Task<string> post = Post(phpUrl, folder, fileName, bytes);
+        while (!post.IsCompleted)
+        {
+            yield return null;
+        }
+        IsUploading = false;
+        uploadRoutine = null;
+        if (post.IsFaulted || post.IsCanceled)
+        {
+            string reason = post.Exception != null ? post.Exception.GetBaseException().Message : "cancelled";
+            RaiseError("Upload of " + fileName + " failed: " + reason);
+            yield break;
+        }
+        if (onUploadProgress != null)
+        {
+            onUploadProgress(1f);
+        }
+        if (onUploadComplete != null)
+        {
+            onUploadComplete(post.Result);
+        }
+    }
+
+    static async Task<string> Post(string phpUrl, string folder, string fileName, byte[] bytes)
+    {
+        using (HttpClient client = new HttpClient())
+        using (MultipartFormDataContent form = new MultipartFormDataContent())
+        {
+            form.Add(new StringContent(folder ?? string.Empty), "folder");
+            form.Add(new ByteArrayContent(bytes ?? new byte[0]), "file", fileName);
+            HttpResponseMessage response = await client.PostAsync(phpUrl, form).ConfigureAwait(false);
+            string answer = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException((int)response.StatusCode + " " + response.ReasonPhrase + ": " + answer);
+            }
+            return answer;
+        }
+    }
+
+    /// <summary>Abandons the running download and upload (no event is raised for them).</summary>
+    public void Stop()
+    {
+        if (downloadRoutine != null)
+        {
+            StopCoroutine(downloadRoutine);
+            downloadRoutine = null;
+        }
+        if (currentDownload != null)
+        {
+            currentDownload.Dispose();
+            currentDownload = null;
+        }
+        if (uploadRoutine != null)
+        {
+            StopCoroutine(uploadRoutine);
+            uploadRoutine = null;
+        }
+        IsDownloading = false;
+        IsUploading = false;
+    }
+
+    static void RaiseError(string message)
+    {
+        Debug.LogWarning("UploadAndDownload: " + message);
+        if (onError != null)
+        {
+            onError(message);
+        }
+    }
+}
