@@ -4525,7 +4525,7 @@ INSERT INTO Cupcake VALUES (6,6,120,3);
 INSERT INTO Cupcake VALUES (7,7,140,2);
 INSERT INTO Cupcake VALUES (8,8,160,1);
 
--- Wheel slots (LoadData.OnGetRewardItem/OnGetPriceSpin); PriceGem of spin n is on the row LoadData.onGetColumn(n) names; Percent = weight.
+-- Wheel slots (LoadData.OnGetRewardItem/OnGetPriceSpin); PriceGem of spin n is on the row LoadData.onGetColumn(n) names; Percent = weight (the free-spin slot takes Get1Gem's, LoadData.OnGetRewardItem).
 DROP TABLE IF EXISTS SpinWheel;
 CREATE TABLE SpinWheel (
   Item TEXT NOT NULL DEFAULT '',
@@ -4542,8 +4542,8 @@ INSERT INTO SpinWheel VALUES ('Teflon',10,1,8,10);
 INSERT INTO SpinWheel VALUES ('EcoBooster',10,1,10,10);
 INSERT INTO SpinWheel VALUES ('InstantCook',10,1,12,10);
 INSERT INTO SpinWheel VALUES ('Heart',10,1,14,10);
-INSERT INTO SpinWheel VALUES ('FreeSpin',5,1,16,5);
-INSERT INTO SpinWheel VALUES ('Get1Gem',5,1,18,5);
+INSERT INTO SpinWheel VALUES ('FreeSpin',5,1,16,0);
+INSERT INTO SpinWheel VALUES ('Get1Gem',5,1,18,10);
 
 -- Endless stages 1-7 (EndlessManager.LoadGoalEndless); seconds, coin goals.
 DROP TABLE IF EXISTS EndlessGameplayBurger;

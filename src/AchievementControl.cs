@@ -30,8 +30,8 @@ public class AchievementControl : MonoBehaviour
     List<AchievementItem> listAchievementItem = new List<AchievementItem>();
 
     /// <summary>
-    /// Fixed at 40 slots and filled elsewhere before Start runs; Start makes one row per slot, so
-    /// any slot left null still reaches ArchivmentCreat.
+    /// The achievements of the Achivement table (AchievementController.OnGetListAchievement),
+    /// read again with the saved progress when the popup starts; Start makes one row per entry.
     /// </summary>
     public static AchievementObj[] listAchi = new AchievementObj[40]; 
 
@@ -42,11 +42,12 @@ public class AchievementControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits one frame so listAchi is populated before the rows are built.
+    /// Waits one frame, then reads listAchi with the saved progress and builds the rows.
     /// </summary>
     IEnumerator Start()
     {
         yield return new WaitForEndOfFrame();
+        listAchi = Singleton<AchievementController>.Instance.OnGetListAchievement();
         for (int i = 0; i < listAchi.Length; i++)
         {
             AchievementItem item = AchievementItem.ArchivmentCreat(listAchi[i]);
@@ -479,6 +480,10 @@ public class AchievementControl : MonoBehaviour
     /// </summary>
     public static void AchievementReachXStageBuffet(int stage, AchievementType achievementType)
     {
+        if (listAchi.Length == 0 || listAchi[0] == null)
+        {
+            listAchi = Singleton<AchievementController>.Instance.OnGetListAchievement();
+        }
         AchievementObj currentAchieObj = Utils.ArrayFind<AchievementObj>(listAchi, (AchievementObj item) =>
         {
             return item.archivnetType == achievementType;

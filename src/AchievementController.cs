@@ -47,6 +47,35 @@ public class AchievementController : Singleton<AchievementController>
         return item;
     }
 
+    /// <summary>
+    /// The rows of the achievement popup: every table row whose type the game knows, in table
+    /// order, with its tier targets, gem rewards and goals, and the saved total and claimed tiers.
+    /// </summary>
+    public AchievementObj[] OnGetListAchievement()
+    {
+        System.Collections.Generic.List<AchievementObj> list = new System.Collections.Generic.List<AchievementObj>();
+        ConnectDB();
+        _cmd = new SqliteCommand("select * from Achivement order by TypeAchievement", _conn);
+        _reader = _cmd.ExecuteReader();
+        while (_reader.Read())
+        {
+            AchievementType type = (AchievementType)(_reader.GetInt32(0) - 1);
+            if (!System.Enum.IsDefined(typeof(AchievementType), type))
+            {
+                continue;
+            }
+            string content = _reader.GetString(2);
+            list.Add(new AchievementObj(type, _reader.GetString(1), new string[] { content, content, content },
+                _reader.GetInt32(3), _reader.GetInt32(4), _reader.GetInt32(5),
+                _reader.GetInt32(6), _reader.GetInt32(7), _reader.GetInt32(8),
+                AchievementControl.GetScoreAchiment(type), AchievementControl.GetLevelDoneAchiment(type),
+                _reader.GetInt32(9), _reader.GetInt32(10), _reader.GetInt32(11)));
+        }
+        _reader.Close();
+        _conn.Close();
+        return list.ToArray();
+    }
+
     public void OnCheckAndResetAchievement(AchievementType achievementType)
     {
         achievementItem.archivnetType = achievementType;

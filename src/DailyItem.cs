@@ -191,8 +191,8 @@ public class DailyItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds a row from a DailyObject and parents it under the task grid. level3, reward1 and the
-    /// gift fields are not copied here.
+    /// Builds a row from a DailyObject and parents it under the task grid, with the task's saved
+    /// score and level done. level3, reward1 and the gift fields are not copied here.
     /// </summary>
     public static DailyItem DailyCreat(DailyObject dailyObj)
     {
@@ -217,8 +217,8 @@ public class DailyItem : MonoBehaviour
             }
         }
 
-        daily.scoreCurrent = dailyObj.scoreCurrent;
-        daily.levelDone = dailyObj.levelDone;
+        daily.scoreCurrent = DailyTaskControl.GetScoreDaily(dailyObj.dailyType);
+        daily.levelDone = DailyTaskControl.GetLevelDoneDaily(dailyObj.dailyType);
         obj.transform.parent = DailyTaskControl.intance.gridView.transform;
         obj.transform.localScale = Vector3.one;
         obj.SetActive(true);

@@ -274,7 +274,7 @@ public class DailyTaskControl : MonoBehaviour
             // Random.Range with ints excludes the upper bound, so the index is always inside the
             // pool. An empty pool gives index 0, and reading it throws.
             int indexEasy = UnityEngine.Random.Range(0, listTaskEasy.Count);
-            DailyObject daily = listDaily[listTaskEasy[indexEasy] - 1];
+            DailyObject daily = OnGetDailyObject(listTaskEasy[indexEasy]);
 
             // Normal tasks listed in the chosen easy task's excludeID are removed, so the same
             // action is not asked for twice in one day.
@@ -294,7 +294,7 @@ public class DailyTaskControl : MonoBehaviour
             }
 
             int indexNomal = UnityEngine.Random.Range(0, listTaskNormal.Count);
-            DailyObject dailyNomal = listDaily[listTaskNormal[indexNomal] - 1];
+            DailyObject dailyNomal = OnGetDailyObject(listTaskNormal[indexNomal]);
             // Hard tasks are filtered against the excludeID lists of both the chosen normal task
             // and the chosen easy task.
             for (int i = 0; i < listTaskHard.Count; i++)
@@ -340,7 +340,7 @@ public class DailyTaskControl : MonoBehaviour
         {
             if (i == PlayerPrefs.GetInt("rEasy") || i == PlayerPrefs.GetInt("rNormal") || i == PlayerPrefs.GetInt("rHard"))
             {
-                DailyItem daily = DailyItem.DailyCreat(DailyTaskControl.listDaily[i - 1]);
+                DailyItem daily = DailyItem.DailyCreat(OnGetDailyObject(i));
                 listDailyItem.Add(daily);
                 // Items are ordered on screen as easy first, normal at sibling index 1, hard last.
                 // OnSetChildOrder relies on hard being the bottom item.
@@ -510,6 +510,15 @@ public class DailyTaskControl : MonoBehaviour
         var instance = GetScoreDaily(type);
         int curremt = instance + score;
         PlayerPrefs.SetInt("DailyScore" + type, curremt);
+    }
+
+    /// <summary>
+    /// The listDaily row of a task id. listDaily is ordered by tier, not by id, so a row is found
+    /// by its type rather than at index id - 1.
+    /// </summary>
+    static DailyObject OnGetDailyObject(int id)
+    {
+        return GameSupport.Utils.ArrayFind(listDaily, (item) => { return (int)item.dailyType == id; });
     }
 
     List<int> listTaskEasy = new List<int>();

@@ -191,9 +191,9 @@ public class DragOrderFood5 : MonoBehaviour, IPointerDownHandler
             case 5:
                 return GameSetting.PriceShrimp;
             case 6:
-                return GameSetting.PriceShrimp + GameSetting.PriceSalads;
-            case 7:
                 return GameSetting.PriceShrimp + GameSetting.PriceLettuce2;
+            case 7:
+                return GameSetting.PriceShrimp + GameSetting.PriceSalads;
             case 8:
                 return GameSetting.PriceShrimp + GameSetting.PriceLettuce2 + GameSetting.PriceSalads;
             case 9:

@@ -224,6 +224,8 @@ public class EndlessMapControl : MonoBehaviour
 
 	public void ClickEndlessTutorial()
 	{
+		TutorialMap.instance.FinishTutorial(SupportEndless.KEY_OPEN_ENDLESS);
+		SupportEndless.isTutorial = true;
 		popupGoalEndless.indexRestaurant = 0;
 		SupportEndless.indexRestaurant = 0;
 		popupGoalEndless.SetTextInfor();

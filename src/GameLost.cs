@@ -359,7 +359,7 @@ public class GameLost : MonoBehaviour
         HeartAnimationControl.isHeartAnimation = !TimerHeart.CanInfiniteHeart();
         if (PlayerPrefsX.GetInt("LevelUp" + GameSetting.Num_Levels, 0) < 4)
         {
-            PlayerPrefs.SetInt("LevelUp" + GameSetting.Num_Levels, PlayerPrefsX.GetInt("LevelUp" + GameSetting.Num_Levels, 1) + 1);
+            PlayerPrefs.SetInt("LevelUp" + GameSetting.Num_Levels, PlayerPrefsX.GetInt("LevelUp" + GameSetting.Num_Levels, 0) + 1);
         }
         else
         {
@@ -461,9 +461,17 @@ public class GameLost : MonoBehaviour
             else if(GameSetting.Num_Levels < 161)
             {
                 loadingDay(transform.root, 0, 14);
-            } else
+            }
+            else if (GameSetting.Num_Levels < 191)
             {
                 loadingDay(transform.root, 0, 16);
+            }
+            else if (GameSetting.Num_Levels < 221)
+            {
+                loadingDay(transform.root, 0, 18);
+            } else
+            {
+                loadingDay(transform.root, 0, 20);
             }
         }else
         {

@@ -162,6 +162,7 @@ public class IAPControler : MonoBehaviour, IStoreListener
         builder.AddProduct("com.fenroza.cookit.gempack5x3", ProductType.Consumable);
         builder.AddProduct("com.fenroza.cookit.gempack5x5", ProductType.Consumable);
         builder.AddProduct("com.fenroza.cookit.gempack6x3", ProductType.Consumable);
+        builder.AddProduct("com.fenroza.cookit.gempack6x5", ProductType.Consumable);
 
         builder.AddProduct("com.fenroza.cookit.coinspack1", ProductType.Consumable);
 

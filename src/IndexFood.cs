@@ -864,13 +864,13 @@ public class PriceController : MonoBehaviour
                             AchievementControl.AchievementServeLobster();
                             break;
                         case 6:
-                            priceFood += (GameSetting.PriceShrimp + GameSetting.PriceSalads);
+                            priceFood += (GameSetting.PriceShrimp + GameSetting.PriceLettuce2);
                             AchievementControl.AchievementAndDailyGoalTopping();
                             DailyTaskControl.DailyGoalServeShrimps();
                             AchievementControl.AchievementServeLobster();
                             break;
                         case 7:
-                            priceFood += (GameSetting.PriceShrimp + GameSetting.PriceLettuce2);
+                            priceFood += (GameSetting.PriceShrimp + GameSetting.PriceSalads);
                             AchievementControl.AchievementAndDailyGoalTopping();
                             DailyTaskControl.DailyGoalServeShrimps();
                             AchievementControl.AchievementServeLobster();

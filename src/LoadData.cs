@@ -901,6 +901,9 @@ public class LoadData : MonoBehaviour {
 		
 	public void LoadFood (int idLevels)
 	{
+        // The order menus are always in use: MenuController.checkNewVersion sets only the burger
+        // flag, in both branches of isUseBalancing, and nothing calls it.
+        IndexFood.isCall = IndexFood1.isCall = IndexFood2.isCall = IndexFood3.isCall = IndexFood4.isCall = IndexFood6.isCall = IndexFood7.isCall = IndexFood8.isCall = IndexFood9.isCall = true;
         if (idLevels < 16)
         {
             LoadFood1(idLevels);
@@ -1225,6 +1228,9 @@ public class LoadData : MonoBehaviour {
 		{
 			return;
 		}
+		// IndexFood8 is static only (no scene object zeroes it on Start), so the counts of an
+		// earlier level are cleared here.
+		IndexFood8.ResetRandom();
 		IndexFood8.listOrderFood = new List<int> ();
 		String query11 = "select * from MenuCakeShop where Level='"+idLevels+"' and Class="+GameSetting.Num_Class;
 		_cmd = new SqliteCommand(query11, _conn);
@@ -1463,10 +1469,8 @@ public class LoadData : MonoBehaviour {
 			gem = _reader.GetInt32(1);
 			coin = _reader.GetInt32(2);
 			unique = _reader.GetString(3);
-			// Column 1 fills coin and column 2 fills whisk, although the same columns are read as
-			// gem and coin above.
-			modelReward.coin = _reader.GetInt32(1);
-			modelReward.whisk = _reader.GetInt32(2);
+			modelReward.whisk = gem;
+			modelReward.coin = coin;
 			// Booster columns are read only when the table has more than four columns.
 			if (_reader.FieldCount > 4)
 			{
@@ -1508,6 +1512,8 @@ public class LoadData : MonoBehaviour {
 		RewardPromote rewardPromote = getPromote.GetComponent<RewardPromote>();
 		rewardPromote.keySave = unique;
 		rewardPromote.modelReward = modelReward;
+		rewardPromote.numberCoins = modelReward.coin;
+		rewardPromote.numberGems = modelReward.whisk;
 		getPromote.transform.parent = GameObject.Find("Canvas").transform;
 		getPromote.SetActive(true);
 		getPromote.transform.localPosition = Vector3.zero;

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// The "more customers / more time for gems" offer that GameManage opens when a level's goal was
 /// missed (_CusBuy, _CusBuyTime, or the Resources prefab "Prefab/gamePlay/NeedBuyCus1"). While it
 /// is open no customer is sent in. Buying hands over to GameManage.NeedCusbuy or NeedTimeBuy;
-/// declining ends the level through TopBar.CallGameLostGame, which loses while isLost is set.
+/// declining ends the level through GameManage.GameOver (the lose popup).
 /// </summary>
 public class NeedBuyCus : MonoBehaviour
 {
@@ -46,14 +46,16 @@ public class NeedBuyCus : MonoBehaviour
     }
 
     /// <summary>
-    /// Declines the offer: the popup closes, time runs again and the level is lost.
+    /// Declines the offer: the popup closes, time runs again and the level is lost. The goal icons
+    /// TopBar.CallGameLostGame shakes are hidden on goal-only levels, so the lose popup is opened
+    /// directly.
     /// </summary>
     public void ClickClose()
     {
         SoundManager.instance.SoundButtonClosed();
         Time.timeScale = 1;
         gameObject.SetActive(false);
-        TopBar.instance.CallGameLostGame();
+        GameManage.instance.GameOver();
     }
 
     private void OnDisable()

@@ -76,8 +76,8 @@ public class PauseGameControll : MonoBehaviour {
     }
 
     /// <summary>
-    /// Level ranges map to scenes: 1-15, 16-40, 41-70, 71-100, 101-130, 131-160, and 161 and above
-    /// share the last scene. For example, level 40 loads level16to40 and level 41 loads
+    /// Level ranges map to the restaurants' scenes: 1-15, 16-40, 41-70, 71-100, 101-130, 131-160,
+    /// 161-190, 191-220 and 221-250. For example, level 40 loads level16to40 and level 41 loads
     /// level41to70.
     /// </summary>
     public void ResetGame()
@@ -111,9 +111,17 @@ public class PauseGameControll : MonoBehaviour {
         {
             SceneManager.LoadScene((int)EnumScene.level131to160);
         }
-        else
+        else if (GameSetting.Num_Levels < 191)
         {
             SceneManager.LoadScene((int)EnumScene.level161to200);
+        }
+        else if (GameSetting.Num_Levels < 221)
+        {
+            SceneManager.LoadScene((int)EnumScene.level191to220);
+        }
+        else
+        {
+            SceneManager.LoadScene((int)EnumScene.level221to250);
         }
 
         SoundManager.instance.SoundButtonClick();

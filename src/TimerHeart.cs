@@ -87,6 +87,7 @@ public class TimerHeart : MonoBehaviour {
 			timeWait_1heart = timeCoutHeart*indexTime;
 			maxHeart = 3;
 		}
+		GameConstan.maxHeart = maxHeart;
 		// Credits lives earned while the app was closed, using the timestamp saved by SaveTime or
 		// OnApplicationPause.
 		updateState ();

@@ -99,7 +99,7 @@ public class WhatNew : MonoBehaviour
                 Application.OpenURL(URL_link);
                 break;
         }
-        PlayerPrefs.SetInt("click_what_new", 1);
+        PlayerPrefs.SetInt("click_what_new" + PlayerPrefs.GetString("Version"), 1);
         PlayerPrefs.Save();
         Close(0);
     }

@@ -1,0 +1,420 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.U2D;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// What a gameplay scene of one restaurant holds (the parts every kitchen shares), built for the
+/// sushi, pizza, seafood and ice-cream tests.
+/// </summary>
+internal static class Play3Scene
+{
+    public static GameManage Manage;
+
+    /// <summary>
+    /// The map's part: a player past the kitchen tutorials picks the level, the level data is read
+    /// and the kitchen's upgrade levels are set.
+    /// </summary>
+    public static void PickLevel(int level)
+    {
+        foreach (string key in new[] { "TutorialSeaweed", "TutorialOnion", "TutorialPepperoni", "TutorialTrash", "TutorialCustomer",
+                     "TutorialDay1Res4", "TutorialDay1Res6", "TutorialDay1Res8", "TutorialDay1Res9", "TutorialBurn", "TutorialCustomerAngry" })
+            PlayerPrefs.SetInt(key, 1);
+        PlayerPrefs.SetInt("Levels", level);
+        GameSetting.Num_Levels = level;
+        GameSetting.Num_Class = 1;
+        GameSetting.isEndlessLv = false;
+        GameSetting.isDecorate = false;
+        GameConstan.doubleCoin = false;
+        GameConstan.notFire = false;
+        GameConstan.fastCooking = false;
+        BoostStopTime.isUsed = false;
+        Host.Make<LoadData>().LoadInfoGameplay(level);
+        LevelScreen.SetData();
+        GameSetting._gameState = GameSetting.GameState.isPlaying;
+    }
+
+    public static TopBar Top;
+
+    public static void Services()
+    {
+        Host.Wire(Host.Part<SoundManager>());
+        Host.Wire(Host.Part<BackgroudMusic>());
+        UIGamePlay ui = Host.Part<UIGamePlay>();
+        ui.coin_bonus = Host.Obj("CoinBonus", null, false);
+        Host.Wire(ui.coin_bonus.AddComponent<BonusController>());
+        Host.Wire(ui);
+        UIGamePlayHandle handle = Host.Make<UIGamePlayHandle>();
+        handle.Combo = Host.Obj("Combo", null, false);
+        typeof(UIGamePlayHandle).GetProperty("Instance").SetValue(null, handle);
+        TopBar top = Host.Make<TopBar>();
+        top.shopManager = Host.Make<ShopManager>();
+        Host.Wire(top);
+        top.gameObject.SetActive(true);
+        Top = top;
+        Camera cam = Host.Part<Camera>("Main Camera");
+        cam.gameObject.tag = "MainCamera";
+    }
+
+    /// <summary>The level controller with its customers, counters and popups; left inactive.</summary>
+    public static GameManage Controller(int customers = 8)
+    {
+        GameManage gm = Host.Make<GameManage>("GameController");
+        gm.gameObject.tag = "GameController";
+        gm.Background = Host.Obj("Background", gm.transform);
+        gm.ListOrders = new GameObject[4];
+        gm.coins = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            ListOrder slot = Host.Part<ListOrder>("ListOrder" + i, gm.Background.transform);
+            GameObject coin = Host.Obj("Coin" + i, slot.transform, false);
+            coin.AddComponent<AudioSource>();
+            CoinsEffect effect = coin.AddComponent<CoinsEffect>();
+            effect.id = i;
+            effect.StarEffect = Host.Obj("Star", null, false);
+            Host.Part<StarEffect>("StarEffect", effect.StarEffect.transform);
+            Host.Wire(effect);
+            slot.Coins = coin;
+            gm.ListOrders[i] = slot.gameObject;
+            gm.coins[i] = coin;
+        }
+        gm.Player = new GameObject[customers];
+        for (int i = 0; i < customers; i++) gm.Player[i] = Customer(gm.Background.transform, i).gameObject;
+        gm.closed = Host.Obj("Closed", gm.transform, false);
+        gm.closed.AddComponent<AudioSource>();
+        GameWin win = Host.Make<GameWin>("GameWin");
+        Host.Wire(win);
+        win.Level.gameObject.AddComponent<AutoTranslate>();
+        gm._gameWin = win.gameObject;
+        gm._gameLose = Host.Obj("GameLost", null, false);
+        gm.topBar = Top;
+        foreach (string name in new[] { "Coke1", "Coke2", "Coke3", "ClockCoke", "ClockMachine", "Soda" })
+            Host.Obj(name, gm.transform, false).AddComponent<Image>();
+        gm.Coke1 = gm.transform.Find("Coke1").gameObject;
+        gm.Coke2 = gm.transform.Find("Coke2").gameObject;
+        gm.Coke3 = gm.transform.Find("Coke3").gameObject;
+        gm.Soda = gm.transform.Find("Soda").gameObject;
+        Manage = gm;
+        return gm;
+    }
+
+    static PlayerController Customer(Transform parent, int i)
+    {
+        GameObject go = Host.Obj("Customer" + i, parent, false);
+        PlayerController pc = go.AddComponent<PlayerController>();
+        GameObject banner = Host.Obj("OrderBanner", go.transform, false);
+        banner.AddComponent<Image>();
+        CountTimeOrder bar = banner.AddComponent<CountTimeOrder>();
+        bar._playerControl = pc;
+        Host.Wire(bar);
+        pc._OrderBanner = banner;
+        GameObject menu = Host.Obj("MenuOrder", go.transform);
+        for (int k = 0; k < 4; k++) Host.Obj("Slot" + k, menu.transform);
+        pc.MenuOrder = menu.transform;
+        pc.idFood = new int[3];
+        pc._countTimeOrder = bar;
+        Host.Wire(pc);
+        pc.animationSpine.gameObject.AddComponent<MeshRenderer>();
+        return pc;
+    }
+
+    /// <summary>Order bubble templates: a MenuOrder with three food icons, each in its own slot.</summary>
+    public static GameObject[] Bubbles(int count, Type icon = null)
+    {
+        GameObject[] list = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject go = Host.Obj("Order" + (i + 1), null, false);
+            MenuOrder menu = go.AddComponent<MenuOrder>();
+            menu.listFood = new Image[3];
+            for (int k = 0; k < 3; k++)
+            {
+                menu.listFood[k] = Host.Part<Image>("Food", Host.Obj("Slot" + k, go.transform).transform);
+                if (icon != null) Host.Wire((Component)menu.listFood[k].gameObject.AddComponent(icon));
+            }
+            list[i] = go;
+        }
+        return list;
+    }
+
+    /// <summary>Flying-dish templates carrying the mover the serving class looks for.</summary>
+    public static GameObject[] Flyers<TMove>(int count, Type extra = null) where TMove : Component
+    {
+        GameObject[] list = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject go = Host.Obj("Dish" + i, null, false);
+            go.AddComponent<Image>();
+            Host.Wire(go.AddComponent<TMove>());
+            if (extra != null) Host.Wire((Component)go.AddComponent(extra));
+            list[i] = go;
+        }
+        return list;
+    }
+
+    public static SpriteAtlas[] Atlases(int n) => Enumerable.Range(0, n).Select(_ => new SpriteAtlas()).ToArray();
+
+    public static T Station<T>(string name, Transform parent) where T : Component
+    {
+        GameObject go = Host.Obj(name, parent, false);
+        go.AddComponent<Image>();
+        return go.AddComponent<T>();
+    }
+
+    public static T Clock<T>(string name, Transform parent) where T : Component
+    {
+        GameObject go = Host.Obj(name, parent, false);
+        T clock = go.AddComponent<T>();
+        Host.Wire(clock);
+        return clock;
+    }
+
+    /// <summary>Fills the controller's remaining scene references; the customer list starts empty.</summary>
+    public static void Finish(GameManage gm)
+    {
+        Wire(gm, 4);
+    }
+
+    /// <summary>Host.Wire, leaving customer lists (filled at run time) empty.</summary>
+    public static T Wire<T>(T c, int n = 3) where T : Component
+    {
+        var lists = c.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Where(f => f.FieldType == typeof(System.Collections.Generic.List<PlayerController>)).ToList();
+        foreach (var f in lists) f.SetValue(c, new System.Collections.Generic.List<PlayerController> { null });
+        Host.Wire(c, n);
+        foreach (var f in lists) ((System.Collections.Generic.List<PlayerController>)f.GetValue(c)).Clear();
+        return c;
+    }
+
+    public static void Tap(Component c) => ((IPointerDownHandler)c).OnPointerDown(new PointerEventData(null));
+
+    /// <summary>The waiting customer (at the counter, order shown, not yet served).</summary>
+    public static PlayerController Waiting() =>
+        Manage._List_Player.FirstOrDefault(p => p != null && p.isOrder && !p.hideOrderBanner && p.tag == "Player" && p.idFood.Any(f => f != 0));
+
+    /// <summary>
+    /// Plays until the level ends (win popup or the buy-more-customers offer): each frame the
+    /// player looks at the customer waiting longest; <paramref name="serve"/> taps a finished dish
+    /// that customer ordered (true when served), <paramref name="cook"/> makes the next tap at the
+    /// stations, at most one every 0.4 s. Returns the number of dishes served.
+    /// </summary>
+    public static int Play(Func<PlayerController, bool> serve, Action<PlayerController> cook, float maxSeconds = 400f)
+    {
+        int served = 0;
+        float lastTap = -1f;
+        Assert.True(EngineHost.RunUntil(() =>
+        {
+            if (Manage._gameWin.activeSelf || Manage._CusBuy.activeSelf) return true;
+            PlayerController c = Waiting();
+            if (c == null) return false;
+            if (serve(c)) { served++; return false; }
+            if (Time.time - lastTap < 0.4f) return false;
+            lastTap = Time.time;
+            cook(c);
+            return false;
+        }, maxSeconds), "the level ends");
+        return served;
+    }
+
+    public static void AssertWon(int level, int served)
+    {
+        Assert.True(served >= GameSetting.CUS_NUM, "served " + served);
+        Assert.True(Manage._gameWin.activeSelf, "coins " + GameSetting.Current_Coins + " of " + GameSetting.STAR1);
+        Assert.True(GameSetting.Current_Coins >= GameSetting.STAR1);
+        Assert.Equal(level + 1, PlayerPrefs.GetInt("Levels"));
+        Assert.Equal(1, PlayerPrefs.GetInt("LevelUp" + level));
+    }
+}
+
+public class PlayRestaurantsBTests
+{
+    [Fact]
+    public void SushiLevelReadsItsMenuCooksRiceRollsSushiServesItAndIsWon()
+    {
+        Host.Fresh();
+        IndexFood4.isCall = true;
+        Play3Scene.PickLevel(131);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, IndexFood4.listOrderFood.ToArray());
+        Assert.Equal(1, GameSetting.FoodID1);
+
+        Play3Scene.Services();
+        GameManage gm = Play3Scene.Controller();
+        Transform k = gm.transform;
+        FoodManage4 food = Host.Make<FoodManage4>();
+        Play3Scene.Wire(food, 4);
+        Host.Set(food, "spriteAtlasSushi", Play3Scene.Atlases(4));
+        food.List_Food_Order = Play3Scene.Bubbles(12, typeof(SushiOrder));
+        food.List_Food = Play3Scene.Flyers<MoveOrder4>(4, typeof(SushiOrder));
+        Host.Part<IndexFood4>();
+
+        // Rice cooker with its cooking animation and clock.
+        DragButton4 pan = Play3Scene.Station<DragButton4>("PanSushi", k);
+        pan.FoodID = DragButton4.Function.PanSushi;
+        GameObject riceAnim = Host.Obj("RiceAnim", pan.transform, false);
+        Play3Scene.Wire(riceAnim.AddComponent<CookRice>());
+        pan.animationSkeleton = new[] { riceAnim, riceAnim, riceAnim };
+        pan.spriteAtlasSushi = Play3Scene.Atlases(3);
+        TimeCooking4 riceClock = Play3Scene.Clock<TimeCooking4>("ClockRice", pan.transform);
+        riceClock._foodOption = TimeCooking4.FoodOption.Rice;
+        gm.Round_Pan = new[] { pan.gameObject };
+        gm.Clock_Round = new[] { riceClock.gameObject };
+
+        // The rolling mat with its rice portions, and the ingredients.
+        ItemFood mat = Host.Make<ItemFood>("Mat");
+        Play3Scene.Wire(mat);
+        mat.spriteAtlasSushi = new SpriteAtlas();
+        mat.animate.enabled = false;
+        DragButton4 rice = Play3Scene.Station<DragButton4>("Rice", mat.transform);
+        rice.FoodID = DragButton4.Function.Rice;
+        mat.riceCook = new[] { rice.gameObject, Host.Obj("Rice1", mat.transform, false), Host.Obj("Rice2", mat.transform, false) };
+        DragButton4 tuna = Play3Scene.Station<DragButton4>("Tuna", k);
+        tuna.FoodID = DragButton4.Function.Tuna;
+        DragButton4 dishes = Play3Scene.Station<DragButton4>("Dishes", k);
+        dishes.FoodID = DragButton4.Function.Dish;
+
+        // Plates, and a tea cup under the tea machine.
+        int plates = GameSetting.Dish_Bugger_Num;
+        gm.ListDish_Bugger = new GameObject[plates];
+        gm.Bugger = new Image[plates];
+        for (int i = 0; i < plates; i++)
+        {
+            DragOderFood4 plate = Play3Scene.Station<DragOderFood4>("Plate" + i, k);
+            plate._listFoodOrder = DragOderFood4.ListFood.Sushi;
+            plate.PanMeatID = i;
+            plate.sushi = Host.Obj("Sushi", plate.transform, false);
+            plate.sushi.AddComponent<Image>();
+            Play3Scene.Wire(plate);
+            plate.wasabi.AddComponent<Image>();
+            plate.ginger.AddComponent<Image>();
+            plate.spriteAtlasSushi = Play3Scene.Atlases(4);
+            gm.ListDish_Bugger[i] = plate.gameObject;
+            gm.Bugger[i] = plate.dish.AddComponent<Image>();
+        }
+        DragOderFood4 cup = Play3Scene.Station<DragOderFood4>("TeaCup", k);
+        cup._listFoodOrder = DragOderFood4.ListFood.Tea;
+        Host.Obj("Glass", cup.transform).AddComponent<Image>();
+        TimeCooking4 teaClock = Play3Scene.Clock<TimeCooking4>("Clock", cup.transform);
+        teaClock._foodOption = TimeCooking4.FoodOption.Coke;
+        cup.skeletonTea = Host.Obj("TeaAnim", cup.transform, false);
+        gm.ClockCoke = teaClock.gameObject;
+        cup.gameObject.SetActive(true);
+        DragButton4 teaMachine = Play3Scene.Station<DragButton4>("TeaMachine", k);
+        teaMachine.FoodID = DragButton4.Function.Tea;
+        Play3Scene.Finish(gm);
+
+        foreach (GameObject go in new GameObject[] { gm.gameObject, food.gameObject, pan.gameObject, mat.gameObject, tuna.gameObject, dishes.gameObject, teaMachine.gameObject })
+            go.SetActive(true);
+
+        int served = Play3Scene.Play(c =>
+        {
+            if (cup.idFood == 35 && c.idFood.Contains(35)) { Play3Scene.Tap(cup); return true; }
+            DragOderFood4 ready = gm.ListDish_Bugger.Select(p => p.GetComponent<DragOderFood4>()).FirstOrDefault(p => p.idFood == 1);
+            if (ready != null && c.idFood.Contains(1)) { Play3Scene.Tap(ready); return true; }
+            return false;
+        }, c =>
+        {
+            if (!c.idFood.Contains(1)) return;
+            if (gm.SetState_ListDish_Bugger["Bugger0"] == 0) Play3Scene.Tap(dishes);
+            else if (mat.state == 0 && !rice.gameObject.activeSelf && gm.SetState_Round_Pan["Meat0"] == 0) Play3Scene.Tap(pan);
+            else if (mat.state == 0 && rice.gameObject.activeSelf) Play3Scene.Tap(rice);
+            else if (mat.state == 2) Play3Scene.Tap(tuna);
+            else if (mat.state == 4 && !mat.isRunAnimation) Play3Scene.Tap(mat);
+        });
+
+        Play3Scene.AssertWon(131, served);
+    }
+
+    [Fact]
+    public void SeafoodLevelGrillsFishPoursColaServesThemAndIsWon()
+    {
+        Host.Fresh();
+        IndexFood1.isCall = true;
+        Play3Scene.PickLevel(191);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, IndexFood1.listOrderFood.ToArray());
+
+        Play3Scene.Services();
+        GameManage gm = Play3Scene.Controller();
+        Transform k = gm.transform;
+        FoodManager5 food = Host.Make<FoodManager5>();
+        Play3Scene.Wire(food, 4);
+        food.List_Food_Order = Play3Scene.Bubbles(18);
+        food.List_Food = Play3Scene.Flyers<MoveOrder1>(4);
+
+        DragButton5 fish = Play3Scene.Station<DragButton5>("Fish", k);
+        fish.FoodID = DragButton5.Function.Fish;
+        DragButton5 pan = Play3Scene.Station<DragButton5>("PanFish", k);
+        pan.FoodID = DragButton5.Function.PanFish;
+        Host.Obj("Grill", pan.transform, false);
+        TimeCooking5 panClock = Play3Scene.Clock<TimeCooking5>("Clock", pan.transform);
+        panClock._foodOption = TimeCooking5.FoodOption.Fish;
+        gm.Round_Pan = new[] { pan.gameObject };
+        gm.Clock_Round = new[] { panClock.gameObject };
+        DragOrderFood5 dish = Play3Scene.Station<DragOrderFood5>("DishFish", k);
+        dish._listFoodOrder = DragOrderFood5.ListFood.FishOrder;
+        gm.ListDish_Bugger = new[] { dish.gameObject };
+        DragOrderFood5 glass = Play3Scene.Station<DragOrderFood5>("Glass", k);
+        glass._listFoodOrder = DragOrderFood5.ListFood.Coke;
+        TimeCooking5 glassClock = Play3Scene.Clock<TimeCooking5>("Clock", glass.transform);
+        glassClock._foodOption = TimeCooking5.FoodOption.Coke;
+        gm.ClockCoke = glassClock.gameObject;
+        glass.gameObject.SetActive(true);
+        DragButton5 cola = Play3Scene.Station<DragButton5>("ColaMachine", k);
+        cola.FoodID = DragButton5.Function.Coke;
+        Play3Scene.Finish(gm);
+        foreach (GameObject go in new GameObject[] { gm.gameObject, food.gameObject, fish.gameObject, pan.gameObject, cola.gameObject })
+            go.SetActive(true);
+
+        int served = Play3Scene.Play(c =>
+        {
+            foreach (DragOrderFood5 spot in new[] { glass, dish })
+                if (spot.idFood != 0 && c.idFood.Contains(spot.idFood)) { Play3Scene.Tap(spot); return true; }
+            return false;
+        }, c =>
+        {
+            if (pan.MeatCompletel && gm.SetState_ListDish_Bugger["Bugger0"] == 0) Play3Scene.Tap(pan);
+            else if (c.idFood.Contains(1) && gm.SetState_Round_Pan["Meat0"] == 0 && dish.idFood == 0) Play3Scene.Tap(fish);
+        });
+
+        Play3Scene.AssertWon(191, served);
+    }
+
+    [Fact]
+    public void LobsterWithSauceIsPaidTheSaucePrice()
+    {
+        Host.Fresh();
+        PlayerPrefs.SetInt("SaladsUp", 3);
+        PlayerPrefs.SetInt("Lettuce2Up", 1);
+        Play3Scene.PickLevel(191);
+        GameSetting.FoodID2 = 3;
+        Play3Scene.Services();
+        GameManage gm = Play3Scene.Controller();
+        FoodManager5 food = Host.Make<FoodManager5>();
+        Play3Scene.Wire(food, 4);
+        food.List_Food_Order = Play3Scene.Bubbles(18);
+        DragButton5 pan = Play3Scene.Station<DragButton5>("PanShrimp", gm.transform);
+        pan.FoodID = DragButton5.Function.PanShrimp;
+        DragButton5 sauce = Play3Scene.Station<DragButton5>("SauceLobster", gm.transform);
+        sauce.FoodID = DragButton5.Function.SauceLobster;
+        DragButton5 lettuce = Play3Scene.Station<DragButton5>("Lettuce", gm.transform);
+        lettuce.FoodID = DragButton5.Function.Lettuces;
+        DragOrderFood5 dish = Play3Scene.Station<DragOrderFood5>("DishLobster", gm.transform);
+        dish._listFoodOrder = DragOrderFood5.ListFood.LobsterOrder;
+        gm.Square_Pan = new[] { pan.gameObject };
+        gm.ListDish_Hotdog = new[] { dish.gameObject };
+        Play3Scene.Finish(gm);
+        foreach (GameObject go in new GameObject[] { gm.gameObject, food.gameObject, pan.gameObject, sauce.gameObject, lettuce.gameObject, dish.gameObject })
+            go.SetActive(true);
+        EngineHost.RunSeconds(1f);
+
+        pan.SucsageComplete = true;
+        Play3Scene.Tap(pan);
+        Play3Scene.Tap(sauce);
+
+        Assert.Equal(9, GameSetting.PriceSalads);
+        Assert.Equal(5, GameSetting.PriceLettuce2);
+        Assert.Equal(GameSetting.PriceShrimp + GameSetting.PriceSalads, PriceController.PriceOder(dish.idFood, 0, 0, false));
+    }
+}
