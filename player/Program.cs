@@ -40,6 +40,7 @@ public static class Program
         Debug.Log("language: " + LocalizationText.GetLanguage() + " (DEFAULT_LANGUAGE " + PlayerPrefs.GetString("DEFAULT_LANGUAGE")
             + ", IdCountry " + PlayerPrefs.GetInt("IdCountry") + ")");
         Debug.Log("tip shown: " + controller.loadingTxt.text);
+        Debug.Log("remote settings: " + (PlayerPrefs.HasKey("KEY_CONTENT_PLIST") ? "stored from the plist" : "none"));
         Debug.Log("NewVersion read: " + typeof(EasyDownloaderExample).GetField("stringVersion", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller) + "  level data: goal type " + GameSetting.isFinish
             + ", time " + GameSetting.TIME_LEVEL + ", customers " + GameSetting.CUS_NUM + ", target " + GameSetting.STAR1
             + ", foods " + GameSetting.FoodID1 + "/" + GameSetting.FoodID2 + "/" + GameSetting.FoodID3

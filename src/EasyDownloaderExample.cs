@@ -156,6 +156,9 @@ public class EasyDownloaderExample : MonoBehaviour
         LocalizationText.GetLanguage();
         InitTip();
 		downloader.downloadDirectory = Application.persistentDataPath;
+		// The chain starts with the main database (index 1); each finished file starts the next.
+		indexDownload = 1;
+		downloader.Download(fileUrlForDownload, true, fromDisk, GameConstan.dataName);
 		// Start must run after InitTip, because both random picks index txtProcess.
 		numtext = UnityEngine.Random.Range(0, txtProcess.Length);
 		SetTextForProcess();

@@ -162,7 +162,6 @@ public class IAPControler : MonoBehaviour, IStoreListener
         builder.AddProduct("com.fenroza.cookit.gempack5x3", ProductType.Consumable);
         builder.AddProduct("com.fenroza.cookit.gempack5x5", ProductType.Consumable);
         builder.AddProduct("com.fenroza.cookit.gempack6x3", ProductType.Consumable);
-        builder.AddProduct("com.fenroza.cookit.gempack6x5", ProductType.Consumable);
 
         builder.AddProduct("com.fenroza.cookit.coinspack1", ProductType.Consumable);
 
@@ -172,6 +171,8 @@ public class IAPControler : MonoBehaviour, IStoreListener
         builder.AddProduct("com.fenroza.cookit.bundles4", ProductType.Consumable);
         builder.AddProduct("com.fenroza.cookit.vip1new", ProductType.Subscription);
         builder.AddProduct("com.fenroza.cookit.vip2", ProductType.Subscription);
+        // Last, so that the indexes of the products above (localPriceArray, products.all) stay as they are.
+        builder.AddProduct("com.fenroza.cookit.gempack6x5", ProductType.Consumable);
 
 		UnityPurchasing.Initialize(this, builder);
     }

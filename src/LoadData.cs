@@ -1263,7 +1263,7 @@ public class LoadData : MonoBehaviour {
         {
             return;
         }
-        // Only this menu resets its random state before loading.
+        // Resets its random state before loading, as LoadFood8 does.
         IndexFood9.ResetRandom();
         IndexFood9.listOrderFood = new List<int> ();
         String query11 = "select * from MenuIceCream where Level='"+idLevels+"' and Class="+GameSetting.Num_Class;

@@ -21,8 +21,11 @@ internal static class Play3Scene
     public static void PickLevel(int level)
     {
         foreach (string key in new[] { "TutorialSeaweed", "TutorialOnion", "TutorialPepperoni", "TutorialTrash", "TutorialCustomer",
-                     "TutorialDay1Res4", "TutorialDay1Res6", "TutorialDay1Res8", "TutorialDay1Res9", "TutorialBurn", "TutorialCustomerAngry" })
+                     "TutorialDay1Res4", "TutorialDay1Res6", "TutorialDay1Res8", "TutorialDay1Res9", "TutorialBurn", "TutorialCustomerAngry",
+                     "TutorialPizzaDay1", "CreamDay1", "CreamSprinkes" })
             PlayerPrefs.SetInt(key, 1);
+        TutorialRes6.isTutorial = false;
+        TutorialRes9.isTutorial = false;
         PlayerPrefs.SetInt("Levels", level);
         GameSetting.Num_Levels = level;
         GameSetting.Num_Class = 1;
@@ -148,6 +151,7 @@ internal static class Play3Scene
         {
             GameObject go = Host.Obj("Dish" + i, null, false);
             go.AddComponent<Image>();
+            go.AddComponent<Canvas>();
             Host.Wire(go.AddComponent<TMove>());
             if (extra != null) Host.Wire((Component)go.AddComponent(extra));
             list[i] = go;
@@ -190,6 +194,16 @@ internal static class Play3Scene
     }
 
     public static void Tap(Component c) => ((IPointerDownHandler)c).OnPointerDown(new PointerEventData(null));
+
+    /// <summary>A tap on an object: every pointer-down handler on it gets the event, as the event system sends it.</summary>
+    public static void Press(GameObject go)
+    {
+        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData(null));
+    }
+
+    /// <summary>Whether a customer at the counter still waits for this food id.</summary>
+    public static bool Wanted(int idFood) =>
+        idFood > 0 && Manage._List_Player.Any(p => p != null && p.isOrder && p.tag == "Player" && p.idFood.Contains(idFood));
 
     /// <summary>The waiting customer (at the counter, order shown, not yet served).</summary>
     public static PlayerController Waiting() =>
@@ -416,5 +430,86 @@ public class PlayRestaurantsBTests
         Assert.Equal(9, GameSetting.PriceSalads);
         Assert.Equal(5, GameSetting.PriceLettuce2);
         Assert.Equal(GameSetting.PriceShrimp + GameSetting.PriceSalads, PriceController.PriceOder(dish.idFood, 0, 0, false));
+    }
+
+    [Fact]
+    public void PizzaLevelBakesSaucePizzasPoursSodaServesThemAndIsWon()
+    {
+        Host.Fresh();
+        Play3Scene.PickLevel(161);
+        Assert.Equal(new[] { 1, 2, 3, 4, 8, 12, 13 }, IndexFood6.listOrderFood.ToArray());
+        Assert.Equal(1, GameSetting.FoodID1);
+
+        Play3Scene.Services();
+        GameManage gm = Play3Scene.Controller();
+        Transform k = gm.transform;
+        FoodManager6 food = Host.Make<FoodManager6>();
+        food.atlas = new SpriteAtlas();
+        food.List_Food_Order = Play3Scene.Bubbles(15, typeof(PizzaOrder));
+        food.List_Food = Play3Scene.Flyers<MoveOrder6>(3, typeof(PizzaOrder));
+        Host.Part<IndexFood6>();
+
+        // The table where the dough gets its sauce; a tap on it sends the pizza to the oven.
+        DragButton6 table = Play3Scene.Station<DragButton6>("Table", k);
+        table.FoodID = DragButton6.Function.PizzaDone;
+        Host.Wire(table.gameObject.AddComponent<TablePizza>());
+        gm.ListDish_Bugger = new[] { table.gameObject };
+        gm.Bugger = new[] { Host.Obj("Dough", table.transform, false).AddComponent<Image>() };
+        DragButton6 dough = Play3Scene.Station<DragButton6>("BunPizza", k);
+        dough.FoodID = DragButton6.Function.BunPizza;
+        DragButton6 sauce = Play3Scene.Station<DragButton6>("Sauce", k);
+        sauce.FoodID = DragButton6.Function.Sauce;
+        food.Sauce = sauce.gameObject;
+
+        // The oven, which bakes the pizza and serves it, and the plate a pizza nobody waits for goes to.
+        DragButton6 oven = Play3Scene.Station<DragButton6>("Oven", k);
+        oven.FoodID = DragButton6.Function.OvenPizza;
+        DragOrderFood6 ovenSlot = oven.gameObject.AddComponent<DragOrderFood6>();
+        ovenSlot._listFoodOrder = DragOrderFood6.ListFood.HotdogOrder;
+        GameObject baking = Host.Obj("PizzaCook", oven.transform, false);
+        gm.Sausage = new[] { baking.AddComponent<Image>() };
+        PizzaCook pizza = Host.Wire(baking.AddComponent<PizzaCook>());
+        pizza.ResetOvenPizza();
+        TimeCooking6 ovenClock = Play3Scene.Clock<TimeCooking6>("Clock", oven.transform);
+        ovenClock._foodOption = TimeCooking6.FoodOption.Oven;
+        gm.Square_Pan = new[] { oven.gameObject };
+        gm.Clock_Square = new[] { ovenClock.gameObject };
+        DragOrderFood6 plate = Play3Scene.Station<DragOrderFood6>("Plate", k);
+        plate._listFoodOrder = DragOrderFood6.ListFood.HotdogOrder;
+        GameObject held = Host.Obj("Pizza", plate.transform, false);
+        gm.Hotdog = new[] { held.AddComponent<Image>() };
+        Host.Wire(held.AddComponent<PizzaOrder>());
+        gm.ListDish_Hotdog = new[] { plate.gameObject };
+
+        // The soda glass under its machine.
+        DragOrderFood6 glass = Play3Scene.Station<DragOrderFood6>("SodaGlass", k);
+        glass._listFoodOrder = DragOrderFood6.ListFood.Coke;
+        Host.Obj("Glass", glass.transform).AddComponent<Image>();
+        TimeCooking6 sodaClock = Play3Scene.Clock<TimeCooking6>("Clock", glass.transform);
+        sodaClock._foodOption = TimeCooking6.FoodOption.Coke;
+        gm.ClockCoke = sodaClock.gameObject;
+        glass.gameObject.SetActive(true);
+        DragButton6 sodaMachine = Play3Scene.Station<DragButton6>("SodaMachine", k);
+        sodaMachine.FoodID = DragButton6.Function.SodaPizza;
+        Play3Scene.Finish(gm);
+
+        foreach (GameObject go in new GameObject[] { food.gameObject, gm.gameObject, table.gameObject, dough.gameObject, sauce.gameObject, oven.gameObject, sodaMachine.gameObject })
+            go.SetActive(true);
+        Assert.Equal(10, GameSetting.PriceBunPizza + GameSetting.PriceSauce);
+
+        int served = Play3Scene.Play(c =>
+        {
+            if (glass.idFood == 13 && Play3Scene.Wanted(13)) { Play3Scene.Press(glass.gameObject); return true; }
+            if (ovenSlot.idFood == 1 && Play3Scene.Wanted(1)) { Play3Scene.Press(oven.gameObject); return true; }
+            return false;
+        }, c =>
+        {
+            if (oven.burn) Play3Scene.Press(oven.gameObject);
+            else if (gm.SetState_ListDish_Bugger["Bugger0"] == 1) Play3Scene.Tap(sauce);
+            else if (gm.SetState_ListDish_Bugger["Bugger0"] == 2) Play3Scene.Press(table.gameObject);
+            else if (Play3Scene.Wanted(1) && gm.SetState_Square_Pan["Sausage0"] == 0) Play3Scene.Tap(dough);
+        });
+
+        Play3Scene.AssertWon(161, served);
     }
 }

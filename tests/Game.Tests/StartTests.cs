@@ -32,6 +32,7 @@ public class StartTests
         Assert.Equal(1, GameSetting.Num_Class);
         Assert.True(GameSetting.TIME_LEVEL > 0 && GameSetting.CUS_NUM > 0 && GameSetting.STAR1 > 0);
         Assert.True(IndexFood.isCall);
+        Assert.Contains("<plist", PlayerPrefs.GetString("KEY_CONTENT_PLIST"));
         Assert.True(boot != null, "the controller survives the scene load (DontDestroyOnLoad)");
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (WWW): file:// read from disk, http(s) fetched with HttpClient in the background, other URLs (jar:, ...) fail as a missing file.
+// Stand-in for UnityEngine (WWW): file:// read from disk, http(s) fetched with HttpClient (the frame waits for the answer), other URLs (jar:, ...) fail as a missing file.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -85,7 +85,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The fetch behind WWW and UnityWebRequest. file:// answers at once; http(s) on a pool thread.</summary>
+    /// <summary>The fetch behind WWW and UnityWebRequest. file:// answers at once; http(s) too: the frame waits
+    /// for the answer (at most 15 s), so the answer arrives in step with the simulated time.</summary>
     internal static class WebFetch
     {
         internal struct Result
@@ -125,7 +126,7 @@ namespace UnityEngine
                 catch (OperationCanceledException) { r = Fail("Request aborted"); }
                 catch (Exception e) { r = Fail(e.InnerException?.Message ?? e.Message); }
                 done(r);
-            });
+            }).Wait();
         }
 
         static Result ReadFile(string url)
