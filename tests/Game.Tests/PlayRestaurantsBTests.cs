@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.U2D;
@@ -511,5 +512,108 @@ public class PlayRestaurantsBTests
         });
 
         Play3Scene.AssertWon(161, served);
+    }
+
+    [Fact]
+    public void IceCreamLevelBakesWafflesTopsThemWithCreamPoursFloatsServesThemAndIsWon()
+    {
+        Host.Fresh();
+        Play3Scene.PickLevel(221);
+        Assert.Equal(new[] { 1, 2, 4, 5, 7, 15, 16 }, IndexFood9.listOrderFood.ToArray());
+        Assert.Equal(0, GameSetting.FoodID1);
+
+        Play3Scene.Services();
+        GameManage gm = Play3Scene.Controller();
+        Transform k = gm.transform;
+        FoodManager9 food = Host.Make<FoodManager9>();
+        food.List_Food_Order = Play3Scene.Bubbles(16, typeof(WaffleOrder));
+        food.List_Food = Play3Scene.Flyers<MoveOrder9>(3);
+        Host.Wire(food.List_Food[2].AddComponent<WaffleOrder>());
+        Host.Part<IndexFood9>();
+
+        // The waffle iron with its clock, the dish the waffle goes to, and the cream.
+        DragButton9 waffle = Play3Scene.Station<DragButton9>("Waffle", k);
+        waffle.FoodID = DragButton9.Function.Waffle;
+        DragButton9 pan = Play3Scene.Station<DragButton9>("PanWaffle", k);
+        pan.FoodID = DragButton9.Function.PanWaffle;
+        food.Pan_Waffle = new[] { Host.Part<SkeletonGraphic>("PanSpine", pan.transform) };
+        TimeCooking9 panClock = Play3Scene.Clock<TimeCooking9>("Clock", pan.transform);
+        panClock._foodOption = TimeCooking9.FoodOption.Waffle;
+        gm.Round_Pan = new[] { pan.gameObject };
+        gm.Clock_Round = new[] { panClock.gameObject };
+        DragOrderFood9 dish = Play3Scene.Station<DragOrderFood9>("DishWaffle", k);
+        dish._listFoodOrder = DragOrderFood9.ListFood.WaffleOrder;
+        GameObject spine = Host.Obj("WaffleSpine", dish.transform, false);
+        food.Dish_Waffle = new[] { spine.AddComponent<SkeletonGraphic>() };
+        gm.ListDish_Bugger = new[] { dish.gameObject };
+        DragButton9 cream = Play3Scene.Station<DragButton9>("CreamWaffle", k);
+        cream.FoodID = DragButton9.Function.CreamWaffle;
+
+        // The float glass under its machine.
+        DragOrderFood9 glass = Play3Scene.Station<DragOrderFood9>("FloatGlass", k);
+        glass._listFoodOrder = DragOrderFood9.ListFood.BeerOrder;
+        Host.Obj("Glass", glass.transform).AddComponent<Image>();
+        glass.BeerSpine = Host.Part<SkeletonGraphic>("BeerSpine", glass.transform);
+        TimeCooking9 floatClock = Play3Scene.Clock<TimeCooking9>("Clock", glass.transform);
+        floatClock._foodOption = TimeCooking9.FoodOption.Coke;
+        gm.ClockCoke = floatClock.gameObject;
+        glass.gameObject.SetActive(true);
+        DragButton9 machine = Play3Scene.Station<DragButton9>("BeerMachine", k);
+        machine.FoodID = DragButton9.Function.BeerMachine;
+        DragButton9 beer = Play3Scene.Station<DragButton9>("Beer", k);
+        beer.FoodID = DragButton9.Function.Beer;
+        Play3Scene.Wire(food, 4);
+        Play3Scene.Finish(gm);
+
+        foreach (GameObject go in new GameObject[] { food.gameObject, gm.gameObject, waffle.gameObject, pan.gameObject, cream.gameObject, machine.gameObject, beer.gameObject })
+            go.SetActive(true);
+        Assert.Equal(10, CreamData.PriceWaffle + CreamData.PriceCreamWaffle);
+
+        int served = Play3Scene.Play(c =>
+        {
+            if (glass.idFood == 7 && Play3Scene.Wanted(7)) { Play3Scene.Press(glass.gameObject); return true; }
+            if (dish.idFood == 1 && Play3Scene.Wanted(1)) { Play3Scene.Press(dish.gameObject); return true; }
+            return false;
+        }, c =>
+        {
+            if ((pan.MeatCompletel && gm.SetState_ListDish_Bugger["Bugger0"] == 0) || pan.burn) Play3Scene.Tap(pan);
+            else if (gm.SetState_ListDish_Bugger["Bugger0"] == 1) Play3Scene.Tap(cream);
+            else if (Play3Scene.Wanted(1) && gm.SetState_Round_Pan["Meat0"] == 0 && gm.SetState_ListDish_Bugger["Bugger0"] == 0) Play3Scene.Tap(waffle);
+        });
+
+        Play3Scene.AssertWon(221, served);
+    }
+
+    [Fact]
+    public void ServedAtOnceAPizzaIsPaidTheToppingsOnIt()
+    {
+        Host.Fresh();
+        Play3Scene.PickLevel(182);
+        Assert.Equal(5, GameSetting.FoodID1);
+        FoodManager6 food = Host.Make<FoodManager6>();
+        food.atlas = new SpriteAtlas();
+        DragButton6 Topping(DragButton6.Function f)
+        {
+            DragButton6 station = Play3Scene.Station<DragButton6>(f.ToString(), null);
+            station.FoodID = f;
+            return station;
+        }
+        DragButton6 bun = Topping(DragButton6.Function.BunPizza);
+        food.Sauce = Topping(DragButton6.Function.Sauce).gameObject;
+        food.Mozarella = Topping(DragButton6.Function.Mozarella).gameObject;
+        food.Peppers = Topping(DragButton6.Function.Peppers).gameObject;
+        food.Mushrooms = Topping(DragButton6.Function.Mushrooms).gameObject;
+        food.Pepperoni = Topping(DragButton6.Function.Pepperoni).gameObject;
+        food.Chicken = Topping(DragButton6.Function.Chicken).gameObject;
+        Host.Wire(food);
+        food.gameObject.SetActive(true);
+        bun.gameObject.SetActive(true);
+
+        int dough = GameSetting.PriceBunPizza, sauce = GameSetting.PriceSauce, cheese = GameSetting.PriceMozarella;
+        int peppers = GameSetting.PricePeppers, mushrooms = GameSetting.PriceMushrooms, pepperoni = GameSetting.PricePepperoni;
+        Assert.Equal(dough + sauce + cheese + peppers, PriceController.PriceOder(5, 0, 0, false));
+        Assert.Equal(dough + sauce + cheese + peppers + mushrooms, PriceController.PriceOder(8, 0, 0, false));
+        Assert.Equal(dough + sauce + cheese + pepperoni, PriceController.PriceOder(9, 0, 0, false));
+        Assert.Equal(dough + sauce + cheese + pepperoni + peppers + mushrooms, PriceController.PriceOder(12, 0, 0, false));
     }
 }

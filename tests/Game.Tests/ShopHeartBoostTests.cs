@@ -864,6 +864,7 @@ public class ShopHeartBoostTests : IDisposable
         GameConstan.maxHeart = 5;
         PlayerPrefs.SetInt("BoostShopHeart", 1);
         PlayerPrefs.SetInt("PlayerHeart", 1);
+        ShopKit.Timer();
         ShopKit.TopBar();
         BuyHeart buy = Host.Wire(Host.Make<BuyHeart>());
         buy.watchVideoForHeart.gameObject.AddComponent<Image>();
