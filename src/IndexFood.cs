@@ -784,7 +784,7 @@ public class PriceController : MonoBehaviour
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 5:
-                            priceFood += (GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePeppers);
+                            priceFood += (GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePeppers + GameSetting.PriceSauce);
                             AchievementControl.AchievementServePizza();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
@@ -799,26 +799,26 @@ public class PriceController : MonoBehaviour
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 8:
-                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PeppersUp + GameSetting.PriceMushrooms + GameSetting.PriceMozarella);
+                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PricePeppers + GameSetting.PriceMushrooms + GameSetting.PriceMozarella);
                             AchievementControl.AchievementServePizza();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 9:
-                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.MozarellaUp + GameSetting.PricePepperoni);
+                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePepperoni);
                             AchievementControl.AchievementServePizza();
                             break;
                         case 10:
-                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.MozarellaUp + GameSetting.PricePepperoni + GameSetting.PeppersUp);
+                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePepperoni + GameSetting.PricePeppers);
                             AchievementControl.AchievementServePizza();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 11:
-                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.MozarellaUp + GameSetting.PricePepperoni + GameSetting.PriceMushrooms);
+                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePepperoni + GameSetting.PriceMushrooms);
                             AchievementControl.AchievementServePizza();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 12:
-                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.MozarellaUp + GameSetting.PricePepperoni + GameSetting.PriceMushrooms + GameSetting.PricePeppers);
+                            priceFood += (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePepperoni + GameSetting.PriceMushrooms + GameSetting.PricePeppers);
                             AchievementControl.AchievementServePizza();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;

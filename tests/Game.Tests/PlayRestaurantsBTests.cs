@@ -548,6 +548,9 @@ public class PlayRestaurantsBTests
         gm.ListDish_Bugger = new[] { dish.gameObject };
         DragButton9 cream = Play3Scene.Station<DragButton9>("CreamWaffle", k);
         cream.FoodID = DragButton9.Function.CreamWaffle;
+        DragOrderFood9 cookieDish = Play3Scene.Station<DragOrderFood9>("DishCookie", k);
+        cookieDish._listFoodOrder = DragOrderFood9.ListFood.CookieOrder;
+        gm.ListDish_Hotdog = new[] { cookieDish.gameObject };
 
         // The float glass under its machine.
         DragOrderFood9 glass = Play3Scene.Station<DragOrderFood9>("FloatGlass", k);
