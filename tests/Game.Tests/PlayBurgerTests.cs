@@ -4,7 +4,6 @@ using System.Linq;
 using GameSupport;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -51,7 +50,7 @@ public class PlayBurgerTests
     public void ALevelLostAtTimeOutTakesAHeartAndLeavesTheNextLevelClosed()
     {
         PlayScene.Fresh();
-        PlayScene.Level(1, 2);
+        GameplayScene.Level(1, 2);
         Kitchen k = PlayScene.Burger();
         Assert.True(EngineHost.RunUntil(() => k.TimeBuy.gameObject.activeSelf, 120f));
         Assert.Equal(0f, Time.timeScale);
@@ -105,7 +104,7 @@ public class PlayBurgerTests
     public void EachGoalOfTheBurgerLevelsIsWonByReachingItsTarget(int cls)
     {
         PlayScene.Fresh();
-        PlayScene.Level(1, cls);
+        GameplayScene.Level(1, cls);
         Kitchen k = PlayScene.Burger();
         Assert.True(k.PlayUntil(() => k.Win.gameObject.activeSelf, 200f));
         Assert.True((GameSetting.LevelCoin() ? GameSetting.Current_Coins : GameSetting.Current_Cus) >= GameSetting.STAR1);
@@ -123,7 +122,7 @@ public class PlayBurgerTests
     public void AMissedGoalOffersMoreCustomersOrMoreTimeForGems()
     {
         PlayScene.Fresh();
-        PlayScene.Level(1, 1);
+        GameplayScene.Level(1, 1);
         Kitchen k = PlayScene.Burger();
         Assert.True(EngineHost.RunUntil(() => k.CusBuy.gameObject.activeSelf, 400f));
         k.CusBuy.ClickBuy();
@@ -137,7 +136,7 @@ public class PlayBurgerTests
         Assert.True(EngineHost.RunUntil(() => k.Manage.CountCus == 3, 30f));
 
         PlayScene.Fresh();
-        PlayScene.Level(1, 2);
+        GameplayScene.Level(1, 2);
         k = PlayScene.Burger();
         Assert.True(EngineHost.RunUntil(() => k.TimeBuy.gameObject.activeSelf, 120f));
         GameConstan.AddGem(2);
@@ -156,7 +155,7 @@ public class PlayBurgerTests
     public void BreakingTheLevelsRuleOffersAFixAndDecliningLosesTheLevel(int goal)
     {
         PlayScene.Fresh();
-        PlayScene.Level(10, 1);
+        GameplayScene.Level(10, 1);
         GameSetting.isFinish = goal;
         Kitchen k = PlayScene.Burger();
         EngineHost.RunSeconds(1f);
@@ -187,7 +186,7 @@ public class PlayBurgerTests
     public void PayingTheFixOfferTakesGemsAndPlayGoesOn()
     {
         PlayScene.Fresh();
-        PlayScene.Level(10, 2);
+        GameplayScene.Level(10, 2);
         GameSetting.isFinish = 17;
         GameSetting.priceBuyNSC1 = 20;
         Kitchen k = PlayScene.Burger();
@@ -215,7 +214,7 @@ public class PlayBurgerTests
     public void ALostLevelIsSkippedForGemsIntoItsRestaurantsUpgradeKitchen(int level, int upgradeScene)
     {
         PlayScene.Fresh();
-        PlayScene.Level(1, 1);
+        GameplayScene.Level(1, 1);
         Kitchen k = PlayScene.Burger();
         GameSetting.Num_Levels = level;
         PlayerPrefs.SetInt("Levels", level);
@@ -237,7 +236,7 @@ public class PlayBurgerTests
     public void PauseHoldsTheClockResumeRunsItAndLeavingCostsAHeart()
     {
         PlayScene.Fresh();
-        PlayScene.Level(1, 1);
+        GameplayScene.Level(1, 1);
         Kitchen k = PlayScene.Burger();
         EngineHost.RunSeconds(3f);
         k.Manage.PauseGame();
@@ -264,10 +263,10 @@ public class PlayBurgerTests
     public void RestartReloadsTheLevelInTheSceneOfItsRestaurant()
     {
         PlayScene.Fresh();
-        PlayScene.Sound();
+        GameplayScene.Sound();
         foreach (int level in new[] { 1, 16, 41, 71, 101, 131, 161, 191, 221 })
         {
-            PlayScene.Level(level, 1);
+            GameplayScene.Level(level, 1);
             GameSetting.TIME_LEVEL = 0;
             GameConstan.doubleCoin = true;
             Host.Wire(Host.Make<PauseGameControll>()).ResetGame();
@@ -282,28 +281,13 @@ public class PlayBurgerTests
     /// One burger kitchen as scene 3 holds it, plus the taps of a player who cooks what the customers
     /// at the counter ask for.
     /// </summary>
-    private sealed class Kitchen
+    private sealed class Kitchen : GameplayKitchen
     {
-        public GameManage Manage;
-        public TopBar Top;
         public FoodManage Food;
         public DragButton Bun, Meat, Cheese, Lettuce, Tomato, Bacon;
         public DragButton[] Pans;
         public DragOderFood[] Dishes;
         public DragOderFood Soda;
-        public PlayerController[] Customers;
-        public GameWin Win;
-        public GameLost Lost;
-        public NeedBuyCus CusBuy, TimeBuy;
-        public BoostFixError FixError;
-        public PauseGameControll Pause;
-
-        static readonly PointerEventData s_tap = new PointerEventData(null);
-
-        public void Tap(IPointerDownHandler target)
-        {
-            target.OnPointerDown(s_tap);
-        }
 
         /// <summary>Runs frames, cooking and serving as a player would, until done or maxSeconds.</summary>
         public bool PlayUntil(Func<bool> done, float maxSeconds)
@@ -317,13 +301,6 @@ public class PlayBurgerTests
                 Cook();
                 return false;
             }, maxSeconds);
-        }
-
-        /// <summary>Food ids still wanted by the customers waiting at the counter.</summary>
-        public List<int> Wanted()
-        {
-            return Customers.Where(c => c.gameObject.activeInHierarchy && c.isOrder && !c.hideOrderBanner && c.CompareTag("Player"))
-                .SelectMany(c => c.idFood).Where(id => id != 0).ToList();
         }
 
         int DishState(int i) => Manage.SetState_ListDish_Bugger["Bugger" + i];
@@ -383,14 +360,10 @@ public class PlayBurgerTests
 
     /// <summary>
     /// What the scenes hold for a level: the map's level button (scene 2) and the gameplay scene of
-    /// the burger restaurant (scene 3), built from the game's own classes with the objects their
-    /// serialized fields need. Prefabs are active templates under an inactive holder, so a copy the
-    /// game makes starts like a prefab instance.
+    /// the burger restaurant (scene 3), on the parts every gameplay scene shares (<see cref="GameplayScene"/>).
     /// </summary>
     private static class PlayScene
     {
-        static GameObject s_prefabs;
-
         /// <summary>
         /// An empty engine and a player past the tutorials that would stop play, with the statics a
         /// level reads set as the boot and the map leave them (combo timing and rewards as the
@@ -399,14 +372,10 @@ public class PlayBurgerTests
         /// </summary>
         public static void Fresh()
         {
-            Host.Fresh();
-            UnityEngine.Random.InitState(9);
-            foreach (string done in new[] { "TutorialBacon", "TutorialBurn", "TutorialCustomer", "TutorialTrash", "TutorialCombo",
+            GameplayScene.Fresh("TutorialBacon", "TutorialBurn", "TutorialCustomer", "TutorialTrash", "TutorialCombo",
                 "TutorialCustomerAngry", "TutorialNoel", "TutorialTimeBar", "TutorialUseCake", "TutorialBoostHappyHour",
-                "TutorialBoostGroceries", "TutorialWatchVideo", "TutorialLevel6", "TutorialLost", "TutorialUpgrade", "TutorialDay1" })
-            {
-                PlayerPrefs.SetInt(done, 1);
-            }
+                "TutorialBoostGroceries", "TutorialWatchVideo", "TutorialLevel6", "TutorialLost", "TutorialUpgrade", "TutorialDay1");
+            UnityEngine.Random.InitState(9);
             TutorialController.isTutorial = TutorialRestaurant1.isTutorial = TutorialBurn.isTutorial = TutorialNoel.isTutorial = false;
             TutorialVipEndless.isTutorial = TutorialBoostGamePlay.isTutorial = TutorialCustomer.isTutorial = TutorialTrash.isTutorial = false;
             TutorialRes2.isTutorial = TutorialRes3.isTutorial = TutorialRes4.isTutorial = TutorialRes6.isTutorial = false;
@@ -421,42 +390,8 @@ public class PlayBurgerTests
             GameSetting.rewardCombo4 = 20;
             GameSetting.rewardCombo5 = 30;
             GameSetting.PercentTotalCoin = GameSetting.PercentTotalWisk = GameSetting.WiskEarnDecorate = 0;
-            TimerHeart.heartInfinite = HEART_INFINITE.NONE;
             TutorialMap.isTutorialMap = false;
             GameSetting.unlock_aLl_level = false;
-            GameSetting.isDecorate = false;
-            GameSetting.isEndlessLv = false;
-            GameSetting._gameState = GameSetting.GameState.isPlaying;
-            GameConstan.notFire = GameConstan.doubleCoin = GameConstan.fastCooking = false;
-            BoostStopTime.isUsed = false;
-        }
-
-        /// <summary>The level's rows read as the map reads them, and the kitchen set up as the level screen does.</summary>
-        public static void Level(int level, int cls)
-        {
-            GameSetting.Num_Levels = level;
-            GameSetting.Num_Class = cls;
-            LoadData.instance = Host.Make<LoadData>();
-            LoadData.instance.LoadInfoGameplay(level);
-            LevelScreen.SetData();
-        }
-
-        /// <summary>An active template under the inactive prefab holder.</summary>
-        public static GameObject Prefab(string name)
-        {
-            if (s_prefabs == null)
-            {
-                s_prefabs = Host.Obj("Prefabs", null, false);
-            }
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(s_prefabs.transform);
-            return go;
-        }
-
-        static T Add<T>(string name, Transform parent, bool active = true) where T : Component
-        {
-            GameObject go = Host.Obj(name, parent, active);
-            return go.GetComponent<T>() ?? go.AddComponent<T>();
         }
 
         /// <summary>A component that is present but not running (its object is active for coroutines).</summary>
@@ -469,15 +404,6 @@ public class PlayBurgerTests
             return c;
         }
 
-        /// <summary>Sound and music players the first scene leaves behind (kept across scene loads).</summary>
-        public static void Sound()
-        {
-            if (SoundManager.instance == null)
-            {
-                Host.Wire(Host.Make<SoundManager>()).gameObject.SetActive(true);
-            }
-        }
-
         /// <summary>
         /// The map (scene 2) as a level button uses it: the map controller (present, not running) with
         /// its level screen and "no job" popup, the data reader, the top bar's heart shop and the
@@ -485,7 +411,7 @@ public class PlayBurgerTests
         /// </summary>
         public static MapController Map()
         {
-            Sound();
+            GameplayScene.Sound();
             GameObject canvas = Host.Obj("Canvas");
             LoadData.instance = Host.Make<LoadData>();
             MapController map = Idle<MapController>("Map");
@@ -494,7 +420,7 @@ public class PlayBurgerTests
             MapController.instance = map;
             TopBarMap.instance = Host.Make<TopBarMap>();
             TopBarMap.instance.buyHeart = Host.Obj("BuyHeart", canvas.transform, false);
-            Add<CanvasPopupMap>("CanvasPopupMap", canvas.transform).popupComplete15level = Host.Obj("PopupComplete15", canvas.transform, false);
+            GameplayScene.Add<CanvasPopupMap>("CanvasPopupMap", canvas.transform).popupComplete15level = Host.Obj("PopupComplete15", canvas.transform, false);
             return map;
         }
 
@@ -519,149 +445,18 @@ public class PlayBurgerTests
             EngineHost.SetPersistentDataPath(Application.persistentDataPath);
         }
 
+
         /// <summary>
-        /// The burger gameplay scene for the level GameSetting holds: GameManage on the "Canvas"
-        /// (tagged GameController) with its counters, customer pool, kitchen stations, top bar and
-        /// popups, and the scene's art holders (UIGamePlay, UIGamePlayHandle), sound and camera.
-        /// Everything is enabled at the end, as a loaded scene is.
+        /// The burger gameplay scene for the level GameSetting holds: the shared scene with the
+        /// burger kitchen's stations, enabled at the end as a loaded scene is.
         /// </summary>
         public static Kitchen Burger(int pans = 4, int dishes = 4, int customers = 8)
         {
-            Sound();
-            Kitchen k = new Kitchen();
-            GameObject cam = Host.Obj("Main Camera");
-            cam.tag = "MainCamera";
-            cam.AddComponent<Camera>();
-            Host.Wire(Host.Make<BackgroudMusic>()).gameObject.SetActive(true);
-
-            GameObject canvas = Host.Obj("Canvas", null, false);
-            canvas.tag = "GameController";
-            GameManage m = k.Manage = canvas.AddComponent<GameManage>();
-            Host.Obj("Panel", canvas.transform);
-            Art(canvas.transform);
-
-            m.canvasParent = canvas;
-            m.backgroundMusic = Host.Obj("BackgroundMusic", canvas.transform);
-            m.RecycleBin = Add<SkeletonAnimation>("RecycleBin", canvas.transform).gameObject;
-            m.ClockMachine = Host.Obj("ClockMachine", canvas.transform, false);
-            m.Coke1 = Host.Obj("Coke1", canvas.transform, false);
-            m.Coke2 = Host.Obj("Coke2", canvas.transform, false);
-            m.Coke3 = Host.Obj("Coke3", canvas.transform, false);
-            m.ClockCokeUp1 = new GameObject[0];
-            m.ClockCokeUp2 = new GameObject[0];
-            m.Square_Pan = m.Clock_Square = m.ListDish_Hotdog = m.Fried = new GameObject[0];
-            m.Sausage = m.Hotdog = new Image[0];
-            m.playerVip = Prefab("CharacterVip");
-            m.closed = Add<AudioSource>("Closed", canvas.transform, false).gameObject;
-
-            Counters(k, canvas.transform, customers);
-            Stations(k, canvas.transform, pans, dishes);
-            k.Top = Bar(canvas.transform);
-            m.topBar = k.Top;
-            Popups(k, canvas.transform);
-
-            canvas.transform.localScale = Vector3.one * 0.01f;
-            canvas.SetActive(true);
+            Kitchen k = GameplayScene.Build<Kitchen>(customers);
+            Host.Obj("Panel", k.Canvas.transform);
+            Stations(k, pans, dishes);
+            k.Canvas.SetActive(true);
             return k;
-        }
-
-        /// <summary>The scene's art and prefab holders (clock looks, tip coin, combo popup).</summary>
-        static void Art(Transform canvas)
-        {
-            UIGamePlay art = Host.Make<UIGamePlay>();
-            art.coin_bonus = Prefab("CoinBonus");
-            art.coin_bonus.AddComponent<BonusController>().textCoin = Add<Text>("Text", art.coin_bonus.transform);
-            art.gem_bonus_decorate = StarPrefab("GemBonus");
-            art.food_cupcake = Prefab("FoodCupcake");
-            Host.Wire(art).gameObject.SetActive(true);
-
-            UIGamePlayHandle handle = Host.Make<UIGamePlayHandle>();
-            handle.canvasParent = canvas.gameObject;
-            handle.canvasIAPScreen = Host.Obj("CanvasIAP");
-            handle.prefabIAPScreen = Prefab("IAPScreen");
-            handle.prefabLoading = Prefab("Loading");
-            handle.prefabNoInternet = Prefab("NoInternet");
-            handle.PopupConfirmIAP = Prefab("PopupConfirmIAP");
-            ConfirmPopupIAP confirm = handle.PopupConfirmIAP.AddComponent<ConfirmPopupIAP>();
-            confirm.imgBlack = Add<Image>("Black", confirm.transform);
-            confirm.txtContent = Add<Text>("Content", confirm.transform);
-            GameObject combo = Prefab("Combo");
-            ComboController cc = combo.AddComponent<ComboController>();
-            cc.textCoin = Add<Text>("TextCoin", combo.transform);
-            cc.textCombo = Add<Text>("TextCombo", combo.transform);
-            Host.Wire(cc);
-            handle.Combo = combo;
-            handle.gameObject.SetActive(true);
-        }
-
-        static GameObject StarPrefab(string name)
-        {
-            GameObject star = Prefab(name);
-            Add<StarEffect>("Star", star.transform);
-            return star;
-        }
-
-        /// <summary>
-        /// The four order counters (ListOrder, each with its tip coin), the two spawn points and the
-        /// pool of customers under "Customer", the object CheckGameOver looks through.
-        /// </summary>
-        static void Counters(Kitchen k, Transform canvas, int customers)
-        {
-            GameManage m = k.Manage;
-            GameObject floor = Host.Obj("Customer", canvas);
-            m.Background = floor;
-            GameObject topBarIcon = Host.Obj("TopBarCoin", canvas);
-            m.ListOrders = new GameObject[4];
-            m.coins = new GameObject[4];
-            for (int i = 0; i < 4; i++)
-            {
-                ListOrder order = Add<ListOrder>("ListOrder" + i, floor.transform);
-                order.transform.localPosition = new Vector3(-450 + 300 * i, 0, 0);
-                CoinsEffect tip = Add<CoinsEffect>("Coins", order.transform, false);
-                tip.id = i;
-                tip.Topbar = topBarIcon;
-                tip.StarEffect = StarPrefab("StarEffect");
-                tip.spineCoin = Add<SkeletonGraphic>("SpineCoin", tip.transform);
-                Add<AudioSource>("Audio", tip.transform);
-                order.Coins = tip.gameObject;
-                m.ListOrders[i] = order.gameObject;
-                m.coins[i] = tip.gameObject;
-            }
-            m.Spawnpoints = new[] { Host.Obj("Spawn0", floor.transform).transform, Host.Obj("Spawn1", floor.transform).transform };
-            m.Spawnpoints[0].localPosition = new Vector3(1000, 0, 0);
-            m.Spawnpoints[1].localPosition = new Vector3(-1000, 0, 0);
-
-            GameObject express = Prefab("Express");
-            m.Player = new GameObject[customers];
-            k.Customers = new PlayerController[customers];
-            for (int i = 0; i < customers; i++)
-            {
-                GameObject go = Host.Obj("Character" + (i + 1), floor.transform, false);
-                PlayerController pc = go.AddComponent<PlayerController>();
-                pc.idFood = new int[3];
-                GameObject banner = Host.Obj("Order", go.transform, false);
-                banner.AddComponent<Image>();
-                CountTimeOrder bar = banner.AddComponent<CountTimeOrder>();
-                bar._playerControl = pc;
-                bar.img = Add<Image>("Bar", banner.transform);
-                bar.heart = Host.Obj("Heart", banner.transform, false);
-                bar.iconCupcake = Host.Obj("Cupcake", banner.transform, false);
-                pc._OrderBanner = banner;
-                pc.BonusGemDecorate = Host.Obj("GemDecorate", go.transform, false);
-                pc.spineHappyhour = Host.Obj("HappyHour", go.transform, false);
-                pc.animationSpine = Add<SkeletonAnimation>("Spine", go.transform);
-                pc.animationSpine.gameObject.AddComponent<MeshRenderer>();
-                Host.Set(pc, "characterSound", go.AddComponent<AudioSource>());
-                Host.Set(pc, "prefabExPress", express);
-                GameObject menu = Host.Obj("MenuOrder", go.transform);
-                for (int s = 0; s < 4; s++)
-                {
-                    Host.Obj("Slot" + s, menu.transform);
-                }
-                pc.MenuOrder = menu.transform;
-                m.Player[i] = go;
-                k.Customers[i] = pc;
-            }
         }
 
         /// <summary>
@@ -669,15 +464,15 @@ public class PlayBurgerTests
         /// cooking clock (TimeCooking), the burger dishes (DragOderFood), the drink machine and glass,
         /// the order bubbles and served-dish prefabs, and the stock IndexFood keeps.
         /// </summary>
-        static void Stations(Kitchen k, Transform canvas, int pans, int dishes)
+        static void Stations(Kitchen k, int pans, int dishes)
         {
             GameManage m = k.Manage;
-            GameObject kitchen = Host.Obj("Kitchen", canvas);
+            GameObject kitchen = k.Kitchen.gameObject;
             kitchen.AddComponent<IndexFood>();
             FoodManage food = k.Food = kitchen.AddComponent<FoodManage>();
-            food.Trash = Add<SkeletonGraphic>("Trash", kitchen.transform);
+            food.Trash = GameplayScene.Add<SkeletonGraphic>("Trash", kitchen.transform);
             food.tutorialDecorate = Host.Obj("TutorialDecorate", kitchen.transform, false);
-            food.tutorialGamePlay = Prefab("TutorialGamePlay");
+            food.tutorialGamePlay = GameplayScene.Prefab("TutorialGamePlay");
             food.List_Burger = new Sprite[5];
 
             k.Bun = Station("Bun", DragButton.Function.Bun1, kitchen.transform, out food.imgBun, true);
@@ -703,8 +498,8 @@ public class PlayBurgerTests
                 DragButton b = pan.AddComponent<DragButton>();
                 b.FoodID = DragButton.Function.PanMeat;
                 b.PanMeatID = i;
-                food.Meat[i] = Add<SkeletonGraphic>("MeatSpine", pan.transform, false);
-                m.Meat[i] = Add<Image>("Meat", pan.transform, false);
+                food.Meat[i] = GameplayScene.Add<SkeletonGraphic>("MeatSpine", pan.transform, false);
+                m.Meat[i] = GameplayScene.Add<Image>("Meat", pan.transform, false);
                 m.Clock_Round[i] = Clock("Clock", pan.transform, TimeCooking.FoodOption.Meat).gameObject;
                 m.Round_Pan[i] = pan;
                 k.Pans[i] = b;
@@ -721,7 +516,7 @@ public class PlayBurgerTests
                 DragOderFood d = dish.AddComponent<DragOderFood>();
                 d._listFoodOrder = DragOderFood.ListFood.BurgerOrder;
                 d.PanMeatID = i;
-                food.SpineBurger[i] = Add<SkeletonGraphic>("BurgerSpine", dish.transform, false);
+                food.SpineBurger[i] = GameplayScene.Add<SkeletonGraphic>("BurgerSpine", dish.transform, false);
                 m.Bugger[i] = dish.AddComponent<Image>();
                 m.ListDish_Bugger[i] = dish;
                 k.Dishes[i] = d;
@@ -730,8 +525,8 @@ public class PlayBurgerTests
             GameObject soda = Host.Obj("Soda", kitchen.transform, false);
             k.Soda = soda.AddComponent<DragOderFood>();
             k.Soda._listFoodOrder = DragOderFood.ListFood.Coke;
-            k.Soda.glassSpine = Add<SkeletonGraphic>("GlassSpine", soda.transform);
-            k.Soda.machineSpine = Add<SkeletonGraphic>("MachineSpine", soda.transform);
+            k.Soda.glassSpine = GameplayScene.Add<SkeletonGraphic>("GlassSpine", soda.transform);
+            k.Soda.machineSpine = GameplayScene.Add<SkeletonGraphic>("MachineSpine", soda.transform);
             TimeCooking glass = Clock("Clock", soda.transform, TimeCooking.FoodOption.Coke);
             glass.img = soda.AddComponent<Image>();
             m.Soda = soda;
@@ -740,25 +535,8 @@ public class PlayBurgerTests
             m.AllClockCook = m.Clock_Round.Concat(new[] { m.ClockCoke }).ToArray();
 
             // Bubble layouts of combos 1-7: how many items each asks for.
-            int[] slots = { 1, 1, 2, 2, 2, 3, 3 };
-            food.List_Food_Order = new GameObject[7];
-            for (int i = 0; i < 7; i++)
-            {
-                GameObject bubble = Prefab("Order" + (i + 1));
-                MenuOrder menu = bubble.AddComponent<MenuOrder>();
-                menu.listFood = new Image[slots[i]];
-                for (int s = 0; s < slots[i]; s++)
-                {
-                    menu.listFood[s] = Add<Image>("Food", Host.Obj("Slot" + s, bubble.transform).transform);
-                }
-                food.List_Food_Order[i] = bubble;
-            }
-            food.List_Food = new GameObject[6];
-            for (int i = 0; i < 6; i++)
-            {
-                food.List_Food[i] = Prefab("Served" + (i + 1));
-                food.List_Food[i].AddComponent<MoveOrder1>();
-            }
+            food.List_Food_Order = GameplayScene.Bubbles(new[] { 1, 1, 2, 2, 2, 3, 3 });
+            food.List_Food = GameplayScene.Flyers<MoveOrder1>(6);
         }
 
         static DragButton Station(string name, DragButton.Function id, Transform parent, out Image image, bool active)
@@ -775,58 +553,12 @@ public class PlayBurgerTests
             GameObject go = Host.Obj(name, parent, false);
             TimeCooking clock = go.AddComponent<TimeCooking>();
             clock._foodOption = option;
-            clock.imgClock = Add<Image>("Clock", Host.Obj("Dial", go.transform).transform);
-            clock.imgClockEmpty = Add<Image>("Empty", go.transform);
-            clock.imgClockFull = Add<Image>("Full", go.transform);
+            clock.imgClock = GameplayScene.Add<Image>("Clock", Host.Obj("Dial", go.transform).transform);
+            clock.imgClockEmpty = GameplayScene.Add<Image>("Empty", go.transform);
+            clock.imgClockFull = GameplayScene.Add<Image>("Full", go.transform);
             clock.audio = go.AddComponent<AudioSource>();
             Host.Set(clock, "fastCook", Host.Obj("FastCook", go.transform, false));
             return clock;
-        }
-
-        /// <summary>The top bar: goal and customer counters, timer, goal and rule icons, combo bar.</summary>
-        static TopBar Bar(Transform canvas)
-        {
-            TopBar top = Host.Make<TopBar>("TopBar");
-            top.transform.SetParent(canvas);
-            top.shopManager = Host.Make<ShopManager>();
-            Host.Wire(top);
-            top.gameObject.SetActive(true);
-            return top;
-        }
-
-        /// <summary>The popups of the scene, inactive until the game opens them.</summary>
-        static void Popups(Kitchen k, Transform canvas)
-        {
-            GameManage m = k.Manage;
-            GameWin win = Host.Make<GameWin>("GameWin");
-            Host.Set(win, "uiQuestWeekend", Host.Make<UIQuestWeekend>());
-            Host.Wire(win);
-            win.Level.gameObject.AddComponent<AutoTranslate>();
-            k.Win = win;
-
-            GameLost lost = Host.Make<GameLost>("GameLose");
-            Host.Wire(lost);
-            ((GameObject)Host.Get(lost, "iconTypeLv")).AddComponent<Image>();
-            lost.btnSkip.AddComponent<Button>();
-            lost.skip5Gem.AddComponent<Canvas>();
-            k.Lost = lost;
-
-            k.CusBuy = Host.Wire(Host.Make<NeedBuyCus>("CusBuy"));
-            k.TimeBuy = Host.Wire(Host.Make<NeedBuyCus>("CusBuyTime"));
-            k.TimeBuy.isBuyTime = true;
-            k.FixError = Host.Wire(Host.Make<BoostFixError>("PopupBuyError"));
-            k.Pause = Host.Wire(Host.Make<PauseGameControll>("PopupPause"));
-
-            foreach (Component popup in new Component[] { win, lost, k.CusBuy, k.TimeBuy, k.FixError, k.Pause })
-            {
-                popup.transform.SetParent(canvas);
-            }
-            m._gameWin = win.gameObject;
-            m._gameLose = lost.gameObject;
-            m._CusBuy = k.CusBuy.gameObject;
-            m._CusBuyTime = k.TimeBuy.gameObject;
-            m.popupBuyError = k.FixError.gameObject;
-            m.popupPause = k.Pause.gameObject;
         }
     }
 }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameSupport;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -87,8 +85,8 @@ public class PlayRestaurantsATests
             k = kitchen;
             GameManage m = k.Manage;
             Transform t = k.Kitchen;
-            Play2.Add<IndexFood2>("IndexFood2", t);
-            FoodManage1 food = Play2.Add<FoodManage1>("FoodManage1", t, false);
+            GameplayScene.Add<IndexFood2>("IndexFood2", t);
+            FoodManage1 food = GameplayScene.Add<FoodManage1>("FoodManage1", t, false);
             int pansN = GameSetting.Round_Pan_Num, dishesN = GameSetting.Dish_Bugger_Num;
 
             pans = new DragButton1[pansN];
@@ -102,8 +100,8 @@ public class PlayRestaurantsATests
                 pans[i] = pan.AddComponent<DragButton1>();
                 pans[i].FoodID = DragButton1.Function.PanBurrito;
                 pans[i].PanMeatID = i;
-                food.ListMeatBurrito[i] = Play2.Add<SkeletonGraphic>("MeatBurSpine", pan.transform, false);
-                m.Clock_Round[i] = Play2.Clock<TimeCooking1>("Clock", pan.transform).gameObject;
+                food.ListMeatBurrito[i] = GameplayScene.Add<SkeletonGraphic>("MeatBurSpine", pan.transform, false);
+                m.Clock_Round[i] = GameplayScene.Clock<TimeCooking1>("Clock", pan.transform).gameObject;
                 m.Round_Pan[i] = pan;
             }
             dishes = new DragOderFood1[dishesN];
@@ -117,7 +115,7 @@ public class PlayRestaurantsATests
                 dishes[i] = dish.AddComponent<DragOderFood1>();
                 dishes[i]._listFoodOrder = DragOderFood1.ListFood.BurritoOrder;
                 dishes[i].PanMeatID = i;
-                food.ListDishBurrito[i] = Play2.Add<SkeletonGraphic>("BurritoSpine", dish.transform, false);
+                food.ListDishBurrito[i] = GameplayScene.Add<SkeletonGraphic>("BurritoSpine", dish.transform, false);
                 m.ListDish_Bugger[i] = dish;
             }
             food.ListDishTaco = food.ListMeatTaco = new SkeletonGraphic[0];
@@ -126,10 +124,10 @@ public class PlayRestaurantsATests
             glass.AddComponent<Image>();
             soda = glass.AddComponent<DragOderFood1>();
             soda._listFoodOrder = DragOderFood1.ListFood.Coke;
-            soda.sodaSpine = Play2.Add<SkeletonGraphic>("SodaSpine", glass.transform);
-            soda.machineSpine = Play2.Add<SkeletonGraphic>("MachineSpine", glass.transform);
+            soda.sodaSpine = GameplayScene.Add<SkeletonGraphic>("SodaSpine", glass.transform);
+            soda.machineSpine = GameplayScene.Add<SkeletonGraphic>("MachineSpine", glass.transform);
             Host.Obj("Glass", glass.transform);
-            TimeCooking1 clock = Play2.Clock<TimeCooking1>("Clock", glass.transform);
+            TimeCooking1 clock = GameplayScene.Clock<TimeCooking1>("Clock", glass.transform);
             clock._foodOption = TimeCooking1.FoodOption.Coke;
             m.Soda = glass;
             m.ClockCoke = clock.gameObject;
@@ -140,8 +138,8 @@ public class PlayRestaurantsATests
             Station(DragButton1.Function.Coke);
 
             // Combos 1-19: slots each bubble holds.
-            food.List_Food_Order = Play2.Bubbles(new[] { 1, 1, 2, 2, 2, 1, 2, 2, 2, 3, 3, 3, 3, 3, 1, 2, 2, 2, 3 });
-            food.List_Food = Play2.Flyers<MoveOrder2>(4);
+            food.List_Food_Order = GameplayScene.Bubbles(new[] { 1, 1, 2, 2, 2, 1, 2, 2, 2, 3, 3, 3, 3, 3, 1, 2, 2, 2, 3 });
+            food.List_Food = GameplayScene.Flyers<MoveOrder2>(4);
             foreach (GameObject f in food.List_Food)
             {
                 f.AddComponent<Image>();
@@ -153,7 +151,7 @@ public class PlayRestaurantsATests
 
         DragButton1 Station(DragButton1.Function f)
         {
-            DragButton1 b = Play2.Add<DragButton1>(f.ToString(), k.Kitchen);
+            DragButton1 b = GameplayScene.Add<DragButton1>(f.ToString(), k.Kitchen);
             b.gameObject.AddComponent<Image>();
             b.FoodID = f;
             return b;
@@ -174,11 +172,11 @@ public class PlayRestaurantsATests
             int n = dishes.Length;
             IEnumerable<int> all = Enumerable.Range(0, n);
             foreach (DragButton1 p in pans)
-                if (p.BurritoComplete && all.Any(i => Dish(i) == 1)) { Play2.Tap(p); return; }
+                if (p.BurritoComplete && all.Any(i => Dish(i) == 1)) { GameplayScene.Tap(p); return; }
             if (all.Count(i => Dish(i) == 1) > Enumerable.Range(0, pans.Length).Count(i => Pan(i) == 1)
-                && Enumerable.Range(0, pans.Length).Any(i => Pan(i) == 0)) { Play2.Tap(meat); return; }
+                && Enumerable.Range(0, pans.Length).Any(i => Pan(i) == 0)) { GameplayScene.Tap(meat); return; }
             if (wanted.Count(id => id == 1) > all.Count(i => Dish(i) != 0) && all.Any(i => Dish(i) == 0))
-                Play2.Tap(tortilla);
+                GameplayScene.Tap(tortilla);
         }
     }
 
@@ -216,8 +214,8 @@ public class PlayRestaurantsATests
             k = kitchen;
             GameManage m = k.Manage;
             Transform t = k.Kitchen;
-            Play2.Add<IndexFood3>("IndexFood3", t);
-            FoodManage2 food = Play2.Add<FoodManage2>("FoodManage2", t, false);
+            GameplayScene.Add<IndexFood3>("IndexFood3", t);
+            FoodManage2 food = GameplayScene.Add<FoodManage2>("FoodManage2", t, false);
             int pansN = GameSetting.Round_Pan_Num, dishesN = GameSetting.Dish_Bugger_Num;
 
             pans = new DragButton2[pansN];
@@ -231,8 +229,8 @@ public class PlayRestaurantsATests
                 pans[i] = pan.AddComponent<DragButton2>();
                 pans[i].FoodID = DragButton2.Function.PanVanilla;
                 pans[i].PanMeatID = i;
-                food.SpineVanillaCook[i] = Play2.Add<SkeletonGraphic>("VanillaCook", pan.transform, false);
-                TimeCooking2 clock = Play2.Clock<TimeCooking2>("Clock", pan.transform);
+                food.SpineVanillaCook[i] = GameplayScene.Add<SkeletonGraphic>("VanillaCook", pan.transform, false);
+                TimeCooking2 clock = GameplayScene.Clock<TimeCooking2>("Clock", pan.transform);
                 clock._foodOption = TimeCooking2.FoodOption.VanillaPan;
                 clock.IDFood = i;
                 m.Clock_Round[i] = clock.gameObject;
@@ -249,7 +247,7 @@ public class PlayRestaurantsATests
                 dishes[i] = dish.AddComponent<DragOderFood2>();
                 dishes[i]._listFoodOrder = DragOderFood2.ListFood.DonutOrder;
                 dishes[i].PanMeatID = i;
-                food.SpineDishDonut[i] = Play2.Add<SkeletonGraphic>("DonutSpine", dish.transform, false);
+                food.SpineDishDonut[i] = GameplayScene.Add<SkeletonGraphic>("DonutSpine", dish.transform, false);
                 m.ListDish_Bugger[i] = dish;
             }
 
@@ -257,21 +255,21 @@ public class PlayRestaurantsATests
             cup.AddComponent<Image>();
             coffee = cup.AddComponent<DragOderFood2>();
             coffee._listFoodOrder = DragOderFood2.ListFood.Coffe;
-            coffee.coffeSpine = Play2.Add<SkeletonGraphic>("CoffeeSpine", cup.transform);
+            coffee.coffeSpine = GameplayScene.Add<SkeletonGraphic>("CoffeeSpine", cup.transform);
             Host.Obj("Glass", cup.transform);
-            TimeCooking2 brew = Play2.Clock<TimeCooking2>("Clock", cup.transform);
+            TimeCooking2 brew = GameplayScene.Clock<TimeCooking2>("Clock", cup.transform);
             brew._foodOption = TimeCooking2.FoodOption.Coffe;
             m.Soda = cup;
             m.ClockCoke = brew.gameObject;
             m.AllClockCook = m.Clock_Round.Concat(new[] { m.ClockCoke }).ToArray();
 
-            vanilla = Play2.Add<DragButton2>("Vanilla", t);
+            vanilla = GameplayScene.Add<DragButton2>("Vanilla", t);
             vanilla.FoodID = DragButton2.Function.Vanilla;
-            Play2.Add<DragButton2>("CoffeeMachine", t).FoodID = DragButton2.Function.Coffe;
+            GameplayScene.Add<DragButton2>("CoffeeMachine", t).FoodID = DragButton2.Function.Coffe;
 
             // Combos 1-19: slots each bubble holds.
-            food.List_Food_Order = Play2.Bubbles(new[] { 1, 1, 2, 2, 2, 1, 2, 2, 1, 2, 2, 2, 2, 3, 3, 3, 3, 3, 3 });
-            food.List_Food = Play2.Flyers<MoveOrder3>(3);
+            food.List_Food_Order = GameplayScene.Bubbles(new[] { 1, 1, 2, 2, 2, 1, 2, 2, 1, 2, 2, 2, 2, 3, 3, 3, 3, 3, 3 });
+            food.List_Food = GameplayScene.Flyers<MoveOrder3>(3);
             foreach (GameObject f in food.List_Food)
             {
                 f.AddComponent<Image>();
@@ -294,10 +292,10 @@ public class PlayRestaurantsATests
                 if (d.idFood != 0 && wanted.Contains(d.idFood)) { k.Serve(d, d.idFood); return; }
             bool freeDish = dishes.Any(d => k.Manage.SetState_ListDish_Bugger["Bugger" + d.PanMeatID] == 0);
             foreach (DragButton2 p in pans)
-                if (p.MeatCompletel && freeDish) { Play2.Tap(p); return; }
+                if (p.MeatCompletel && freeDish) { GameplayScene.Tap(p); return; }
             int onTheWay = dishes.Count(d => d.idFood != 0) + Enumerable.Range(0, pans.Length).Count(i => Pan(i) == 1);
             if (wanted.Count(id => id == 1) > onTheWay && Enumerable.Range(0, pans.Length).Any(i => Pan(i) == 0))
-                Play2.Tap(vanilla);
+                GameplayScene.Tap(vanilla);
         }
     }
 
@@ -338,8 +336,8 @@ public class PlayRestaurantsATests
             k = kitchen;
             GameManage m = k.Manage;
             Transform t = k.Kitchen;
-            Play2.Add<IndexFood7>("IndexFood7", t);
-            FoodManager7 food = Play2.Add<FoodManager7>("FoodManager7", t, false);
+            GameplayScene.Add<IndexFood7>("IndexFood7", t);
+            FoodManager7 food = GameplayScene.Add<FoodManager7>("FoodManager7", t, false);
             int ovensN = GameSetting.Round_Pan_Num + 1, platesN = GameSetting.Dish_Bugger_Num + 1;
 
             ovens = new DragButton7[ovensN];
@@ -353,8 +351,8 @@ public class PlayRestaurantsATests
                 ovens[i] = oven.AddComponent<DragButton7>();
                 ovens[i].FoodID = DragButton7.Function.BunPan;
                 ovens[i].PanBunID = i;
-                m.Meat[i] = Play2.Add<Image>("Bun", oven.transform, false);
-                TimeCooking7 clock = Play2.Clock<TimeCooking7>("Clock", oven.transform);
+                m.Meat[i] = GameplayScene.Add<Image>("Bun", oven.transform, false);
+                TimeCooking7 clock = GameplayScene.Clock<TimeCooking7>("Clock", oven.transform);
                 clock._foodOption = TimeCooking7.FoodOption.Bun;
                 clock.IDClock = i;
                 m.Clock_Round[i] = clock.gameObject;
@@ -374,38 +372,38 @@ public class PlayRestaurantsATests
                 GameObject sandwich = Host.Obj("Subway", plate.transform, false);
                 m.Bugger[i] = sandwich.AddComponent<Image>();
                 ImageSW sw = sandwiches[i] = sandwich.AddComponent<ImageSW>();
-                sw.meat1 = Play2.Add<Image>("Meat1", sandwich.transform, false);
-                sw.meat2 = Play2.Add<Image>("Meat2", sandwich.transform, false);
-                sw.salad = Play2.Add<Image>("Salad", sandwich.transform, false);
-                sw.tomato = Play2.Add<Image>("Tomato", sandwich.transform, false);
-                sw.cheese = Play2.Add<Image>("Cheese", sandwich.transform, false);
-                sw.topSW = Play2.Add<Image>("Top", sandwich.transform);
-                sw.subway = Play2.Add<Image>("Bread", sandwich.transform);
+                sw.meat1 = GameplayScene.Add<Image>("Meat1", sandwich.transform, false);
+                sw.meat2 = GameplayScene.Add<Image>("Meat2", sandwich.transform, false);
+                sw.salad = GameplayScene.Add<Image>("Salad", sandwich.transform, false);
+                sw.tomato = GameplayScene.Add<Image>("Tomato", sandwich.transform, false);
+                sw.cheese = GameplayScene.Add<Image>("Cheese", sandwich.transform, false);
+                sw.topSW = GameplayScene.Add<Image>("Top", sandwich.transform);
+                sw.subway = GameplayScene.Add<Image>("Bread", sandwich.transform);
                 m.ListDish_Bugger[i] = plate;
             }
-            m.ListDish_Hotdog = new[] { Play2.Add<Image>("DonutPlate", t, false).gameObject };
+            m.ListDish_Hotdog = new[] { GameplayScene.Add<Image>("DonutPlate", t, false).gameObject };
             foreach (GameObject coke in new[] { m.Coke1, m.Coke2, m.Coke3 }) coke.AddComponent<Image>();
 
             GameObject cup = Host.Obj("Soda", t, false);
             soda = cup.AddComponent<DragOrderFood7>();
             soda._listFoodOrder = DragOrderFood7.ListFood.Coke;
-            Play2.Add<Image>("Glass", cup.transform);
-            TimeCooking7 pour = Play2.Clock<TimeCooking7>("Clock", cup.transform);
+            GameplayScene.Add<Image>("Glass", cup.transform);
+            TimeCooking7 pour = GameplayScene.Clock<TimeCooking7>("Clock", cup.transform);
             pour._foodOption = TimeCooking7.FoodOption.Coke;
             m.Soda = cup;
             m.ClockCoke = pour.gameObject;
             m.AllClockCook = m.Clock_Round.Concat(new[] { m.ClockCoke }).ToArray();
 
-            bun = Play2.Add<DragButton7>("BunBox", t);
+            bun = GameplayScene.Add<DragButton7>("BunBox", t);
             bun.FoodID = DragButton7.Function.Bun;
-            meat = Play2.Add<DragButton7>("MeatJar", t);
+            meat = GameplayScene.Add<DragButton7>("MeatJar", t);
             meat.FoodID = DragButton7.Function.Meat;
             meat.sw = sandwiches;
-            Play2.Add<DragButton7>("SodaMachine", t).FoodID = DragButton7.Function.Soda;
+            GameplayScene.Add<DragButton7>("SodaMachine", t).FoodID = DragButton7.Function.Soda;
 
             // Combos 1-21: slots each bubble holds; a sandwich slot shows a SubwayOrder.
-            food.List_Food_Order = Play2.Bubbles(new[] { 1, 1, 2, 2, 2, 3, 3, 2, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3 }, typeof(SubwayOrder));
-            food.List_Food = Play2.Flyers<MoveOrder7>(4);
+            food.List_Food_Order = GameplayScene.Bubbles(new[] { 1, 1, 2, 2, 2, 3, 3, 2, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3 }, typeof(SubwayOrder));
+            food.List_Food = GameplayScene.Flyers<MoveOrder7>(4);
             foreach (GameObject f in food.List_Food)
             {
                 f.AddComponent<Image>();
@@ -430,11 +428,11 @@ public class PlayRestaurantsATests
                 if (d.idFood > 0 && wanted.Contains(d.idFood)) { k.Serve(d, d.idFood); return; }
             IEnumerable<int> all = Enumerable.Range(0, plates.Length);
             foreach (DragButton7 o in ovens)
-                if (o.MeatCompletel && all.Any(i => Plate(i) == 0)) { Play2.Tap(o); return; }
-            if (all.Any(i => Plate(i) == 1) && wanted.Contains(1)) { Play2.Tap(meat); return; }
+                if (o.MeatCompletel && all.Any(i => Plate(i) == 0)) { GameplayScene.Tap(o); return; }
+            if (all.Any(i => Plate(i) == 1) && wanted.Contains(1)) { GameplayScene.Tap(meat); return; }
             int onTheWay = all.Count(i => Plate(i) != 0) + Enumerable.Range(0, ovens.Length).Count(i => Oven(i) == 1);
             if (wanted.Count(id => id == 1) > onTheWay && Enumerable.Range(0, ovens.Length).Any(i => Oven(i) == 0))
-                Play2.Tap(bun);
+                GameplayScene.Tap(bun);
         }
     }
 
@@ -452,7 +450,7 @@ public class PlayRestaurantsATests
             k = kitchen;
             GameManage m = k.Manage;
             Transform t = k.Kitchen;
-            FoodManager8 food = Play2.Add<FoodManager8>("FoodManager8", t);
+            FoodManager8 food = GameplayScene.Add<FoodManager8>("FoodManager8", t);
             int pansN = GameSetting.Round_Pan_Num, dishesN = GameSetting.Dish_Bugger_Num;
 
             pans = new DragButton8[pansN];
@@ -466,8 +464,8 @@ public class PlayRestaurantsATests
                 pans[i] = pan.AddComponent<DragButton8>();
                 pans[i].FoodID = DragButton8.Function.PanCake;
                 pans[i].PanCakeID = i;
-                food.cakeCookSpine[i] = Play2.Add<SkeletonGraphic>("CakeCook", pan.transform, false);
-                m.Clock_Round[i] = Play2.Clock<TimeCooking8>("Clock", pan.transform).gameObject;
+                food.cakeCookSpine[i] = GameplayScene.Add<SkeletonGraphic>("CakeCook", pan.transform, false);
+                m.Clock_Round[i] = GameplayScene.Clock<TimeCooking8>("Clock", pan.transform).gameObject;
                 m.Round_Pan[i] = pan;
             }
             dishes = new DragOrderFood8[dishesN];
@@ -481,18 +479,18 @@ public class PlayRestaurantsATests
                 dishes[i] = dish.AddComponent<DragOrderFood8>();
                 dishes[i]._listFoodOrder = DragOrderFood8.ListFood.CakeOrder;
                 dishes[i].DishCakeID = i;
-                food.cakeSpine[i] = Play2.Add<SkeletonGraphic>("CakeSpine", dish.transform, false);
+                food.cakeSpine[i] = GameplayScene.Add<SkeletonGraphic>("CakeSpine", dish.transform, false);
                 m.ListDish_Bugger[i] = dish;
             }
             food.canolliSpine = new SkeletonGraphic[0];
-            food.canolliCookSpine = Play2.Add<SkeletonGraphic>("CanolliCook", t, false);
+            food.canolliCookSpine = GameplayScene.Add<SkeletonGraphic>("CanolliCook", t, false);
 
             GameObject glass = Host.Obj("CreamGlass", t, false);
             cream = glass.AddComponent<DragOrderFood8>();
             cream._listFoodOrder = DragOrderFood8.ListFood.Cream;
-            cream.CreamSpine = Play2.Add<SkeletonGraphic>("CreamSpine", glass.transform);
+            cream.CreamSpine = GameplayScene.Add<SkeletonGraphic>("CreamSpine", glass.transform);
             Host.Obj("Glass", glass.transform);
-            TimeCooking8 clock = Play2.Clock<TimeCooking8>("Clock", glass.transform);
+            TimeCooking8 clock = GameplayScene.Clock<TimeCooking8>("Clock", glass.transform);
             clock._foodOption = TimeCooking8.FoodOption.Coke;
             m.Soda = glass;
             m.ClockCoke = clock.gameObject;
@@ -505,15 +503,15 @@ public class PlayRestaurantsATests
                 Station(f);
 
             // Combos 1-16: slots each bubble holds; a cake slot shows a CakeImage.
-            food.List_Food_Order = Play2.Bubbles(new[] { 1, 1, 2, 2, 2, 1, 2, 2, 2, 3, 3, 3, 3, 3, 3, 3 }, typeof(CakeImage));
-            food.List_Food = Play2.Flyers<MoveOrder8>(3);
+            food.List_Food_Order = GameplayScene.Bubbles(new[] { 1, 1, 2, 2, 2, 1, 2, 2, 2, 3, 3, 3, 3, 3, 3, 3 }, typeof(CakeImage));
+            food.List_Food = GameplayScene.Flyers<MoveOrder8>(3);
             food.List_Food[0].AddComponent<Image>();
             Host.Wire(food.List_Food[0].AddComponent<CakeImage>());
         }
 
         DragButton8 Station(DragButton8.Function f)
         {
-            DragButton8 b = Play2.Add<DragButton8>(f.ToString(), k.Kitchen);
+            DragButton8 b = GameplayScene.Add<DragButton8>(f.ToString(), k.Kitchen);
             b.gameObject.AddComponent<Image>();
             b.FoodID = f;
             return b;
@@ -532,40 +530,27 @@ public class PlayRestaurantsATests
                 if (d.idFood != 0 && wanted.Contains(d.idFood)) { k.Serve(d, d.idFood); return; }
             int n = dishes.Length;
             foreach (DragButton8 p in pans)
-                if (p.MeatCompletel && Enumerable.Range(0, n).Any(i => Dish(i) == 0)) { Play2.Tap(p); return; }
-            if (Enumerable.Range(0, n).Any(i => Dish(i) == 1) && wanted.Contains(11)) { Play2.Tap(chocolateIcing); return; }
+                if (p.MeatCompletel && Enumerable.Range(0, n).Any(i => Dish(i) == 0)) { GameplayScene.Tap(p); return; }
+            if (Enumerable.Range(0, n).Any(i => Dish(i) == 1) && wanted.Contains(11)) { GameplayScene.Tap(chocolateIcing); return; }
             int onTheWay = Enumerable.Range(0, n).Count(i => Dish(i) != 0)
                 + pans.Count(p => k.Manage.SetState_Round_Pan["Meat" + p.PanCakeID] == 1);
             if (wanted.Count(id => id == 11) > onTheWay && pans.Any(p => k.Manage.SetState_Round_Pan["Meat" + p.PanCakeID] == 0))
-                Play2.Tap(vanilla);
+                GameplayScene.Tap(vanilla);
         }
     }
 }
 
 /// <summary>
-/// The scene parts every restaurant shares, as a gameplay scene holds them: the level controller on
-/// a canvas tagged GameController, its four counters with tip coins, the customer pool, the top bar,
-/// the popups, the art holders, sound and camera. Each kitchen adds its own stations.
+/// A gameplay scene of these restaurants (<see cref="GameplayScene"/>) and the dishes served in it.
 /// </summary>
-internal sealed class Play2Kitchen
+internal sealed class Play2Kitchen : GameplayKitchen
 {
-    public GameObject Canvas;
-    public Transform Kitchen;
-    public GameManage Manage;
-    public PlayerController[] Customers;
-    public GameWin Win;
-    public NeedBuyCus CusBuy, TimeBuy;
     public List<int> Served = new List<int>();
-
-    /// <summary>Food ids wanted by the customers at the counter with their order showing.</summary>
-    public List<int> Wanted() =>
-        Customers.Where(c => c.gameObject.activeInHierarchy && c.isOrder && !c.hideOrderBanner && c.CompareTag("Player"))
-            .SelectMany(c => c.idFood).Where(id => id != 0).ToList();
 
     public void Serve(Component dish, int id)
     {
         Served.Add(id);
-        Play2.Tap(dish);
+        Tap(dish);
     }
 
     public void Open() => Canvas.SetActive(true);
@@ -593,22 +578,11 @@ internal sealed class Play2Kitchen
 
 internal static class Play2
 {
-    static GameObject s_prefabs;
-
     /// <summary>An empty engine and a player past the tutorials, with the statics the map leaves set.</summary>
     public static void Fresh()
     {
-        Host.Fresh();
-        foreach (string done in new[] { "TutorialBurn", "TutorialCustomer", "TutorialTrash", "TutorialCombo", "TutorialCustomerAngry",
-            "TutorialNoel", "TutorialTimeBar", "TutorialUseCake", "TutorialLost", "TutorialUpgrade", "TutorialDay1" })
-            PlayerPrefs.SetInt(done, 1);
-        TimerHeart.heartInfinite = HEART_INFINITE.NONE;
-        GameSetting.isDecorate = false;
-        GameSetting.isEndlessLv = false;
-        GameSetting._gameState = GameSetting.GameState.isPlaying;
-        GameConstan.notFire = GameConstan.doubleCoin = GameConstan.fastCooking = false;
-        BoostStopTime.isUsed = false;
-        s_prefabs = Host.Obj("Prefabs", null, false);
+        GameplayScene.Fresh("TutorialBurn", "TutorialCustomer", "TutorialTrash", "TutorialCombo", "TutorialCustomerAngry",
+            "TutorialNoel", "TutorialTimeBar", "TutorialUseCake", "TutorialLost", "TutorialUpgrade", "TutorialDay1");
         IndexFood.isCall = IndexFood2.isCall = IndexFood3.isCall = IndexFood7.isCall = IndexFood8.isCall = false;
         IndexFood2.listOrderFood.Clear();
         IndexFood3.listOrderFood.Clear();
@@ -616,216 +590,13 @@ internal static class Play2
         IndexFood8.listOrderFood.Clear();
     }
 
-    /// <summary>The level's rows read as the map reads them, and the kitchen set up as the level screen does.</summary>
+    /// <summary>The level saved as the one played, read as the map reads it, in its first class.</summary>
     public static void Level(int level)
     {
         PlayerPrefs.SetInt("Levels", level);
-        GameSetting.Num_Levels = level;
-        GameSetting.Num_Class = 1;
-        LoadData.instance = Host.Make<LoadData>();
-        LoadData.instance.LoadInfoGameplay(level);
-        LevelScreen.SetData();
+        GameplayScene.Level(level, 1);
     }
 
-    /// <summary>An active template under the inactive prefab holder.</summary>
-    public static GameObject Prefab(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(s_prefabs.transform);
-        return go;
-    }
-
-    public static T Add<T>(string name, Transform parent, bool active = true) where T : Component
-    {
-        GameObject go = Host.Obj(name, parent, active);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
-    public static void Tap(Component c) => ((IPointerDownHandler)c).OnPointerDown(new PointerEventData(null));
-
-    /// <summary>A cooking clock (TimeCooking*) with its dial images and sound, inactive until started.</summary>
-    public static T Clock<T>(string name, Transform parent) where T : Component
-    {
-        T clock = Add<T>(name, parent, false);
-        Host.Wire(clock);
-        return clock;
-    }
-
-    /// <summary>Order bubble templates: a MenuOrder whose food images sit in their own slots.</summary>
-    public static GameObject[] Bubbles(int[] slots, Type icon = null)
-    {
-        GameObject[] list = new GameObject[slots.Length];
-        for (int i = 0; i < slots.Length; i++)
-        {
-            GameObject go = Prefab("Order" + (i + 1));
-            MenuOrder menu = go.AddComponent<MenuOrder>();
-            menu.listFood = new Image[slots[i]];
-            for (int s = 0; s < slots[i]; s++)
-            {
-                menu.listFood[s] = Add<Image>("Food", Host.Obj("Slot" + s, go.transform).transform);
-                if (icon != null) Host.Wire((Component)menu.listFood[s].gameObject.AddComponent(icon));
-            }
-            list[i] = go;
-        }
-        return list;
-    }
-
-    /// <summary>Served-dish templates carrying the mover that flies them to the customer.</summary>
-    public static GameObject[] Flyers<TMove>(int count) where TMove : Component
-    {
-        GameObject[] list = new GameObject[count];
-        for (int i = 0; i < count; i++)
-        {
-            list[i] = Prefab("Served" + (i + 1));
-            list[i].AddComponent<TMove>();
-        }
-        return list;
-    }
-
-    /// <summary>
-    /// The shared part of a gameplay scene, left inactive: the kitchen adds its stations under
-    /// <see cref="Play2Kitchen.Kitchen"/> and the GameManage arrays it uses, then opens it.
-    /// </summary>
-    public static Play2Kitchen Scene(int customers = 8)
-    {
-        Play2Kitchen k = new Play2Kitchen();
-        if (SoundManager.instance == null) Host.Wire(Host.Make<SoundManager>()).gameObject.SetActive(true);
-        Host.Wire(Host.Make<BackgroudMusic>()).gameObject.SetActive(true);
-        GameObject cam = Host.Obj("Main Camera");
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-
-        GameObject canvas = k.Canvas = Host.Obj("Canvas", null, false);
-        canvas.tag = "GameController";
-        GameManage m = k.Manage = canvas.AddComponent<GameManage>();
-        Art(canvas.transform);
-        m.canvasParent = canvas;
-        m.backgroundMusic = Host.Obj("BackgroundMusic", canvas.transform);
-        m.RecycleBin = Add<SkeletonAnimation>("RecycleBin", canvas.transform).gameObject;
-        m.ClockMachine = Host.Obj("ClockMachine", canvas.transform, false);
-        m.Coke1 = Host.Obj("Coke1", canvas.transform, false);
-        m.Coke2 = Host.Obj("Coke2", canvas.transform, false);
-        m.Coke3 = Host.Obj("Coke3", canvas.transform, false);
-        m.ClockCokeUp1 = m.ClockCokeUp2 = new GameObject[0];
-        m.Square_Pan = m.Clock_Square = m.ListDish_Hotdog = m.Fried = new GameObject[0];
-        m.Sausage = m.Hotdog = new Image[0];
-        m.playerVip = Prefab("CharacterVip");
-        m.closed = Add<AudioSource>("Closed", canvas.transform, false).gameObject;
-        k.Kitchen = Host.Obj("Kitchen", canvas.transform).transform;
-        Counters(k, customers);
-
-        TopBar top = Host.Make<TopBar>("TopBar");
-        top.transform.SetParent(canvas.transform);
-        top.shopManager = Host.Make<ShopManager>();
-        Host.Wire(top).gameObject.SetActive(true);
-        m.topBar = top;
-
-        GameWin win = k.Win = Host.Make<GameWin>("GameWin");
-        Host.Set(win, "uiQuestWeekend", Host.Make<UIQuestWeekend>());
-        Host.Wire(win);
-        win.Level.gameObject.AddComponent<AutoTranslate>();
-        GameLost lost = Host.Make<GameLost>("GameLose");
-        Host.Wire(lost);
-        lost.btnSkip.AddComponent<Button>();
-        lost.skip5Gem.AddComponent<Canvas>();
-        k.CusBuy = Host.Wire(Host.Make<NeedBuyCus>("CusBuy"));
-        k.TimeBuy = Host.Wire(Host.Make<NeedBuyCus>("CusBuyTime"));
-        k.TimeBuy.isBuyTime = true;
-        BoostFixError fix = Host.Wire(Host.Make<BoostFixError>("PopupBuyError"));
-        PauseGameControll pause = Host.Wire(Host.Make<PauseGameControll>("PopupPause"));
-        foreach (Component popup in new Component[] { win, lost, k.CusBuy, k.TimeBuy, fix, pause })
-            popup.transform.SetParent(canvas.transform);
-        m._gameWin = win.gameObject;
-        m._gameLose = lost.gameObject;
-        m._CusBuy = k.CusBuy.gameObject;
-        m._CusBuyTime = k.TimeBuy.gameObject;
-        m.popupBuyError = fix.gameObject;
-        m.popupPause = pause.gameObject;
-        canvas.transform.localScale = Vector3.one * 0.01f;
-        return k;
-    }
-
-    static void Art(Transform canvas)
-    {
-        UIGamePlay art = Host.Make<UIGamePlay>();
-        art.coin_bonus = Prefab("CoinBonus");
-        art.coin_bonus.AddComponent<BonusController>().textCoin = Add<Text>("Text", art.coin_bonus.transform);
-        art.gem_bonus_decorate = Prefab("GemBonus");
-        Add<StarEffect>("Star", art.gem_bonus_decorate.transform);
-        art.food_cupcake = Prefab("FoodCupcake");
-        Host.Wire(art).gameObject.SetActive(true);
-
-        UIGamePlayHandle handle = Host.Make<UIGamePlayHandle>();
-        handle.canvasParent = canvas.gameObject;
-        handle.canvasIAPScreen = Host.Obj("CanvasIAP");
-        handle.prefabIAPScreen = Prefab("IAPScreen");
-        handle.prefabLoading = Prefab("Loading");
-        handle.prefabNoInternet = Prefab("NoInternet");
-        handle.PopupConfirmIAP = Prefab("PopupConfirmIAP");
-        GameObject combo = Prefab("Combo");
-        ComboController cc = combo.AddComponent<ComboController>();
-        cc.textCoin = Add<Text>("TextCoin", combo.transform);
-        cc.textCombo = Add<Text>("TextCombo", combo.transform);
-        Host.Wire(cc);
-        handle.Combo = combo;
-        handle.gameObject.SetActive(true);
-    }
-
-    /// <summary>Four counters with their tip coins, two spawn points, and the pool of customers under "Customer".</summary>
-    static void Counters(Play2Kitchen k, int customers)
-    {
-        GameManage m = k.Manage;
-        GameObject floor = Host.Obj("Customer", k.Canvas.transform);
-        m.Background = floor;
-        GameObject coinIcon = Host.Obj("TopBarCoin", k.Canvas.transform);
-        m.ListOrders = new GameObject[4];
-        m.coins = new GameObject[4];
-        for (int i = 0; i < 4; i++)
-        {
-            ListOrder order = Add<ListOrder>("ListOrder" + i, floor.transform);
-            order.transform.localPosition = new Vector3(-450 + 300 * i, 0, 0);
-            CoinsEffect tip = Add<CoinsEffect>("Coins", order.transform, false);
-            tip.id = i;
-            tip.Topbar = coinIcon;
-            tip.StarEffect = Prefab("StarEffect");
-            Add<StarEffect>("Star", tip.StarEffect.transform);
-            tip.spineCoin = Add<SkeletonGraphic>("SpineCoin", tip.transform);
-            Add<AudioSource>("Audio", tip.transform);
-            order.Coins = tip.gameObject;
-            m.ListOrders[i] = order.gameObject;
-            m.coins[i] = tip.gameObject;
-        }
-        m.Spawnpoints = new[] { Host.Obj("Spawn0", floor.transform).transform, Host.Obj("Spawn1", floor.transform).transform };
-        m.Spawnpoints[0].localPosition = new Vector3(1000, 0, 0);
-        m.Spawnpoints[1].localPosition = new Vector3(-1000, 0, 0);
-
-        GameObject express = Prefab("Express");
-        m.Player = new GameObject[customers];
-        k.Customers = new PlayerController[customers];
-        for (int i = 0; i < customers; i++)
-        {
-            GameObject go = Host.Obj("Character" + (i + 1), floor.transform, false);
-            PlayerController pc = go.AddComponent<PlayerController>();
-            pc.idFood = new int[3];
-            GameObject banner = Host.Obj("Order", go.transform, false);
-            banner.AddComponent<Image>();
-            CountTimeOrder bar = banner.AddComponent<CountTimeOrder>();
-            bar._playerControl = pc;
-            bar.img = Add<Image>("Bar", banner.transform);
-            bar.heart = Host.Obj("Heart", banner.transform, false);
-            bar.iconCupcake = Host.Obj("Cupcake", banner.transform, false);
-            pc._OrderBanner = banner;
-            pc.BonusGemDecorate = Host.Obj("GemDecorate", go.transform, false);
-            pc.spineHappyhour = Host.Obj("HappyHour", go.transform, false);
-            pc.animationSpine = Add<SkeletonAnimation>("Spine", go.transform);
-            pc.animationSpine.gameObject.AddComponent<MeshRenderer>();
-            Host.Set(pc, "characterSound", go.AddComponent<AudioSource>());
-            Host.Set(pc, "prefabExPress", express);
-            GameObject menu = Host.Obj("MenuOrder", go.transform);
-            for (int s = 0; s < 4; s++) Host.Obj("Slot" + s, menu.transform);
-            pc.MenuOrder = menu.transform;
-            m.Player[i] = go;
-            k.Customers[i] = pc;
-        }
-    }
+    /// <summary>The shared scene, left inactive: the kitchen adds its stations, then opens it.</summary>
+    public static Play2Kitchen Scene(int customers = 8) => GameplayScene.Build<Play2Kitchen>(customers);
 }

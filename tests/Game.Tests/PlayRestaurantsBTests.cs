@@ -21,24 +21,17 @@ internal static class Play3Scene
     /// </summary>
     public static void PickLevel(int level)
     {
-        foreach (string key in new[] { "TutorialSeaweed", "TutorialOnion", "TutorialPepperoni", "TutorialTrash", "TutorialCustomer",
-                     "TutorialDay1Res4", "TutorialDay1Res6", "TutorialDay1Res8", "TutorialDay1Res9", "TutorialBurn", "TutorialCustomerAngry",
-                     "TutorialPizzaDay1", "CreamDay1", "CreamSprinkes" })
-            PlayerPrefs.SetInt(key, 1);
+        GameplayScene.TutorialsDone("TutorialSeaweed", "TutorialOnion", "TutorialPepperoni", "TutorialTrash", "TutorialCustomer",
+            "TutorialDay1Res4", "TutorialDay1Res6", "TutorialDay1Res8", "TutorialDay1Res9", "TutorialBurn", "TutorialCustomerAngry",
+            "TutorialPizzaDay1", "CreamDay1", "CreamSprinkes");
         TutorialRes6.isTutorial = false;
         TutorialRes9.isTutorial = false;
         PlayerPrefs.SetInt("Levels", level);
         GameSetting.Num_Levels = level;
         GameSetting.Num_Class = 1;
-        GameSetting.isEndlessLv = false;
-        GameSetting.isDecorate = false;
-        GameConstan.doubleCoin = false;
-        GameConstan.notFire = false;
-        GameConstan.fastCooking = false;
-        BoostStopTime.isUsed = false;
+        GameplayScene.PlainLevel();
         Host.Make<LoadData>().LoadInfoGameplay(level);
         LevelScreen.SetData();
-        GameSetting._gameState = GameSetting.GameState.isPlaying;
     }
 
     public static TopBar Top;
@@ -54,11 +47,7 @@ internal static class Play3Scene
         UIGamePlayHandle handle = Host.Make<UIGamePlayHandle>();
         handle.Combo = Host.Obj("Combo", null, false);
         typeof(UIGamePlayHandle).GetProperty("Instance").SetValue(null, handle);
-        TopBar top = Host.Make<TopBar>();
-        top.shopManager = Host.Make<ShopManager>();
-        Host.Wire(top);
-        top.gameObject.SetActive(true);
-        Top = top;
+        Top = GameplayScene.Bar(null);
         Camera cam = Host.Part<Camera>("Main Camera");
         cam.gameObject.tag = "MainCamera";
     }
@@ -125,24 +114,9 @@ internal static class Play3Scene
         return pc;
     }
 
-    /// <summary>Order bubble templates: a MenuOrder with three food icons, each in its own slot.</summary>
-    public static GameObject[] Bubbles(int count, Type icon = null)
-    {
-        GameObject[] list = new GameObject[count];
-        for (int i = 0; i < count; i++)
-        {
-            GameObject go = Host.Obj("Order" + (i + 1), null, false);
-            MenuOrder menu = go.AddComponent<MenuOrder>();
-            menu.listFood = new Image[3];
-            for (int k = 0; k < 3; k++)
-            {
-                menu.listFood[k] = Host.Part<Image>("Food", Host.Obj("Slot" + k, go.transform).transform);
-                if (icon != null) Host.Wire((Component)menu.listFood[k].gameObject.AddComponent(icon));
-            }
-            list[i] = go;
-        }
-        return list;
-    }
+    /// <summary>Order bubble templates, inactive: a MenuOrder with three food icons, each in its own slot.</summary>
+    public static GameObject[] Bubbles(int count, Type icon = null) =>
+        GameplayScene.Bubbles(Enumerable.Repeat(3, count).ToArray(), icon, name => Host.Obj(name, null, false));
 
     /// <summary>Flying-dish templates carrying the mover the serving class looks for.</summary>
     public static GameObject[] Flyers<TMove>(int count, Type extra = null) where TMove : Component
@@ -169,14 +143,6 @@ internal static class Play3Scene
         return go.AddComponent<T>();
     }
 
-    public static T Clock<T>(string name, Transform parent) where T : Component
-    {
-        GameObject go = Host.Obj(name, parent, false);
-        T clock = go.AddComponent<T>();
-        Host.Wire(clock);
-        return clock;
-    }
-
     /// <summary>Fills the controller's remaining scene references; the customer list starts empty.</summary>
     public static void Finish(GameManage gm)
     {
@@ -193,8 +159,6 @@ internal static class Play3Scene
         foreach (var f in lists) ((System.Collections.Generic.List<PlayerController>)f.GetValue(c)).Clear();
         return c;
     }
-
-    public static void Tap(Component c) => ((IPointerDownHandler)c).OnPointerDown(new PointerEventData(null));
 
     /// <summary>A tap on an object: every pointer-down handler on it gets the event, as the event system sends it.</summary>
     public static void Press(GameObject go)
@@ -272,7 +236,7 @@ public class PlayRestaurantsBTests
         Play3Scene.Wire(riceAnim.AddComponent<CookRice>());
         pan.animationSkeleton = new[] { riceAnim, riceAnim, riceAnim };
         pan.spriteAtlasSushi = Play3Scene.Atlases(3);
-        TimeCooking4 riceClock = Play3Scene.Clock<TimeCooking4>("ClockRice", pan.transform);
+        TimeCooking4 riceClock = GameplayScene.Clock<TimeCooking4>("ClockRice", pan.transform);
         riceClock._foodOption = TimeCooking4.FoodOption.Rice;
         gm.Round_Pan = new[] { pan.gameObject };
         gm.Clock_Round = new[] { riceClock.gameObject };
@@ -311,7 +275,7 @@ public class PlayRestaurantsBTests
         DragOderFood4 cup = Play3Scene.Station<DragOderFood4>("TeaCup", k);
         cup._listFoodOrder = DragOderFood4.ListFood.Tea;
         Host.Obj("Glass", cup.transform).AddComponent<Image>();
-        TimeCooking4 teaClock = Play3Scene.Clock<TimeCooking4>("Clock", cup.transform);
+        TimeCooking4 teaClock = GameplayScene.Clock<TimeCooking4>("Clock", cup.transform);
         teaClock._foodOption = TimeCooking4.FoodOption.Coke;
         cup.skeletonTea = Host.Obj("TeaAnim", cup.transform, false);
         gm.ClockCoke = teaClock.gameObject;
@@ -325,18 +289,18 @@ public class PlayRestaurantsBTests
 
         int served = Play3Scene.Play(c =>
         {
-            if (cup.idFood == 35 && c.idFood.Contains(35)) { Play3Scene.Tap(cup); return true; }
+            if (cup.idFood == 35 && c.idFood.Contains(35)) { GameplayScene.Tap(cup); return true; }
             DragOderFood4 ready = gm.ListDish_Bugger.Select(p => p.GetComponent<DragOderFood4>()).FirstOrDefault(p => p.idFood == 1);
-            if (ready != null && c.idFood.Contains(1)) { Play3Scene.Tap(ready); return true; }
+            if (ready != null && c.idFood.Contains(1)) { GameplayScene.Tap(ready); return true; }
             return false;
         }, c =>
         {
             if (!c.idFood.Contains(1)) return;
-            if (gm.SetState_ListDish_Bugger["Bugger0"] == 0) Play3Scene.Tap(dishes);
-            else if (mat.state == 0 && !rice.gameObject.activeSelf && gm.SetState_Round_Pan["Meat0"] == 0) Play3Scene.Tap(pan);
-            else if (mat.state == 0 && rice.gameObject.activeSelf) Play3Scene.Tap(rice);
-            else if (mat.state == 2) Play3Scene.Tap(tuna);
-            else if (mat.state == 4 && !mat.isRunAnimation) Play3Scene.Tap(mat);
+            if (gm.SetState_ListDish_Bugger["Bugger0"] == 0) GameplayScene.Tap(dishes);
+            else if (mat.state == 0 && !rice.gameObject.activeSelf && gm.SetState_Round_Pan["Meat0"] == 0) GameplayScene.Tap(pan);
+            else if (mat.state == 0 && rice.gameObject.activeSelf) GameplayScene.Tap(rice);
+            else if (mat.state == 2) GameplayScene.Tap(tuna);
+            else if (mat.state == 4 && !mat.isRunAnimation) GameplayScene.Tap(mat);
         });
 
         Play3Scene.AssertWon(131, served);
@@ -363,7 +327,7 @@ public class PlayRestaurantsBTests
         DragButton5 pan = Play3Scene.Station<DragButton5>("PanFish", k);
         pan.FoodID = DragButton5.Function.PanFish;
         Host.Obj("Grill", pan.transform, false);
-        TimeCooking5 panClock = Play3Scene.Clock<TimeCooking5>("Clock", pan.transform);
+        TimeCooking5 panClock = GameplayScene.Clock<TimeCooking5>("Clock", pan.transform);
         panClock._foodOption = TimeCooking5.FoodOption.Fish;
         gm.Round_Pan = new[] { pan.gameObject };
         gm.Clock_Round = new[] { panClock.gameObject };
@@ -372,7 +336,7 @@ public class PlayRestaurantsBTests
         gm.ListDish_Bugger = new[] { dish.gameObject };
         DragOrderFood5 glass = Play3Scene.Station<DragOrderFood5>("Glass", k);
         glass._listFoodOrder = DragOrderFood5.ListFood.Coke;
-        TimeCooking5 glassClock = Play3Scene.Clock<TimeCooking5>("Clock", glass.transform);
+        TimeCooking5 glassClock = GameplayScene.Clock<TimeCooking5>("Clock", glass.transform);
         glassClock._foodOption = TimeCooking5.FoodOption.Coke;
         gm.ClockCoke = glassClock.gameObject;
         glass.gameObject.SetActive(true);
@@ -385,12 +349,12 @@ public class PlayRestaurantsBTests
         int served = Play3Scene.Play(c =>
         {
             foreach (DragOrderFood5 spot in new[] { glass, dish })
-                if (spot.idFood != 0 && c.idFood.Contains(spot.idFood)) { Play3Scene.Tap(spot); return true; }
+                if (spot.idFood != 0 && c.idFood.Contains(spot.idFood)) { GameplayScene.Tap(spot); return true; }
             return false;
         }, c =>
         {
-            if (pan.MeatCompletel && gm.SetState_ListDish_Bugger["Bugger0"] == 0) Play3Scene.Tap(pan);
-            else if (c.idFood.Contains(1) && gm.SetState_Round_Pan["Meat0"] == 0 && dish.idFood == 0) Play3Scene.Tap(fish);
+            if (pan.MeatCompletel && gm.SetState_ListDish_Bugger["Bugger0"] == 0) GameplayScene.Tap(pan);
+            else if (c.idFood.Contains(1) && gm.SetState_Round_Pan["Meat0"] == 0 && dish.idFood == 0) GameplayScene.Tap(fish);
         });
 
         Play3Scene.AssertWon(191, served);
@@ -425,8 +389,8 @@ public class PlayRestaurantsBTests
         EngineHost.RunSeconds(1f);
 
         pan.SucsageComplete = true;
-        Play3Scene.Tap(pan);
-        Play3Scene.Tap(sauce);
+        GameplayScene.Tap(pan);
+        GameplayScene.Tap(sauce);
 
         Assert.Equal(9, GameSetting.PriceSalads);
         Assert.Equal(5, GameSetting.PriceLettuce2);
@@ -471,7 +435,7 @@ public class PlayRestaurantsBTests
         gm.Sausage = new[] { baking.AddComponent<Image>() };
         PizzaCook pizza = Host.Wire(baking.AddComponent<PizzaCook>());
         pizza.ResetOvenPizza();
-        TimeCooking6 ovenClock = Play3Scene.Clock<TimeCooking6>("Clock", oven.transform);
+        TimeCooking6 ovenClock = GameplayScene.Clock<TimeCooking6>("Clock", oven.transform);
         ovenClock._foodOption = TimeCooking6.FoodOption.Oven;
         gm.Square_Pan = new[] { oven.gameObject };
         gm.Clock_Square = new[] { ovenClock.gameObject };
@@ -486,7 +450,7 @@ public class PlayRestaurantsBTests
         DragOrderFood6 glass = Play3Scene.Station<DragOrderFood6>("SodaGlass", k);
         glass._listFoodOrder = DragOrderFood6.ListFood.Coke;
         Host.Obj("Glass", glass.transform).AddComponent<Image>();
-        TimeCooking6 sodaClock = Play3Scene.Clock<TimeCooking6>("Clock", glass.transform);
+        TimeCooking6 sodaClock = GameplayScene.Clock<TimeCooking6>("Clock", glass.transform);
         sodaClock._foodOption = TimeCooking6.FoodOption.Coke;
         gm.ClockCoke = sodaClock.gameObject;
         glass.gameObject.SetActive(true);
@@ -506,9 +470,9 @@ public class PlayRestaurantsBTests
         }, c =>
         {
             if (oven.burn) Play3Scene.Press(oven.gameObject);
-            else if (gm.SetState_ListDish_Bugger["Bugger0"] == 1) Play3Scene.Tap(sauce);
+            else if (gm.SetState_ListDish_Bugger["Bugger0"] == 1) GameplayScene.Tap(sauce);
             else if (gm.SetState_ListDish_Bugger["Bugger0"] == 2) Play3Scene.Press(table.gameObject);
-            else if (Play3Scene.Wanted(1) && gm.SetState_Square_Pan["Sausage0"] == 0) Play3Scene.Tap(dough);
+            else if (Play3Scene.Wanted(1) && gm.SetState_Square_Pan["Sausage0"] == 0) GameplayScene.Tap(dough);
         });
 
         Play3Scene.AssertWon(161, served);
@@ -537,7 +501,7 @@ public class PlayRestaurantsBTests
         DragButton9 pan = Play3Scene.Station<DragButton9>("PanWaffle", k);
         pan.FoodID = DragButton9.Function.PanWaffle;
         food.Pan_Waffle = new[] { Host.Part<SkeletonGraphic>("PanSpine", pan.transform) };
-        TimeCooking9 panClock = Play3Scene.Clock<TimeCooking9>("Clock", pan.transform);
+        TimeCooking9 panClock = GameplayScene.Clock<TimeCooking9>("Clock", pan.transform);
         panClock._foodOption = TimeCooking9.FoodOption.Waffle;
         gm.Round_Pan = new[] { pan.gameObject };
         gm.Clock_Round = new[] { panClock.gameObject };
@@ -557,7 +521,7 @@ public class PlayRestaurantsBTests
         glass._listFoodOrder = DragOrderFood9.ListFood.BeerOrder;
         Host.Obj("Glass", glass.transform).AddComponent<Image>();
         glass.BeerSpine = Host.Part<SkeletonGraphic>("BeerSpine", glass.transform);
-        TimeCooking9 floatClock = Play3Scene.Clock<TimeCooking9>("Clock", glass.transform);
+        TimeCooking9 floatClock = GameplayScene.Clock<TimeCooking9>("Clock", glass.transform);
         floatClock._foodOption = TimeCooking9.FoodOption.Coke;
         gm.ClockCoke = floatClock.gameObject;
         glass.gameObject.SetActive(true);
@@ -579,9 +543,9 @@ public class PlayRestaurantsBTests
             return false;
         }, c =>
         {
-            if ((pan.MeatCompletel && gm.SetState_ListDish_Bugger["Bugger0"] == 0) || pan.burn) Play3Scene.Tap(pan);
-            else if (gm.SetState_ListDish_Bugger["Bugger0"] == 1) Play3Scene.Tap(cream);
-            else if (Play3Scene.Wanted(1) && gm.SetState_Round_Pan["Meat0"] == 0 && gm.SetState_ListDish_Bugger["Bugger0"] == 0) Play3Scene.Tap(waffle);
+            if ((pan.MeatCompletel && gm.SetState_ListDish_Bugger["Bugger0"] == 0) || pan.burn) GameplayScene.Tap(pan);
+            else if (gm.SetState_ListDish_Bugger["Bugger0"] == 1) GameplayScene.Tap(cream);
+            else if (Play3Scene.Wanted(1) && gm.SetState_Round_Pan["Meat0"] == 0 && gm.SetState_ListDish_Bugger["Bugger0"] == 0) GameplayScene.Tap(waffle);
         });
 
         Play3Scene.AssertWon(221, served);
