@@ -26,7 +26,6 @@ public class TimeCooking : MonoBehaviour
     public AudioSource audio;
     public AudioClip sound_done;
     public AudioClip sound_cooking;
-    public int IDFood;
     public enum FoodOption
     {
         Meat, Coke, Machine,

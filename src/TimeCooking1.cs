@@ -25,7 +25,6 @@ public class TimeCooking1 : MonoBehaviour
     public AudioSource audio;
     public AudioClip sound_done;
     public AudioClip sound_cooking;
-    public int IDFood;
     public enum FoodOption
     {
         Burrito, Taco, Coke, Machine,

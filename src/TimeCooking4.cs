@@ -21,12 +21,10 @@ public class TimeCooking4 : MonoBehaviour
     public Image imgClock;
     public Image imgClockEmpty;
     public Image imgClockFull;
-    public Image img;
     [SerializeField] private GameObject fastCook;
     public AudioSource audio;
     public AudioClip sound_done;
     public AudioClip sound_cooking;
-    public int IDFood;
     public enum FoodOption
     {
         Rice, Machine, Coke,

@@ -26,7 +26,6 @@ public class TimeCooking5 : MonoBehaviour
     public AudioSource audio;
     public AudioClip sound_done;
     public AudioClip sound_cooking;
-    public int IDFood;
     public enum FoodOption
     {
         Fish, Shrimp, Coke, Machine,

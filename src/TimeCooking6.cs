@@ -26,7 +26,6 @@ public class TimeCooking6 : MonoBehaviour
     public AudioSource audio;
     public AudioClip sound_done;
     public AudioClip sound_cooking;
-    public int IDFood;
     public enum FoodOption
     {
         Oven, Coke, Machine,

@@ -25,7 +25,6 @@ public class TimeCooking8 : MonoBehaviour
     public AudioSource audio;
     public AudioClip sound_done;
     public AudioClip sound_cooking;
-    public int IDFood;
     public enum FoodOption
     {
         Vanilla, Canolli, Coke,
@@ -39,7 +38,6 @@ public class TimeCooking8 : MonoBehaviour
     private bool completeScale = true;
     private GameObject ClockParent;
     protected DragButton8 _clickButton;
-    protected GameManage _manage;
 
     /// <summary>
     /// The station this clock belongs to (found on the parents), which carries the ready and
@@ -54,18 +52,6 @@ public class TimeCooking8 : MonoBehaviour
                 _clickButton = GetComponentInParent<DragButton8>();
             }
             return _clickButton;
-        }
-    }
-
-    protected GameManage Manage
-    {
-        get
-        {
-            if (_manage == null)
-            {
-                _manage = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManage>();
-            }
-            return _manage;
         }
     }
 

@@ -11,7 +11,6 @@ public class TutorialRes9 : MonoBehaviour
     public const string KeyDay1 = "CreamDay1";
     public static TutorialRes9 instance;
     public GameObject[] Tutorial;
-    public static int CurrentStep;
     public static bool isTutorial;
 
     private void OnEnable()
@@ -34,11 +33,10 @@ public class TutorialRes9 : MonoBehaviour
     }
 
     /// <summary>
-    /// Stores the step and shows its panel. Step 4 (the first serve) finishes the tutorial.
+    /// Shows the step's panel. Step 4 (the first serve) finishes the tutorial.
     /// </summary>
     public void SetStep(int step)
     {
-        CurrentStep = step;
         if (step == 4)
         {
             FinishTutorial(KeyDay1);

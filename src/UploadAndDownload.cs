@@ -16,11 +16,7 @@ public class UploadAndDownload : MonoBehaviour
     /// <summary>A finished download.</summary>
     public class Data
     {
-        public string url;
-        public string fileName;
         public byte[] bytes;
-        /// <summary>Where the file was saved, or null when it was not.</summary>
-        public string savedPath;
     }
 
     public static event Action<Data> onDownloadComplete;
@@ -87,8 +83,6 @@ public class UploadAndDownload : MonoBehaviour
             yield break;
         }
         Data data = new Data();
-        data.url = url;
-        data.fileName = fileName;
         data.bytes = www.bytes;
         www.Dispose();
         if (onProgress != null)
@@ -109,7 +103,6 @@ public class UploadAndDownload : MonoBehaviour
                 RaiseError("Saving " + path + " failed: " + e.Message);
                 yield break;
             }
-            data.savedPath = path;
             if (onSaved != null)
             {
                 onSaved(path);

@@ -52,11 +52,6 @@ namespace SimpleJSON
             throw new InvalidOperationException(GetType().Name + " cannot hold children");
         }
 
-        public void Add(JSONNode aItem)
-        {
-            Add(string.Empty, aItem);
-        }
-
         public virtual JSONNode Remove(string aKey)
         {
             return null;
@@ -343,33 +338,6 @@ namespace SimpleJSON
         public override void Add(string aKey, JSONNode aItem)
         {
             m_List.Add(aItem);
-        }
-
-        public override JSONNode Remove(int aIndex)
-        {
-            if (aIndex < 0 || aIndex >= m_List.Count)
-            {
-                return null;
-            }
-            JSONNode tmp = m_List[aIndex];
-            m_List.RemoveAt(aIndex);
-            return tmp;
-        }
-
-        public override JSONNode Remove(JSONNode aNode)
-        {
-            return m_List.Remove(aNode) ? aNode : null;
-        }
-
-        public override IEnumerable<JSONNode> Childs
-        {
-            get
-            {
-                foreach (JSONNode n in m_List)
-                {
-                    yield return n;
-                }
-            }
         }
 
         public override string ToString()

@@ -544,6 +544,41 @@ public class ShopHeartBoostTests : IDisposable
     }
 
     [Fact]
+    public void ACupcakeRestoresTheWaitingCustomersPatienceAndWithNoneLeftTheBuyPopupOpens()
+    {
+        ShopKit.Fresh();
+        PlayerPrefs.SetInt("NumberCupcake", 1);
+        GameSetting._gameState = GameSetting.GameState.isPlaying;
+        GameSetting.isFinish = 0;
+        GameManage game = Host.Make<GameManage>();
+        game.Background = Host.Obj("Background");
+        game.popupBuyError = Host.Obj("PopupBuyError", null, false);
+        GameManage.instance = game;
+        DragButtonCupcake cupcake = Host.Wire(Host.Make<DragButtonCupcake>());
+        cupcake.gameObject.SetActive(true);
+        EngineHost.Step();
+        Assert.Equal("1", cupcake.txtNumber.text);
+
+        PlayerController waiting = Host.Make<PlayerController>("Customer");
+        waiting.transform.SetParent(game.Background.transform);
+        waiting._OrderBanner = Host.Obj("Banner", waiting.transform);
+        waiting._OrderBanner.AddComponent<Image>();
+        Host.Wire(waiting._OrderBanner.AddComponent<CountTimeOrder>());
+        Host.Wire(waiting);
+        waiting.gameObject.SetActive(true);
+        waiting.isOrder = true;
+        waiting._timeLeft = 28f;
+        cupcake.ClickUsed();
+        Assert.Equal(0f, waiting._timeLeft);
+        Assert.Equal(0, GameConstan.GetNumberCupcake());
+        Assert.True(cupcake.btnPlus.activeSelf);
+
+        cupcake.ClickUsed();
+        Assert.True(cupcake.popupBuyBoost.activeSelf);
+        GameManage.instance = null;
+    }
+
+    [Fact]
     public void HappyHourFreezesTheWaitingCustomersAndSpendsOneCharge()
     {
         ShopKit.Fresh();
