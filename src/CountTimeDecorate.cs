@@ -325,6 +325,10 @@ public class CountTimeDecorate : MonoBehaviour
 		{
 			ClickDecorateSeafood.instance.CheckPercentCoinGemAll();
 		}
+		else if (ClickDecorateCream.instance)
+		{
+			ClickDecorateCream.instance.CheckPercentCoinGemAll();
+		}
 	}
 	private void LoadImageTable()
 	{

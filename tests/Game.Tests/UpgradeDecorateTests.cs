@@ -90,15 +90,25 @@ internal static class DecorateScene
     public static ClickDecorateBurger Spot;
     public static CountTimeDecorate Badge;
     public static GameObject Slot;
+    /// <summary>The spot and shop of whichever restaurant was built (Spot/Shop are the burger's).</summary>
+    public static MonoBehaviour AnySpot, AnyShop;
 
     public static void Build(bool decorating)
+    {
+        Build(decorating, typeof(ClickDecorateBurger), typeof(DecorateBurger), () => FoodManage.instance = Host.Make<FoodManage>());
+        Spot = (ClickDecorateBurger)AnySpot;
+        Shop = (DecorateBurger)AnyShop;
+    }
+
+    /// <summary>Another restaurant's scene: its spot and shop classes, and its kitchen manager made live.</summary>
+    public static void Build(bool decorating, Type spotType, Type shopType, Action kitchen)
     {
         GameSetting.isDecorate = decorating;
         GameSetting.isEndlessLv = false;
         TutorialDecorate.isTutorial = false;
         TutorialDecorate.CurrentStep = 0;
         Host.Wire(Host.Part<SoundManager>());
-        FoodManage.instance = Host.Make<FoodManage>();
+        kitchen();
 
         Ui = Host.Make<UIDecorateControl>();
         Ui.boxDecorateFull = Host.Wire(Host.Make<UIEffectHandle>());
@@ -116,7 +126,7 @@ internal static class DecorateScene
         Slot.AddComponent<Image>();
         GameObject button = Host.Obj("Button", Slot.transform);
         button.AddComponent<Image>();
-        Spot = button.AddComponent<ClickDecorateBurger>();
+        AnySpot = (MonoBehaviour)button.AddComponent(spotType);
         GameObject timer = Host.Obj("Timer", Slot.transform, false);
         Badge = timer.AddComponent<CountTimeDecorate>();
         Badge.txtTime = Host.Part<Text>("Time", timer.transform);
@@ -124,27 +134,35 @@ internal static class DecorateScene
         Badge.imgBox.gameObject.SetActive(false);
         Host.Set(Badge, "imgParent", Slot.GetComponent<Image>());
 
-        Shop = Host.Make<DecorateBurger>();
-        Shop._leftCounter = Slot;
-        Shop.txtPriceCoin = new Text[3];
-        Shop.txtPriceGem = new Text[3];
-        Shop.groupCoin = new GameObject[3];
-        Shop.groupGem = new GameObject[3];
+        AnyShop = (MonoBehaviour)Host.Obj(shopType.Name, null, false).AddComponent(shopType);
+        Text[] coinPrices = new Text[3], gemPrices = new Text[3];
+        GameObject[] coinGroups = new GameObject[3], gemGroups = new GameObject[3];
         for (int j = 0; j < 3; j++)
         {
-            GameObject row = Host.Obj("Row" + j, Shop.transform);
-            Shop.groupCoin[j] = Host.Obj("Coin", row.transform);
-            Shop.groupGem[j] = Host.Obj("Gem", row.transform);
-            Shop.txtPriceCoin[j] = Host.Part<Text>("Price", Shop.groupCoin[j].transform);
-            Shop.txtPriceGem[j] = Host.Part<Text>("Price", Shop.groupGem[j].transform);
+            GameObject row = Host.Obj("Row" + j, AnyShop.transform);
+            coinGroups[j] = Host.Obj("Coin", row.transform);
+            gemGroups[j] = Host.Obj("Gem", row.transform);
+            coinPrices[j] = Host.Part<Text>("Price", coinGroups[j].transform);
+            gemPrices[j] = Host.Part<Text>("Price", gemGroups[j].transform);
         }
-        Shop.PopupConvert = Host.Wire(Host.Make<ConvertDecorate>());
-        Host.Wire(Shop, 4);
+        Host.Set(AnyShop, "_leftCounter", Slot);
+        Host.Set(AnyShop, "txtPriceCoin", coinPrices);
+        Host.Set(AnyShop, "txtPriceGem", gemPrices);
+        Host.Set(AnyShop, "groupCoin", coinGroups);
+        Host.Set(AnyShop, "groupGem", gemGroups);
+        Host.Set(AnyShop, "PopupConvert", Host.Wire(Host.Make<ConvertDecorate>()));
+        Host.Wire(AnyShop, 4);
 
-        Spot._type = Decorate_Type.LeftCounter;
-        Spot.popupDecorate = Shop.gameObject;
-        Spot.iconTime = timer;
-        Spot._buyTimeDecorate = BuyTime;
+        Host.Set(AnySpot, "_type", Decorate_Type.LeftCounter);
+        Host.Set(AnySpot, "popupDecorate", AnyShop.gameObject);
+        Host.Set(AnySpot, "iconTime", timer);
+        Host.Set(AnySpot, "_buyTimeDecorate", BuyTime);
+    }
+
+    /// <summary>Calls a handler of the built shop as its button would.</summary>
+    public static void Tap(string handler, int item)
+    {
+        AnyShop.GetType().GetMethod(handler).Invoke(AnyShop, new object[] { item });
     }
 
     public static void Open()
@@ -359,6 +377,118 @@ public class UpgradeDecorateTests
         Assert.Equal(7, CreamData.PriceWaffle);
     }
 
+    /// <summary>One ingredient card of a restaurant's upgrade screen with its popup, and the kitchen button that reads its level.</summary>
+    sealed class UpgradeRig
+    {
+        public Text Price;
+        public Action Click, Buy;
+        public GameObject Popup;
+        public Func<int> KitchenPrice;
+    }
+
+    static UpgradeRig OpenUpgrade(string shop)
+    {
+        UpgradeManage m = UpgradeScene.Build();
+        switch (shop)
+        {
+            case "Mexican":
+            {
+                SetInfoProduct1 popup = Host.Make<SetInfoProduct1>();
+                DragProductUpgrade1 card = UpgradeScene.Card<DragProductUpgrade1>(17);
+                popup.dragProduct = card;
+                card._type1 = Product_Type1.Burrito;
+                card.popupInfo = Host.Wire(popup).gameObject;
+                m.productUpgrade1 = new[] { card };
+                UpgradeScene.Open(card);
+                return new UpgradeRig { Price = card.txtPrice, Click = card.ClickButton, Buy = popup.Upgrade, Popup = popup.gameObject,
+                    KitchenPrice = () => Kitchen<DragButton1>(k => k.FoodID = DragButton1.Function.Burrito, () => MexicanData.PriceBurrito) };
+            }
+            case "Donut":
+            {
+                SetInfoProduct2 popup = Host.Make<SetInfoProduct2>();
+                DragProductUpgrade2 card = UpgradeScene.Card<DragProductUpgrade2>(3);
+                popup.dragProduct = card;
+                card._type = Product_Type2.Vanilla;
+                card.popupInfo = Host.Wire(popup).gameObject;
+                m.productUpgrade2 = new[] { card };
+                UpgradeScene.Open(card);
+                return new UpgradeRig { Price = card.txtPrice, Click = card.ClickButton, Buy = popup.Upgrade, Popup = popup.gameObject,
+                    KitchenPrice = () => Kitchen<DragButton2>(k => k.FoodID = DragButton2.Function.Vanilla, () => DonutData.PriceVanilla) };
+            }
+            case "Seafood":
+            {
+                SetInforProduct5 popup = Host.Make<SetInforProduct5>();
+                DragProductUpgrade5 card = UpgradeScene.Card<DragProductUpgrade5>(5);
+                popup.dragProduct = card;
+                card._type5 = Product_Type5.Fish;
+                card.popupInfo = Host.Wire(popup).gameObject;
+                m.productUpgrade5 = new[] { card };
+                UpgradeScene.Open(card);
+                return new UpgradeRig { Price = card.txtPrice, Click = card.ClickButton, Buy = popup.Upgrade, Popup = popup.gameObject,
+                    KitchenPrice = () => Kitchen<DragButton5>(k => k.FoodID = DragButton5.Function.Fish, () => GameSetting.PriceFish) };
+            }
+            case "Subway":
+            {
+                SetInforProduct7 popup = Host.Make<SetInforProduct7>();
+                DragProductUpgrade7 card = UpgradeScene.Card<DragProductUpgrade7>(5);
+                popup.dragProduct = card;
+                card._type7 = Product_Type7.Bun;
+                card.popupInfo = Host.Wire(popup).gameObject;
+                m.productUpgrade7 = new[] { card };
+                UpgradeScene.Open(card);
+                return new UpgradeRig { Price = card.txtPrice, Click = card.ClickButton, Buy = popup.Upgrade, Popup = popup.gameObject,
+                    KitchenPrice = () => Kitchen<DragButton7>(k => k.FoodID = DragButton7.Function.Bun, () => GameSetting.PriceBun7) };
+            }
+            default:
+            {
+                SetInforProduct8 popup = Host.Make<SetInforProduct8>();
+                DragProductUpgrade8 card = UpgradeScene.Card<DragProductUpgrade8>(1);
+                popup.dragProduct = card;
+                card._type8 = Product_Type8.Vanilla;
+                card.popupInfo = Host.Wire(popup).gameObject;
+                m.productUpgrade8 = new[] { card };
+                UpgradeScene.Open(card);
+                return new UpgradeRig { Price = card.txtPrice, Click = card.ClickButton, Buy = popup.Upgrade, Popup = popup.gameObject,
+                    KitchenPrice = () => Kitchen<DragButton8>(k => k.FoodID = DragButton8.Function.Vanilla, () => CakeShopData.PriceVanilla) };
+            }
+        }
+    }
+
+    static int Kitchen<T>(Action<T> food, Func<int> price) where T : Component
+    {
+        LevelScreen.SetData();
+        T button = Host.Wire(Host.Make<T>());
+        food(button);
+        button.gameObject.SetActive(true);
+        EngineHost.RunSeconds(1f);
+        return price();
+    }
+
+    [Theory]
+    [InlineData("CakeShop", 16, "CakeShopVanillaUp")]
+    [InlineData("Mexican", 41, "MexicanBurritoUp")]
+    [InlineData("Donut", 71, "DonutVanillaUp")]
+    [InlineData("Subway", 101, "Bun7Up")]
+    [InlineData("Seafood", 191, "FishUp")]
+    public void AnIngredientOfEachOtherKitchenIsBoughtWithCoinsAtTheTablePriceAndPricedHigherInPlay(string shop, int level, string key)
+    {
+        Host.Fresh();
+        UpgradeScene.Money(level, 1000, 0);
+        UpgradeRig rig = OpenUpgrade(shop);
+        Assert.Equal("200", rig.Price.text);
+
+        rig.Click();
+        Assert.True(rig.Popup.activeSelf);
+        rig.Buy();
+        EngineHost.RunSeconds(2f);
+
+        Assert.Equal(800, GameConstan.GetCoin());
+        Assert.Equal(2, PlayerPrefs.GetInt(key));
+        Assert.Equal("500", rig.Price.text);
+        Assert.False(rig.Popup.activeSelf);
+        Assert.Equal(7, rig.KitchenPrice());
+    }
+
     static void Player(int coins, int gems)
     {
         PlayerPrefs.SetInt("Levels", 10);
@@ -400,6 +530,56 @@ public class UpgradeDecorateTests
         Assert.Equal(1, PlayerPrefs.GetInt("DecorateBurgerUsecar"));
         Assert.Equal("+2%", DecorateScene.Ui.txtPercentCoin.text);
         Assert.Equal(1, GameSetting.PercentTotalWisk);
+    }
+
+    [Theory]
+    [InlineData("Cake", "DecorateCakecrown", "Dem2crown1", "DecorateCakeUsecrown")]
+    [InlineData("Sushi", "DecorateSushitree", "Dem3tree1", "DecorateSushiUsetree")]
+    [InlineData("Mexican", "DecorateMexicananimal", "Dem4animal1", "DecorateMexicanUseanimal")]
+    [InlineData("Donut", "DecorateDonutcandy", "Dem5candy1", "DecorateDonutUsecandy")]
+    [InlineData("Subway", "DecorateSubwaycandy", "Dem6candy1", "DecorateSubwayUsecandy")]
+    [InlineData("Pizza", "DecoratePizzaleft", "Dem7left1", "DecoratePizzaUseleft")]
+    [InlineData("Seafood", "DecorateSeafoodbottle", "Dem8bottle1", "DecorateSeafoodUsebottle")]
+    [InlineData("Cream", "DecorateCreamcandy", "Dem9candy1", "DecorateCreamUsecandy")]
+    public void EachOtherRestaurantsCounterDecorationIsBoughtAtTheTablePriceBuiltAndThenAddsItsBonus(string shop, string owned, string timerKey, string inUse)
+    {
+        Host.Fresh();
+        Player(1000, 0);
+        switch (shop)
+        {
+            case "Cake": DecorateScene.Build(true, typeof(ClickDecorateCake), typeof(DecorateCake), () => FoodManager8.intance = Host.Make<FoodManager8>()); break;
+            case "Sushi": DecorateScene.Build(true, typeof(ClickDecorateSushi), typeof(DecorateSushi), () => FoodManage4.instance = Host.Make<FoodManage4>()); break;
+            case "Mexican": DecorateScene.Build(true, typeof(ClickDecorateMexican), typeof(DecorateMexican), () => FoodManage1.instance = Host.Make<FoodManage1>()); break;
+            case "Donut": DecorateScene.Build(true, typeof(ClickDecorateDonut), typeof(DecorateDonut), () => FoodManage2.instance = Host.Make<FoodManage2>()); break;
+            case "Subway": DecorateScene.Build(true, typeof(ClickDecorateSubway), typeof(DecorateSubway), () => FoodManager7.intance = Host.Make<FoodManager7>()); break;
+            case "Pizza": DecorateScene.Build(true, typeof(ClickDecoratePizza), typeof(DecoratePizza), () => FoodManager6.instance = Host.Make<FoodManager6>()); break;
+            case "Seafood": DecorateScene.Build(true, typeof(ClickDecorateSeafood), typeof(DecorateSeafood), () => FoodManager5.instance = Host.Make<FoodManager5>()); break;
+            default: DecorateScene.Build(true, typeof(ClickDecorateCream), typeof(DecorateCream), () => FoodManager9.instance = Host.Make<FoodManager9>()); break;
+        }
+        DecorateScene.Open();
+
+        ((UnityEngine.EventSystems.IPointerClickHandler)DecorateScene.AnySpot).OnPointerClick(null);
+        EngineHost.RunFrames(2);
+        Assert.True(DecorateScene.AnyShop.gameObject.activeSelf);
+        Assert.Equal("300", ((Text[])Host.Get(DecorateScene.AnyShop, "txtPriceCoin"))[0].text);
+
+        DecorateScene.Tap("ClickBuyItem", 1);
+        EngineHost.RunSeconds(1f);
+        Assert.Equal(700, GameConstan.GetCoin());
+        Assert.Equal(1, PlayerPrefs.GetInt(owned + "1"));
+        Assert.True(DateTime.Parse(PlayerPrefs.GetString(timerKey)) > DateTime.Now.AddMinutes(50));
+        Assert.True(DecorateScene.Badge.gameObject.activeSelf);
+        Assert.Equal("+0%", DecorateScene.Ui.txtPercentCoin.text);
+
+        PlayerPrefs.SetString(timerKey, DateTime.Now.AddSeconds(-5).ToString());
+        EngineHost.RunSeconds(2f);
+        Assert.False(DecorateScene.Badge.gameObject.activeSelf);
+        Assert.False(PlayerPrefs.HasKey(timerKey));
+        Assert.Equal(1, PlayerPrefs.GetInt(inUse));
+        Assert.Equal("+2%", DecorateScene.Ui.txtPercentCoin.text);
+
+        DecorateScene.Tap("ClickUseItem", 0);
+        Assert.Equal(0, PlayerPrefs.GetInt(inUse));
     }
 
     [Fact]
