@@ -1,365 +1,98 @@
-using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Cooking clock of the burger restaurant (scene 3), on a station's clock object: the patty pans
 /// (Meat: ready, then burnt after the burn time), the drink glasses (Coke: a drink poured, food id
-/// 8) and the fryer (Machine: fries into the free side-dish slots). It counts on the engine frames
-/// as TimeCooking2 does; DragButton starts it and reads the MeatCompletel/burn flags, and the first
-/// burnt patty opens the burn tutorial.
+/// 8) and the fryer (Machine: fries into the free side-dish slots). CookingClock runs the stages;
+/// DragButton starts it and reads the MeatCompletel/burn flags, and the first burnt patty opens
+/// the burn tutorial.
 /// </summary>
-public class TimeCooking : MonoBehaviour
+public class TimeCooking : CookingClock<DragButton>
 {
-    public bool isDone;
-    private float _timeCook;
-    /// <summary>
-    /// Seconds of the current stage, set by the station when it starts the clock. After a cook
-    /// stage it becomes the burn time (or 7 with no burn stage).
-    /// </summary>
-    public float _timeNum;
-    public Image imgClock;
-    public Image imgClockEmpty;
-    public Image imgClockFull;
-    public Image img;
-    [SerializeField] private GameObject fastCook;
-    public AudioSource audio;
-    public AudioClip sound_done;
-    public AudioClip sound_cooking;
     public enum FoodOption
     {
         Meat, Coke, Machine,
     }
     public FoodOption _foodOption;
-    private float Time_Burn_Item;
-    /// <summary>
-    /// True only during the burn countdown; the red warning and the pulse key off it.
-    /// </summary>
-    private bool isComplete;
-    private bool completeScale = true;
-    private GameObject ClockParent;
-    protected DragButton _clickButton;
-    protected GameManage _manage;
 
-    /// <summary>
-    /// The station this clock belongs to (found on the parents), which carries the ready and
-    /// burnt flags.
-    /// </summary>
-    protected DragButton ClickButton
-    {
-        get
-        {
-            if (_clickButton == null)
-            {
-                _clickButton = GetComponentInParent<DragButton>();
-            }
-            return _clickButton;
-        }
-    }
-
-    protected GameManage Manage
-    {
-        get
-        {
-            if (_manage == null)
-            {
-                _manage = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManage>();
-            }
-            return _manage;
-        }
-    }
-
-    /// <summary>
-    /// Every enable starts a fresh stage: empty dial, timer at zero, the look for normal or fast
-    /// cooking, the cooking sound, and the burn time read again.
-    /// </summary>
-    private void OnEnable()
-    {
-        isDone = false;
-        _timeCook = 0;
-        imgClockFull.fillAmount = 0;
-        imgClockFull.color = Color.white;
-        if (UIGamePlay.instance)
-        {
-            if (GameConstan.fastCooking)
-            {
-                SetClockSprites(UIGamePlay.instance.clock3, UIGamePlay.instance.clock3_empty, UIGamePlay.instance.clock3_full);
-            }
-            else
-            {
-                SetClockSprites(UIGamePlay.instance.clock1, UIGamePlay.instance.clock1_empty, UIGamePlay.instance.clock1_full);
-            }
-        }
-        if (audio)
-        {
-            audio.clip = sound_cooking;
-            audio.loop = IsPan();
-            audio.volume = IsPan() ? SettingSoundMusic.volumSound : SettingSoundMusic.volumSoundMax;
-            audio.Play();
-        }
-        Time_Burn_Item = GameConstan.TimeBurnItem;
-        isComplete = false;
-    }
-
-    /// <summary>
-    /// A drink station starts the level with its first drink already poured.
-    /// </summary>
-    private void Start()
-    {
-        if (_foodOption == FoodOption.Coke)
-        {
-            isDone = true;
-            GetComponentInParent<DragOderFood>().idFood = 8;
-            if (img)
-            {
-                img.sprite = FoodManage.instance.imgCoca;
-            }
-            gameObject.SetActive(false);
-        }
-    }
-
-    private bool IsPan()
+    protected override bool IsPan()
     {
         return _foodOption == FoodOption.Meat;
     }
 
-    /// <summary>
-    /// The clock runs only while the game is playing and neither the Noel nor the VIP tutorial
-    /// holds it. A pan's first stage ends with the food ready and starts the burn countdown
-    /// (none with the no-burn boost); the second ends with the food burnt. Drinks and machines
-    /// have one stage.
-    /// </summary>
-    private void Update()
+    protected override bool IsDrink()
     {
-        bool running = GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial;
-        if (audio)
+        return _foodOption == FoodOption.Coke;
+    }
+
+    protected override bool InFirstDayTutorial()
+    {
+        return TutorialController.isTutorial;
+    }
+
+    protected override bool IsReady()
+    {
+        return IsPan() && ClickButton.MeatCompletel;
+    }
+
+    protected override void SetReady(bool ready)
+    {
+        if (IsPan())
         {
-            if (running)
-            {
-                audio.UnPause();
-            }
-            else
-            {
-                audio.Pause();
-            }
+            ClickButton.MeatCompletel = ready;
         }
-        if (!running)
+    }
+
+    protected override void Cooked()
+    {
+        if (IsPan())
         {
-            return;
+            PlayFood(FoodManage.instance.Meat[ClickButton.PanMeatID], "B" + GameSetting.MeatUp + "_1");
         }
-        _timeCook += Time.deltaTime;
-        // The fill reaches 1 after _timeNum seconds.
-        imgClockFull.fillAmount += 1f / _timeNum * Time.deltaTime;
-        if (imgClockFull.fillAmount >= 0.75f && isComplete && imgClockFull.fillAmount < 1f)
+    }
+
+    protected override void Burn()
+    {
+        if (IsPan())
         {
-            imgClockFull.DOColor(Color.red, 0.1f);
-            if (completeScale)
-            {
-                completeScale = false;
-                ClockParent = imgClock.transform.parent.gameObject;
-                ClockParent.transform.DOScale(1.2f, 0.8f).OnComplete(() =>
-                {
-                    ClockParent.transform.DOScale(0.9f, 0.8f).OnComplete(() =>
-                    {
-                        completeScale = true;
-                    });
-                });
-            }
+            PlayFood(FoodManage.instance.Meat[ClickButton.PanMeatID], "B" + GameSetting.MeatUp + "_2");
+            ShowBurnTutorial();
         }
-        if (_timeCook < _timeNum || isDone)
+    }
+
+    protected override void MarkBurnt()
+    {
+        ClickButton.burn = true;
+    }
+
+    protected override void PourDrink()
+    {
+        GetComponentInParent<DragOderFood>().idFood = 8;
+        if (img)
         {
-            // With the no-burn boost a ready pan needs no clock any more.
-            if (GameConstan.notFire && !isDone && IsPan() && IsReady())
-            {
-                gameObject.SetActive(false);
-            }
-            return;
-        }
-        _timeCook = 0;
-        if (audio && sound_done)
-        {
-            audio.clip = sound_done;
-            audio.loop = false;
-            audio.volume = SettingSoundMusic.volumSound;
-            audio.Play();
-        }
-        if (!IsPan())
-        {
-            isDone = true;
-            FinishStage();
-            gameObject.SetActive(false);
-            return;
-        }
-        if (GameConstan.fastCooking && fastCook)
-        {
-            fastCook.SetActive(false);
-        }
-        _timeNum = 7f;
-        if (IsReady())
-        {
-            // A burn that falls while the game is not running, or in a first-day tutorial, only
-            // hides the clock.
-            if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialController.isTutorial)
-            {
-                gameObject.SetActive(false);
-                return;
-            }
-            SetReady(false);
-            Burn();
-            GameSetting.hasBurn = true;
-            ClickButton.burn = true;
-            isDone = true;
-            gameObject.SetActive(false);
-            // On no-burn levels a burn loses the level (deferred while the burn tutorial runs);
-            // in endless mode it ends the run.
-            if (GameSetting.LevelNoBurn())
-            {
-                GameSetting.numTypeError = 1;
-                GameLost.errorPlay = true;
-                if (!TutorialBurn.isTutorial)
-                {
-                    TopBar.instance.CallGameLost();
-                }
-            }
-            AchievementControl.isBurn = true;
-            if (GameSetting.isEndlessLv)
-            {
-                GameSetting.typeError = GameSetting.TypeError.NoBurn;
-                TopBar.instance.CallGameLostEndless();
-            }
-        }
-        else
-        {
-            Cooked();
-            SetReady(true);
-            if (GameConstan.notFire)
-            {
-                gameObject.SetActive(false);
-            }
-            else if (UIGamePlay.instance)
-            {
-                // The same clock runs the burn countdown from zero on the warning look.
-                _timeNum = Time_Burn_Item;
-                isComplete = true;
-                SetClockSprites(UIGamePlay.instance.clock2, UIGamePlay.instance.clock2_empty, UIGamePlay.instance.clock2_full);
-                imgClockFull.fillAmount = 0;
-            }
+            img.sprite = FoodManage.instance.imgCoca;
         }
     }
 
     /// <summary>
-    /// Whether the pan's food is ready (its station's flag).
+    /// Each machine level fills one more free side-dish slot (state 0) with the fries.
     /// </summary>
-    private bool IsReady()
+    protected override void FinishMachine()
     {
-        switch (_foodOption)
+        for (int i = 0; i < GameSetting.MachineUp && i < Manage.Fried.Length; i++)
         {
-            case FoodOption.Meat:
-                return ClickButton.MeatCompletel;
+            if (Manage.List_Fried["Fried" + i] == 0)
+            {
+                Manage.List_Fried["Fried" + i] = 1;
+                Manage.Fried[i].SetActive(true);
+                Manage.Fried[i].GetComponent<DragOderFood>().idFood = 9;
+            }
         }
-        return false;
-    }
-
-    private void SetReady(bool ready)
-    {
-        switch (_foodOption)
+        Manage.StateMachine["Machine"] = 0;
+        Transform smoke = transform.parent.Find("Machine/cookingSmoke");
+        if (smoke)
         {
-            case FoodOption.Meat:
-                ClickButton.MeatCompletel = ready;
-                break;
-        }
-    }
-
-    /// <summary>
-    /// Shows the pan's food as ready.
-    /// </summary>
-    private void Cooked()
-    {
-        switch (_foodOption)
-        {
-            case FoodOption.Meat:
-                FoodManage.instance.Meat[ClickButton.PanMeatID].gameObject.SetActive(true);
-                FoodManage.instance.Meat[ClickButton.PanMeatID].startingAnimation = "B" + GameSetting.MeatUp + "_1";
-                FoodManage.instance.Meat[ClickButton.PanMeatID].startingLoop = false;
-                FoodManage.instance.Meat[ClickButton.PanMeatID].Initialize(true);
-                break;
-        }
-    }
-
-    /// <summary>
-    /// Shows the pan's food as burnt; the station then only takes it to the bin.
-    /// </summary>
-    private void Burn()
-    {
-        switch (_foodOption)
-        {
-            case FoodOption.Meat:
-                FoodManage.instance.Meat[ClickButton.PanMeatID].gameObject.SetActive(true);
-                FoodManage.instance.Meat[ClickButton.PanMeatID].startingAnimation = "B" + GameSetting.MeatUp + "_2";
-                FoodManage.instance.Meat[ClickButton.PanMeatID].startingLoop = false;
-                FoodManage.instance.Meat[ClickButton.PanMeatID].Initialize(true);
-                ShowBurnTutorial();
-                break;
-        }
-    }
-
-    /// <summary>
-    /// End of a one-stage clock (drink or machine).
-    /// </summary>
-    private void FinishStage()
-    {
-        switch (_foodOption)
-        {
-            case FoodOption.Coke:
-                GetComponentInParent<DragOderFood>().idFood = 8;
-                if (img)
-                {
-                    img.sprite = FoodManage.instance.imgCoca;
-                }
-                SoundManager.instance.Sound_dinkDone();
-                break;
-            case FoodOption.Machine:
-                // Each machine level fills one more free side-dish slot (state 0) with the food.
-                for (int i = 0; i < GameSetting.MachineUp && i < Manage.Fried.Length; i++)
-                {
-                    if (Manage.List_Fried["Fried" + i] == 0)
-                    {
-                        Manage.List_Fried["Fried" + i] = 1;
-                        Manage.Fried[i].SetActive(true);
-                        Manage.Fried[i].GetComponent<DragOderFood>().idFood = 9;
-                    }
-                }
-                Manage.StateMachine["Machine"] = 0;
-                Transform smoke = transform.parent.Find("Machine/cookingSmoke");
-                if (smoke)
-                {
-                    smoke.gameObject.SetActive(false);
-                }
-                break;
-        }
-    }
-
-    private void SetClockSprites(Sprite clock, Sprite empty, Sprite full)
-    {
-        imgClock.sprite = clock;
-        imgClockEmpty.sprite = empty;
-        imgClockFull.sprite = full;
-    }
-
-    /// <summary>
-    /// Halves the rest of the current stage; a pan already in its burn countdown is left as it
-    /// is, so the boost never makes food burn sooner.
-    /// </summary>
-    public void UsedBoostFastCook()
-    {
-        if (IsPan() && IsReady())
-        {
-            return;
-        }
-        _timeNum /= 2f;
-        if (UIGamePlay.instance)
-        {
-            SetClockSprites(UIGamePlay.instance.clock3, UIGamePlay.instance.clock3_empty, UIGamePlay.instance.clock3_full);
+            smoke.gameObject.SetActive(false);
         }
     }
 

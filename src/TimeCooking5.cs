@@ -1,104 +1,25 @@
-using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Cooking clock of the seafood restaurant (scene 17): fish pans (Fish, round) and lobster pans
 /// (Shrimp, square) turn ready and then burnt, the drink glasses pour a cola (food id 9) and the
 /// soup machine makes soup (Machine), which a tap on the machine pours into a free side-dish slot
-/// (food id 10). It counts on the engine frames as TimeCooking2 does; DragButton5 starts it and
-/// reads the MeatCompletel/SucsageComplete/burn flags.
+/// (food id 10). CookingClock runs the stages; DragButton5 starts it and reads the
+/// MeatCompletel/SucsageComplete/burn flags.
 /// </summary>
-public class TimeCooking5 : MonoBehaviour
+public class TimeCooking5 : CookingClock<DragButton5>
 {
-    public bool isDone;
-    private float _timeCook;
-    /// <summary>
-    /// Seconds of the current stage, set by the station when it starts the clock. After a cook
-    /// stage it becomes the burn time (or 7 with no burn stage).
-    /// </summary>
-    public float _timeNum;
-    public Image imgClock;
-    public Image imgClockEmpty;
-    public Image imgClockFull;
-    public Image img;
-    [SerializeField] private GameObject fastCook;
-    public AudioSource audio;
-    public AudioClip sound_done;
-    public AudioClip sound_cooking;
     public enum FoodOption
     {
         Fish, Shrimp, Coke, Machine,
     }
     public FoodOption _foodOption;
-    private float Time_Burn_Item;
-    /// <summary>
-    /// True only during the burn countdown; the red warning and the pulse key off it.
-    /// </summary>
-    private bool isComplete;
-    private bool completeScale = true;
-    private GameObject ClockParent;
-    protected DragButton5 _clickButton;
-    protected GameManage _manage;
 
     /// <summary>
-    /// The station this clock belongs to (found on the parents), which carries the ready and
-    /// burnt flags.
+    /// A new soup stage clears the machine's ready flag.
     /// </summary>
-    protected DragButton5 ClickButton
+    protected override void StageStarted()
     {
-        get
-        {
-            if (_clickButton == null)
-            {
-                _clickButton = GetComponentInParent<DragButton5>();
-            }
-            return _clickButton;
-        }
-    }
-
-    protected GameManage Manage
-    {
-        get
-        {
-            if (_manage == null)
-            {
-                _manage = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManage>();
-            }
-            return _manage;
-        }
-    }
-
-    /// <summary>
-    /// Every enable starts a fresh stage: empty dial, timer at zero, the look for normal or fast
-    /// cooking, the cooking sound, and the burn time read again.
-    /// </summary>
-    private void OnEnable()
-    {
-        isDone = false;
-        _timeCook = 0;
-        imgClockFull.fillAmount = 0;
-        imgClockFull.color = Color.white;
-        if (UIGamePlay.instance)
-        {
-            if (GameConstan.fastCooking)
-            {
-                SetClockSprites(UIGamePlay.instance.clock3, UIGamePlay.instance.clock3_empty, UIGamePlay.instance.clock3_full);
-            }
-            else
-            {
-                SetClockSprites(UIGamePlay.instance.clock1, UIGamePlay.instance.clock1_empty, UIGamePlay.instance.clock1_full);
-            }
-        }
-        if (audio)
-        {
-            audio.clip = sound_cooking;
-            audio.loop = IsPan();
-            audio.volume = IsPan() ? SettingSoundMusic.volumSound : SettingSoundMusic.volumSoundMax;
-            audio.Play();
-        }
-        Time_Burn_Item = GameConstan.TimeBurnItem;
-        isComplete = false;
         if (_foodOption == FoodOption.Machine)
         {
             DragButton5 machine = FindMachine();
@@ -109,156 +30,22 @@ public class TimeCooking5 : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// A drink station starts the level with its first drink already poured.
-    /// </summary>
-    private void Start()
-    {
-        if (_foodOption == FoodOption.Coke)
-        {
-            isDone = true;
-            GetComponentInParent<DragOrderFood5>().idFood = 9;
-            if (img)
-            {
-                img.sprite = FoodManager5.instance.soda1;
-            }
-            gameObject.SetActive(false);
-        }
-    }
-
-    private bool IsPan()
+    protected override bool IsPan()
     {
         return _foodOption == FoodOption.Fish || _foodOption == FoodOption.Shrimp;
     }
 
-    /// <summary>
-    /// The clock runs only while the game is playing and neither the Noel nor the VIP tutorial
-    /// holds it. A pan's first stage ends with the food ready and starts the burn countdown
-    /// (none with the no-burn boost); the second ends with the food burnt. Drinks and machines
-    /// have one stage.
-    /// </summary>
-    private void Update()
+    protected override bool IsDrink()
     {
-        bool running = GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial;
-        if (audio)
-        {
-            if (running)
-            {
-                audio.UnPause();
-            }
-            else
-            {
-                audio.Pause();
-            }
-        }
-        if (!running)
-        {
-            return;
-        }
-        _timeCook += Time.deltaTime;
-        // The fill reaches 1 after _timeNum seconds.
-        imgClockFull.fillAmount += 1f / _timeNum * Time.deltaTime;
-        if (imgClockFull.fillAmount >= 0.75f && isComplete && imgClockFull.fillAmount < 1f)
-        {
-            imgClockFull.DOColor(Color.red, 0.1f);
-            if (completeScale)
-            {
-                completeScale = false;
-                ClockParent = imgClock.transform.parent.gameObject;
-                ClockParent.transform.DOScale(1.2f, 0.8f).OnComplete(() =>
-                {
-                    ClockParent.transform.DOScale(0.9f, 0.8f).OnComplete(() =>
-                    {
-                        completeScale = true;
-                    });
-                });
-            }
-        }
-        if (_timeCook < _timeNum || isDone)
-        {
-            // With the no-burn boost a ready pan needs no clock any more.
-            if (GameConstan.notFire && !isDone && IsPan() && IsReady())
-            {
-                gameObject.SetActive(false);
-            }
-            return;
-        }
-        _timeCook = 0;
-        if (audio && sound_done)
-        {
-            audio.clip = sound_done;
-            audio.loop = false;
-            audio.volume = SettingSoundMusic.volumSound;
-            audio.Play();
-        }
-        if (!IsPan())
-        {
-            isDone = true;
-            FinishStage();
-            gameObject.SetActive(false);
-            return;
-        }
-        if (GameConstan.fastCooking && fastCook)
-        {
-            fastCook.SetActive(false);
-        }
-        _timeNum = 7f;
-        if (IsReady())
-        {
-            // A burn that falls while the game is not running, or in a first-day tutorial, only
-            // hides the clock.
-            if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialRestaurant1.isTutorial)
-            {
-                gameObject.SetActive(false);
-                return;
-            }
-            SetReady(false);
-            Burn();
-            GameSetting.hasBurn = true;
-            ClickButton.burn = true;
-            isDone = true;
-            gameObject.SetActive(false);
-            // On no-burn levels a burn loses the level (deferred while the burn tutorial runs);
-            // in endless mode it ends the run.
-            if (GameSetting.LevelNoBurn())
-            {
-                GameSetting.numTypeError = 1;
-                GameLost.errorPlay = true;
-                if (!TutorialBurn.isTutorial)
-                {
-                    TopBar.instance.CallGameLost();
-                }
-            }
-            AchievementControl.isBurn = true;
-            if (GameSetting.isEndlessLv)
-            {
-                GameSetting.typeError = GameSetting.TypeError.NoBurn;
-                TopBar.instance.CallGameLostEndless();
-            }
-        }
-        else
-        {
-            Cooked();
-            SetReady(true);
-            if (GameConstan.notFire)
-            {
-                gameObject.SetActive(false);
-            }
-            else if (UIGamePlay.instance)
-            {
-                // The same clock runs the burn countdown from zero on the warning look.
-                _timeNum = Time_Burn_Item;
-                isComplete = true;
-                SetClockSprites(UIGamePlay.instance.clock2, UIGamePlay.instance.clock2_empty, UIGamePlay.instance.clock2_full);
-                imgClockFull.fillAmount = 0;
-            }
-        }
+        return _foodOption == FoodOption.Coke;
     }
 
-    /// <summary>
-    /// Whether the pan's food is ready (its station's flag).
-    /// </summary>
-    private bool IsReady()
+    protected override bool InFirstDayTutorial()
+    {
+        return TutorialRestaurant1.isTutorial;
+    }
+
+    protected override bool IsReady()
     {
         switch (_foodOption)
         {
@@ -270,7 +57,7 @@ public class TimeCooking5 : MonoBehaviour
         return false;
     }
 
-    private void SetReady(bool ready)
+    protected override void SetReady(bool ready)
     {
         switch (_foodOption)
         {
@@ -283,36 +70,24 @@ public class TimeCooking5 : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Shows the pan's food as ready.
-    /// </summary>
-    private void Cooked()
+    protected override void Cooked()
     {
         switch (_foodOption)
         {
             case FoodOption.Fish:
-                FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].gameObject.SetActive(true);
-                FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].startingAnimation = "Fish" + GameSetting.FishUp + "-done";
-                FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].startingLoop = false;
-                FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].Initialize(true);
+                PlayFood(FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID], "Fish" + GameSetting.FishUp + "-done");
                 if (TutorialRestaurant1.isTutorial && TutorialRestaurant1.CurrentStep == 2)
                 {
                     TutorialRestaurant1.instance.SetStep(3);
                 }
                 break;
             case FoodOption.Shrimp:
-                FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].gameObject.SetActive(true);
-                FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].startingAnimation = "lobter" + GameSetting.ShrimpUp + "-done";
-                FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].startingLoop = false;
-                FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].Initialize(true);
+                PlayFood(FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID], "lobter" + GameSetting.ShrimpUp + "-done");
                 break;
         }
     }
 
-    /// <summary>
-    /// Shows the pan's food as burnt; the station then only takes it to the bin.
-    /// </summary>
-    private void Burn()
+    protected override void Burn()
     {
         switch (_foodOption)
         {
@@ -327,64 +102,40 @@ public class TimeCooking5 : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// End of a one-stage clock (drink or machine).
-    /// </summary>
-    private void FinishStage()
+    protected override void MarkBurnt()
     {
-        switch (_foodOption)
+        ClickButton.burn = true;
+    }
+
+    protected override void PourDrink()
+    {
+        GetComponentInParent<DragOrderFood5>().idFood = 9;
+        if (img)
         {
-            case FoodOption.Coke:
-                GetComponentInParent<DragOrderFood5>().idFood = 9;
-                if (img)
-                {
-                    img.sprite = FoodManager5.instance.soda1;
-                }
-                SoundManager.instance.Sound_dinkDone();
-                break;
-            case FoodOption.Machine:
-                // The soup waits in the machine; DragButton5 pours it into the first free side-dish
-                // slot on the next tap of the machine (state 1 and the ready flag), so the free
-                // slots get the soup id now.
-                for (int i = 0; i < Manage.Fried.Length; i++)
-                {
-                    if (Manage.List_Fried["Fried" + i] == 0)
-                    {
-                        Manage.Fried[i].GetComponent<DragOrderFood5>().idFood = 10;
-                    }
-                }
-                DragButton5 machine = FindMachine();
-                if (machine)
-                {
-                    machine.burn = true;
-                }
-                FoodManager5.instance.SetStateSoupDone();
-                break;
+            img.sprite = FoodManager5.instance.soda1;
         }
     }
 
-    private void SetClockSprites(Sprite clock, Sprite empty, Sprite full)
-    {
-        imgClock.sprite = clock;
-        imgClockEmpty.sprite = empty;
-        imgClockFull.sprite = full;
-    }
-
     /// <summary>
-    /// Halves the rest of the current stage; a pan already in its burn countdown is left as it
-    /// is, so the boost never makes food burn sooner.
+    /// The soup waits in the machine; DragButton5 pours it into the first free side-dish slot on
+    /// the next tap of the machine (state 1 and the ready flag), so the free slots get the soup id
+    /// now.
     /// </summary>
-    public void UsedBoostFastCook()
+    protected override void FinishMachine()
     {
-        if (IsPan() && IsReady())
+        for (int i = 0; i < Manage.Fried.Length; i++)
         {
-            return;
+            if (Manage.List_Fried["Fried" + i] == 0)
+            {
+                Manage.Fried[i].GetComponent<DragOrderFood5>().idFood = 10;
+            }
         }
-        _timeNum /= 2f;
-        if (UIGamePlay.instance)
+        DragButton5 machine = FindMachine();
+        if (machine)
         {
-            SetClockSprites(UIGamePlay.instance.clock3, UIGamePlay.instance.clock3_empty, UIGamePlay.instance.clock3_full);
+            machine.burn = true;
         }
+        FoodManager5.instance.SetStateSoupDone();
     }
 
     /// <summary>

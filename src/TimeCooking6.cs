@@ -1,4 +1,3 @@
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -6,99 +5,22 @@ using UnityEngine.UI;
 /// Cooking clock of the pizza restaurant (scene 15): the ovens (Oven, square pans) bake the pizza
 /// the table put in (ready: the oven's order slot takes the pizza's food id from PizzaCook, then
 /// burnt), the soda glasses pour a soda (food id 13) and the fryer fries chicken (Machine), which a
-/// tap on the fryer moves into a free side-dish slot (food id 14). It counts on the engine frames
-/// as TimeCooking2 does; DragButton6 starts it and reads the SucsageComplete/burn flags.
+/// tap on the fryer moves into a free side-dish slot (food id 14). CookingClock runs the stages;
+/// DragButton6 starts it and reads the SucsageComplete/burn flags.
 /// </summary>
-public class TimeCooking6 : MonoBehaviour
+public class TimeCooking6 : CookingClock<DragButton6>
 {
-    public bool isDone;
-    private float _timeCook;
-    /// <summary>
-    /// Seconds of the current stage, set by the station when it starts the clock. After a cook
-    /// stage it becomes the burn time (or 7 with no burn stage).
-    /// </summary>
-    public float _timeNum;
-    public Image imgClock;
-    public Image imgClockEmpty;
-    public Image imgClockFull;
-    public Image img;
-    [SerializeField] private GameObject fastCook;
-    public AudioSource audio;
-    public AudioClip sound_done;
-    public AudioClip sound_cooking;
     public enum FoodOption
     {
         Oven, Coke, Machine,
     }
     public FoodOption _foodOption;
-    private float Time_Burn_Item;
-    /// <summary>
-    /// True only during the burn countdown; the red warning and the pulse key off it.
-    /// </summary>
-    private bool isComplete;
-    private bool completeScale = true;
-    private GameObject ClockParent;
-    protected DragButton6 _clickButton;
-    protected GameManage _manage;
 
     /// <summary>
-    /// The station this clock belongs to (found on the parents), which carries the ready and
-    /// burnt flags.
+    /// A new chicken stage clears the fryer's ready flag.
     /// </summary>
-    protected DragButton6 ClickButton
+    protected override void StageStarted()
     {
-        get
-        {
-            if (_clickButton == null)
-            {
-                _clickButton = GetComponentInParent<DragButton6>();
-            }
-            return _clickButton;
-        }
-    }
-
-    protected GameManage Manage
-    {
-        get
-        {
-            if (_manage == null)
-            {
-                _manage = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManage>();
-            }
-            return _manage;
-        }
-    }
-
-    /// <summary>
-    /// Every enable starts a fresh stage: empty dial, timer at zero, the look for normal or fast
-    /// cooking, the cooking sound, and the burn time read again.
-    /// </summary>
-    private void OnEnable()
-    {
-        isDone = false;
-        _timeCook = 0;
-        imgClockFull.fillAmount = 0;
-        imgClockFull.color = Color.white;
-        if (UIGamePlay.instance)
-        {
-            if (GameConstan.fastCooking)
-            {
-                SetClockSprites(UIGamePlay.instance.clock3, UIGamePlay.instance.clock3_empty, UIGamePlay.instance.clock3_full);
-            }
-            else
-            {
-                SetClockSprites(UIGamePlay.instance.clock1, UIGamePlay.instance.clock1_empty, UIGamePlay.instance.clock1_full);
-            }
-        }
-        if (audio)
-        {
-            audio.clip = sound_cooking;
-            audio.loop = IsPan();
-            audio.volume = IsPan() ? SettingSoundMusic.volumSound : SettingSoundMusic.volumSoundMax;
-            audio.Play();
-        }
-        Time_Burn_Item = GameConstan.TimeBurnItem;
-        isComplete = false;
         if (_foodOption == FoodOption.Machine)
         {
             DragButton6 fryer = FindFryer();
@@ -109,277 +31,103 @@ public class TimeCooking6 : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// A drink station starts the level with its first drink already poured.
-    /// </summary>
-    private void Start()
-    {
-        if (_foodOption == FoodOption.Coke)
-        {
-            isDone = true;
-            GetComponentInParent<DragOrderFood6>().idFood = 13;
-            if (img)
-            {
-                img.sprite = FoodManager6.instance._soda;
-            }
-            gameObject.SetActive(false);
-        }
-    }
-
-    private bool IsPan()
+    protected override bool IsPan()
     {
         return _foodOption == FoodOption.Oven;
     }
 
-    /// <summary>
-    /// The clock runs only while the game is playing and neither the Noel nor the VIP tutorial
-    /// holds it. A pan's first stage ends with the food ready and starts the burn countdown
-    /// (none with the no-burn boost); the second ends with the food burnt. Drinks and machines
-    /// have one stage.
-    /// </summary>
-    private void Update()
+    protected override bool IsDrink()
     {
-        bool running = GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial;
-        if (audio)
+        return _foodOption == FoodOption.Coke;
+    }
+
+    protected override bool InFirstDayTutorial()
+    {
+        return TutorialRes6.isTutorial;
+    }
+
+    protected override bool IsReady()
+    {
+        return IsPan() && ClickButton.SucsageComplete;
+    }
+
+    protected override void SetReady(bool ready)
+    {
+        if (IsPan())
         {
-            if (running)
+            ClickButton.SucsageComplete = ready;
+        }
+    }
+
+    protected override void Cooked()
+    {
+        if (IsPan())
+        {
+            PizzaCook pizza = Manage.Sausage[ClickButton.PanSucsageID].GetComponent<PizzaCook>();
+            pizza.Pizza.sprite = FoodManager6.instance._pizzaDone;
+            Manage.Square_Pan[ClickButton.PanSucsageID].GetComponent<DragOrderFood6>().idFood = pizza.SetIdFood();
+        }
+    }
+
+    protected override void Burn()
+    {
+        if (IsPan())
+        {
+            Image oven = Manage.Sausage[ClickButton.PanSucsageID];
+            oven.GetComponent<PizzaCook>().Pizza.sprite = FoodManager6.instance._pizzaBurn;
+            Manage.Square_Pan[ClickButton.PanSucsageID].GetComponent<DragOrderFood6>().idFood = 0;
+            // The cooking smoke gives way to burn smoke, which DragButton6 removes with the
+            // pizza.
+            Transform smoke = oven.transform.Find("cookingSmoke(Clone)");
+            if (smoke)
             {
-                audio.UnPause();
+                Destroy(smoke.gameObject);
             }
-            else
+            GameObject burnSmoke = Instantiate(Resources.Load("burnSmoke")) as GameObject;
+            if (burnSmoke)
             {
-                audio.Pause();
+                burnSmoke.transform.SetParent(oven.transform);
+                burnSmoke.transform.localPosition = Vector3.zero;
+                burnSmoke.transform.localScale = Vector3.one;
             }
         }
-        if (!running)
+    }
+
+    protected override void MarkBurnt()
+    {
+        ClickButton.burn = true;
+    }
+
+    protected override void PourDrink()
+    {
+        GetComponentInParent<DragOrderFood6>().idFood = 13;
+        if (img)
         {
-            return;
-        }
-        _timeCook += Time.deltaTime;
-        // The fill reaches 1 after _timeNum seconds.
-        imgClockFull.fillAmount += 1f / _timeNum * Time.deltaTime;
-        if (imgClockFull.fillAmount >= 0.75f && isComplete && imgClockFull.fillAmount < 1f)
-        {
-            imgClockFull.DOColor(Color.red, 0.1f);
-            if (completeScale)
-            {
-                completeScale = false;
-                ClockParent = imgClock.transform.parent.gameObject;
-                ClockParent.transform.DOScale(1.2f, 0.8f).OnComplete(() =>
-                {
-                    ClockParent.transform.DOScale(0.9f, 0.8f).OnComplete(() =>
-                    {
-                        completeScale = true;
-                    });
-                });
-            }
-        }
-        if (_timeCook < _timeNum || isDone)
-        {
-            // With the no-burn boost a ready pan needs no clock any more.
-            if (GameConstan.notFire && !isDone && IsPan() && IsReady())
-            {
-                gameObject.SetActive(false);
-            }
-            return;
-        }
-        _timeCook = 0;
-        if (audio && sound_done)
-        {
-            audio.clip = sound_done;
-            audio.loop = false;
-            audio.volume = SettingSoundMusic.volumSound;
-            audio.Play();
-        }
-        if (!IsPan())
-        {
-            isDone = true;
-            FinishStage();
-            gameObject.SetActive(false);
-            return;
-        }
-        if (GameConstan.fastCooking && fastCook)
-        {
-            fastCook.SetActive(false);
-        }
-        _timeNum = 7f;
-        if (IsReady())
-        {
-            // A burn that falls while the game is not running, or in a first-day tutorial, only
-            // hides the clock.
-            if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialRes6.isTutorial)
-            {
-                gameObject.SetActive(false);
-                return;
-            }
-            SetReady(false);
-            Burn();
-            GameSetting.hasBurn = true;
-            ClickButton.burn = true;
-            isDone = true;
-            gameObject.SetActive(false);
-            // On no-burn levels a burn loses the level (deferred while the burn tutorial runs);
-            // in endless mode it ends the run.
-            if (GameSetting.LevelNoBurn())
-            {
-                GameSetting.numTypeError = 1;
-                GameLost.errorPlay = true;
-                if (!TutorialBurn.isTutorial)
-                {
-                    TopBar.instance.CallGameLost();
-                }
-            }
-            AchievementControl.isBurn = true;
-            if (GameSetting.isEndlessLv)
-            {
-                GameSetting.typeError = GameSetting.TypeError.NoBurn;
-                TopBar.instance.CallGameLostEndless();
-            }
-        }
-        else
-        {
-            Cooked();
-            SetReady(true);
-            if (GameConstan.notFire)
-            {
-                gameObject.SetActive(false);
-            }
-            else if (UIGamePlay.instance)
-            {
-                // The same clock runs the burn countdown from zero on the warning look.
-                _timeNum = Time_Burn_Item;
-                isComplete = true;
-                SetClockSprites(UIGamePlay.instance.clock2, UIGamePlay.instance.clock2_empty, UIGamePlay.instance.clock2_full);
-                imgClockFull.fillAmount = 0;
-            }
+            img.sprite = FoodManager6.instance._soda;
         }
     }
 
     /// <summary>
-    /// Whether the pan's food is ready (its station's flag).
+    /// The chicken waits in the fryer until a tap; the free side-dish slots get its id now.
     /// </summary>
-    private bool IsReady()
+    protected override void FinishMachine()
     {
-        switch (_foodOption)
+        for (int i = 0; i < Manage.Fried.Length; i++)
         {
-            case FoodOption.Oven:
-                return ClickButton.SucsageComplete;
+            if (Manage.List_Fried["Fried" + i] == 0)
+            {
+                Manage.Fried[i].GetComponent<DragOrderFood6>().idFood = 14;
+            }
         }
-        return false;
-    }
-
-    private void SetReady(bool ready)
-    {
-        switch (_foodOption)
+        DragButton6 fryer = FindFryer();
+        if (fryer)
         {
-            case FoodOption.Oven:
-                ClickButton.SucsageComplete = ready;
-                break;
+            fryer.burn = true;
         }
-    }
-
-    /// <summary>
-    /// Shows the pan's food as ready.
-    /// </summary>
-    private void Cooked()
-    {
-        switch (_foodOption)
+        Transform smoke = transform.parent.Find("Machine/cookingSmoke");
+        if (smoke)
         {
-            case FoodOption.Oven:
-                PizzaCook pizza = Manage.Sausage[ClickButton.PanSucsageID].GetComponent<PizzaCook>();
-                pizza.Pizza.sprite = FoodManager6.instance._pizzaDone;
-                Manage.Square_Pan[ClickButton.PanSucsageID].GetComponent<DragOrderFood6>().idFood = pizza.SetIdFood();
-                break;
-        }
-    }
-
-    /// <summary>
-    /// Shows the pan's food as burnt; the station then only takes it to the bin.
-    /// </summary>
-    private void Burn()
-    {
-        switch (_foodOption)
-        {
-            case FoodOption.Oven:
-                Image oven = Manage.Sausage[ClickButton.PanSucsageID];
-                oven.GetComponent<PizzaCook>().Pizza.sprite = FoodManager6.instance._pizzaBurn;
-                Manage.Square_Pan[ClickButton.PanSucsageID].GetComponent<DragOrderFood6>().idFood = 0;
-                // The cooking smoke gives way to burn smoke, which DragButton6 removes with the
-                // pizza.
-                Transform smoke = oven.transform.Find("cookingSmoke(Clone)");
-                if (smoke)
-                {
-                    Destroy(smoke.gameObject);
-                }
-                GameObject burnSmoke = Instantiate(Resources.Load("burnSmoke")) as GameObject;
-                if (burnSmoke)
-                {
-                    burnSmoke.transform.SetParent(oven.transform);
-                    burnSmoke.transform.localPosition = Vector3.zero;
-                    burnSmoke.transform.localScale = Vector3.one;
-                }
-                break;
-        }
-    }
-
-    /// <summary>
-    /// End of a one-stage clock (drink or machine).
-    /// </summary>
-    private void FinishStage()
-    {
-        switch (_foodOption)
-        {
-            case FoodOption.Coke:
-                GetComponentInParent<DragOrderFood6>().idFood = 13;
-                if (img)
-                {
-                    img.sprite = FoodManager6.instance._soda;
-                }
-                SoundManager.instance.Sound_dinkDone();
-                break;
-            case FoodOption.Machine:
-                for (int i = 0; i < Manage.Fried.Length; i++)
-                {
-                    if (Manage.List_Fried["Fried" + i] == 0)
-                    {
-                        Manage.Fried[i].GetComponent<DragOrderFood6>().idFood = 14;
-                    }
-                }
-                DragButton6 fryer = FindFryer();
-                if (fryer)
-                {
-                    fryer.burn = true;
-                }
-                Transform smoke = transform.parent.Find("Machine/cookingSmoke");
-                if (smoke)
-                {
-                    smoke.gameObject.SetActive(false);
-                }
-                break;
-        }
-    }
-
-    private void SetClockSprites(Sprite clock, Sprite empty, Sprite full)
-    {
-        imgClock.sprite = clock;
-        imgClockEmpty.sprite = empty;
-        imgClockFull.sprite = full;
-    }
-
-    /// <summary>
-    /// Halves the rest of the current stage; a pan already in its burn countdown is left as it
-    /// is, so the boost never makes food burn sooner.
-    /// </summary>
-    public void UsedBoostFastCook()
-    {
-        if (IsPan() && IsReady())
-        {
-            return;
-        }
-        _timeNum /= 2f;
-        if (UIGamePlay.instance)
-        {
-            SetClockSprites(UIGamePlay.instance.clock3, UIGamePlay.instance.clock3_empty, UIGamePlay.instance.clock3_full);
+            smoke.gameObject.SetActive(false);
         }
     }
 
