@@ -19,6 +19,7 @@ public static class Program
         EngineHost.SetDataPath(Path.Combine(AppContext.BaseDirectory, "data"));
         Debug.Log("data: " + Application.dataPath + "  persistent: " + Application.persistentDataPath);
 
+        bool savedLanguage = PlayerPrefs.HasKey("DEFAULT_LANGUAGE");
         GameObject boot = new GameObject("EasyDownloaderExample");
         boot.SetActive(false);
         EasyDownloaderExample controller = boot.AddComponent<EasyDownloaderExample>();
@@ -37,7 +38,8 @@ public static class Program
 
         int startScene = SceneManager.GetActiveScene().buildIndex;
         bool loaded = EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex != startScene, 30f);
-        Debug.Log("language: " + LocalizationText.GetLanguage() + " (DEFAULT_LANGUAGE " + PlayerPrefs.GetString("DEFAULT_LANGUAGE")
+        Debug.Log("language: " + LocalizationText.GetLanguage()
+            + (savedLanguage ? " (the saved DEFAULT_LANGUAGE read back" : " (set from the system language " + Application.systemLanguage)
             + ", IdCountry " + PlayerPrefs.GetInt("IdCountry") + ")");
         Debug.Log("tip shown: " + controller.loadingTxt.text);
         Debug.Log("remote settings: " + (PlayerPrefs.HasKey("KEY_CONTENT_PLIST") ? "stored from the plist" : "none"));
