@@ -7,15 +7,13 @@ using UnityEngine;
 /// dish ends it (FinishTutorialDay1). While CurrentStep is above 4, GameManage sends no new
 /// customer.
 /// </summary>
-public class TutorialRes8 : MonoBehaviour
+public class TutorialRes8 : TutorialStepPanels<TutorialRes8>
 {
     public const string KeyDay1 = "TutorialCakeShopDay1";
-    public static TutorialRes8 instance;
-    public GameObject[] Tutorial;
     public static int CurrentStep;
-    public static bool isTutorial;
 
-    private void OnEnable()
+    // Unlike the other tutorials, the first one enabled stays the instance.
+    protected override void OnEnable()
     {
         if (instance == null)
         {
@@ -25,40 +23,16 @@ public class TutorialRes8 : MonoBehaviour
 
     private void Start()
     {
-        if (HasTutorial(KeyDay1) && GameSetting.Num_Levels == 16)
-        {
-            isTutorial = true;
-            SetStep(0);
-        }
-        else
-        {
-            isTutorial = false;
-            gameObject.SetActive(false);
-        }
+        StartOnLevel(16, KeyDay1);
     }
 
     /// <summary>
     /// Stores the step and shows its panel; a step without a panel only changes CurrentStep.
     /// </summary>
-    public void SetStep(int step)
+    public override void SetStep(int step)
     {
         CurrentStep = step;
-        if (Tutorial != null && step >= 0 && step < Tutorial.Length)
-        {
-            ActiveTutorial(step);
-        }
-    }
-
-    public void ActiveTutorial(int number)
-    {
-        Tutorial[number].SetActive(true);
-        for (int i = 0; i < Tutorial.Length; i++)
-        {
-            if (i != number)
-            {
-                Tutorial[i].SetActive(false);
-            }
-        }
+        base.SetStep(step);
     }
 
     /// <summary>
@@ -66,13 +40,6 @@ public class TutorialRes8 : MonoBehaviour
     /// </summary>
     public void FinishTutorialDay1()
     {
-        isTutorial = false;
-        gameObject.SetActive(false);
-        PlayerPrefs.SetInt(KeyDay1, 1);
-    }
-
-    public static bool HasTutorial(string style)
-    {
-        return !PlayerPrefs.HasKey(style);
+        FinishTutorial(KeyDay1);
     }
 }

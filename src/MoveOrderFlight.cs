@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// A served dish spawned at the tap point (MoveOrder1, MoveOrder4, MoveOrder8): it flies to _target
+/// (the customer's order slot it fulfils) and destroys itself on arrival.
+/// </summary>
+public abstract class MoveOrderFlight : MonoBehaviour
+{
+    public Transform _target;
+
+    private void Start()
+    {
+        // A wrapper parent at the item's position keeps its place among the siblings while it
+        // moves; in a tutorial it goes first so the overlay draws above it.
+        GameObject parent = new GameObject("Parent");
+        parent.transform.SetParent(transform.parent);
+        parent.transform.position = transform.position;
+        transform.SetParent(parent.transform);
+
+        Canvas canvas = GetComponent<Canvas>();
+        if (canvas)
+        {
+            canvas.overrideSorting = true;
+            canvas.sortingOrder = 4;
+        }
+        if (GameSetting.isTutorial())
+        {
+            parent.transform.SetSiblingIndex(0);
+        }
+
+        // 0.25 s on estimated time, so it also runs while timeScale is 0; it lands just left of
+        // the target.
+        LeanTween.move(gameObject, _target.transform.position + new Vector3(-0.15f, 0, 0), 0.25f).setUseEstimatedTime(true).setOnComplete(() =>
+        {
+            Destroy(gameObject);
+        });
+    }
+}
