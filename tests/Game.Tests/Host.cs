@@ -9,8 +9,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// What each test starts from: an engine with no objects, the shipped data folder and an empty
-/// persistent folder of its own. Helpers build the objects a scene would hold.
+/// What each test starts from: an engine with no objects, the shipped data folder, an empty
+/// persistent folder of its own and the same random sequence. Helpers build the objects a scene
+/// would hold.
 /// </summary>
 public static class Host
 {
@@ -22,6 +23,7 @@ public static class Host
         Directory.CreateDirectory(dir);
         EngineHost.SetPersistentDataPath(dir);
         Time.timeScale = 1f;
+        UnityEngine.Random.InitState(9);
     }
 
     /// <summary>A component on a new object, left inactive until the test turns it on.</summary>

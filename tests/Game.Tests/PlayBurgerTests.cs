@@ -368,14 +368,13 @@ public class PlayBurgerTests
         /// An empty engine and a player past the tutorials that would stop play, with the statics a
         /// level reads set as the boot and the map leave them (combo timing and rewards as the
         /// SingleParams row gives them, the plist's ad counters at their defaults, a 3-heart cap,
-        /// no decoration bonus, no boost chosen) and a fixed random seed.
+        /// no decoration bonus, no boost chosen).
         /// </summary>
         public static void Fresh()
         {
             GameplayScene.Fresh("TutorialBacon", "TutorialBurn", "TutorialCustomer", "TutorialTrash", "TutorialCombo",
                 "TutorialCustomerAngry", "TutorialNoel", "TutorialTimeBar", "TutorialUseCake", "TutorialBoostHappyHour",
                 "TutorialBoostGroceries", "TutorialWatchVideo", "TutorialLevel6", "TutorialLost", "TutorialUpgrade", "TutorialDay1");
-            UnityEngine.Random.InitState(9);
             TutorialController.isTutorial = TutorialRestaurant1.isTutorial = TutorialBurn.isTutorial = TutorialNoel.isTutorial = false;
             TutorialVipEndless.isTutorial = TutorialBoostGamePlay.isTutorial = TutorialCustomer.isTutorial = TutorialTrash.isTutorial = false;
             TutorialRes2.isTutorial = TutorialRes3.isTutorial = TutorialRes4.isTutorial = TutorialRes6.isTutorial = false;
