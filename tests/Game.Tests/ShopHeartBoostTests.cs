@@ -168,6 +168,21 @@ static class ShopKit
     {
         return Canvas.GetComponentsInChildren<Transform>(true).Count(t => t.name == name);
     }
+
+    /// <summary>A customer in the play area who has ordered and waited timeLeft seconds.</summary>
+    public static PlayerController WaitingCustomer(GameManage game, float timeLeft)
+    {
+        PlayerController waiting = Host.Make<PlayerController>("Customer");
+        waiting.transform.SetParent(game.Background.transform);
+        waiting._OrderBanner = Host.Obj("Banner", waiting.transform);
+        waiting._OrderBanner.AddComponent<Image>();
+        Host.Wire(waiting._OrderBanner.AddComponent<CountTimeOrder>());
+        Host.Wire(waiting);
+        waiting.gameObject.SetActive(true);
+        waiting.isOrder = true;
+        waiting._timeLeft = timeLeft;
+        return waiting;
+    }
 }
 
 public class ShopHeartBoostTests : IDisposable
@@ -559,15 +574,7 @@ public class ShopHeartBoostTests : IDisposable
         EngineHost.Step();
         Assert.Equal("1", cupcake.txtNumber.text);
 
-        PlayerController waiting = Host.Make<PlayerController>("Customer");
-        waiting.transform.SetParent(game.Background.transform);
-        waiting._OrderBanner = Host.Obj("Banner", waiting.transform);
-        waiting._OrderBanner.AddComponent<Image>();
-        Host.Wire(waiting._OrderBanner.AddComponent<CountTimeOrder>());
-        Host.Wire(waiting);
-        waiting.gameObject.SetActive(true);
-        waiting.isOrder = true;
-        waiting._timeLeft = 28f;
+        PlayerController waiting = ShopKit.WaitingCustomer(game, 28f);
         cupcake.ClickUsed();
         Assert.Equal(0f, waiting._timeLeft);
         Assert.Equal(0, GameConstan.GetNumberCupcake());
@@ -597,15 +604,7 @@ public class ShopHeartBoostTests : IDisposable
         EngineHost.Step();
         Assert.Equal("1", boost.txtNumber.text);
 
-        PlayerController waiting = Host.Make<PlayerController>("Customer");
-        waiting.transform.SetParent(game.Background.transform);
-        waiting._OrderBanner = Host.Obj("Banner", waiting.transform);
-        waiting._OrderBanner.AddComponent<Image>();
-        Host.Wire(waiting._OrderBanner.AddComponent<CountTimeOrder>());
-        Host.Wire(waiting);
-        waiting.gameObject.SetActive(true);
-        waiting.isOrder = true;
-        waiting._timeLeft = 28f;
+        PlayerController waiting = ShopKit.WaitingCustomer(game, 28f);
         boost.ClickUsed();
         Assert.Equal(24f, waiting._timeLeft);
         Assert.True(waiting.usedBoostTime);
