@@ -255,7 +255,7 @@ public abstract class DragProductUpgradeCard : MonoBehaviour
             if (cards[i] == this)
             {
                 updateGrade();
-                PlayEffect();
+                PlayEffect(gameObject);
             }
             else
             {
@@ -265,9 +265,13 @@ public abstract class DragProductUpgradeCard : MonoBehaviour
         UpgradeManage.intance.updateRecomentShow();
     }
 
-    private void PlayEffect()
+    /// <summary>
+    /// The card grows and shrinks above its neighbours (a temporary Canvas), then shows the star
+    /// effect for one second; isEffectUpgrade blocks the cards until it is over. The upgrade popups
+    /// (SetInfoProductPopup) play it on their cards too.
+    /// </summary>
+    public static void PlayEffect(GameObject item)
     {
-        GameObject item = gameObject;
         item.AddComponent<Canvas>();
         item.GetComponent<Canvas>().overrideSorting = true;
         item.GetComponent<Canvas>().sortingOrder = 2;

@@ -112,7 +112,7 @@ public abstract class SetInfoProductPopup<TDrag, TType> : MonoBehaviour where TD
                 if (IdOf(cards[i]) == idProductItem)
                 {
                     UpdateGrade(cards[i]);
-                    PlayEffect(cards[i].gameObject);
+                    DragProductUpgradeCard.PlayEffect(cards[i].gameObject);
                 }
                 else
                 {
@@ -130,37 +130,6 @@ public abstract class SetInfoProductPopup<TDrag, TType> : MonoBehaviour where TD
                 btnUprgade.enabled = true;
             }
         }
-    }
-
-    /// <summary>
-    /// The card grows and shrinks above its neighbours (a temporary Canvas), then shows the star
-    /// effect for one second; isEffectUpgrade blocks the cards until it is over.
-    /// </summary>
-    private void PlayEffect(GameObject item)
-    {
-        item.AddComponent<Canvas>();
-        item.GetComponent<Canvas>().overrideSorting = true;
-        item.GetComponent<Canvas>().sortingOrder = 2;
-        UpgradeManage.isEffectUpgrade = true;
-        LeanTween.scale(item, new Vector3(1.2f, 1.2f, 1f), 0.3f).setUseEstimatedTime(true)
-            .setEase(LeanTweenType.easeInBack).setOnComplete(() =>
-            {
-                LeanTween.scale(item, Vector3.one, 0.3f).setOnComplete(() =>
-                {
-                    var starUpgrade = Instantiate(UIUpgradeHandle.Instance.FxUpgradeItem, Vector3.one, Quaternion.identity);
-                    starUpgrade.transform.parent = item.transform;
-                    starUpgrade.transform.localScale = Vector3.one;
-                    starUpgrade.transform.localPosition = new Vector3(0, 20, 0);
-                    starUpgrade.SetActive(true);
-                    SoundManager.instance.Sound_Open_Gift();
-                    DOVirtual.DelayedCall(1f, () =>
-                    {
-                        Destroy(starUpgrade);
-                        Destroy(item.GetComponent<Canvas>());
-                        UpgradeManage.isEffectUpgrade = false;
-                    });
-                });
-            });
     }
 
     public void Closed()
