@@ -307,11 +307,21 @@ public class PlayRestaurantsATests
         Play2.Level(102);
         Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, IndexFood7.listOrderFood.OrderBy(x => x).ToArray());
 
+        // Every serve falls within the combo window: five in a row show the 5-combo.
+        GameSetting.timeCoutCombo = 600f;
+
         Play2Kitchen k = Play2.Scene();
         Deli deli = new Deli(k);
         k.Open();
 
-        Assert.True(k.PlayUntilEnd(deli.Cook, 300f), k.Status());
+        bool combo5 = false;
+        Assert.True(k.PlayUntilEnd(() =>
+        {
+            deli.Cook();
+            combo5 |= UnityEngine.Object.FindObjectsOfType<ComboController>().Any(c => c.numberCombo == 5);
+        }, 300f), k.Status());
+        Assert.True(combo5, k.Status());
+        Assert.Equal(GameSetting.rewardCombo5, GameSetting.numCombo);
         Assert.True(k.Win.gameObject.activeSelf, k.Status());
         Assert.True(k.Served.Count >= GameSetting.CUS_NUM);
         Assert.All(k.Served, id => Assert.Contains(id, new[] { 1, 9 }));

@@ -84,7 +84,14 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
         public static Object FindObjectOfType(Type type) => EnumerateLive(type, false).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type) => EnumerateLive(type, false).ToArray();
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            // as in Unity, the array's element type is the type asked for, so callers may cast it
+            Object[] found = EnumerateLive(type, false).ToArray();
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
+        }
         public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)EnumerateLive(typeof(T), includeInactive).FirstOrDefault();
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => EnumerateLive(typeof(T), includeInactive).Cast<T>().ToArray();
 
