@@ -313,6 +313,7 @@ public class TutorialController : MonoBehaviour
         isTutorial = false;
         gameObject.SetActive(false);
         PlayerPrefs.SetInt("TutorialDay1", 1);
+        PlayerPrefs.SetInt("ShowDaily", 1);
     }
 
     public void FinishTutorial(string style)

@@ -76,6 +76,38 @@ public class DailyTests
     // ---- daily login bonus ------------------------------------------------------------------
 
     [Fact]
+    public void LoginBonusOpensOnTheMapOnceTheFirstDayTutorialIsDone()
+    {
+        Host.Fresh();
+        DailyKit.Sound();
+        GameSetting.deleteTutorialMap = false;
+        LoadData map = DailyKit.Map();
+        map.buleBg = Host.Obj("BlueBackground");
+        DailyBonus bonus = DailyKit.Bonus(map);
+        MapController.instance = Host.Make<MapController>();
+        map.CheckTutorial();
+        Assert.False(bonus.gameObject.activeSelf);
+
+        TutorialController tutorial = Host.Make<TutorialController>();
+        TutorialController.instance = tutorial;
+        tutorial.FinishTutorialDay1();
+        map.CheckTutorial();
+        EngineHost.Step();
+        Assert.True(bonus.gameObject.activeSelf);
+        Assert.Equal(1, bonus.CurDay);
+        DailyKit.ClaimBonus(bonus);
+        Assert.Equal(250, GameConstan.GetCoin());
+        bonus.ClosePopupClaim();
+        Assert.False(bonus.gameObject.activeSelf);
+
+        PlayerPrefs.SetString("TimeLogin", DateTime.Now.AddDays(-1).ToString());
+        map.CheckTutorial();
+        EngineHost.Step();
+        Assert.True(bonus.gameObject.activeSelf);
+        Assert.Equal(2, bonus.CurDay);
+    }
+
+    [Fact]
     public void LoginBonusPaysTheFirstDayOnceADay()
     {
         Host.Fresh();
