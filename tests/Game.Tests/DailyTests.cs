@@ -80,7 +80,7 @@ public class DailyTests
     {
         Host.Fresh();
         DailyKit.Sound();
-        GameSetting.deleteTutorialMap = false;
+        GameSetting.deleteTutorialMap = LoadData.fromUgrade = false;
         LoadData map = DailyKit.Map();
         map.buleBg = Host.Obj("BlueBackground");
         DailyBonus bonus = DailyKit.Bonus(map);
