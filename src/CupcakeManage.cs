@@ -120,6 +120,31 @@ public class CupcakeManage : MonoBehaviour {
      
     }
 
+    /// <summary>
+    /// Buy button of the upgrade popup: takes the gems of the current level from the Cupcake table,
+    /// raises the truck one level and reloads its values; with too few gems only the purchase
+    /// prompt opens, and only when there is an internet connection.
+    /// </summary>
+    public void ClickBuyUpgrade()
+    {
+        SoundManager.instance.SoundButtonClick();
+        int numGem = SupportCupcake.gemUpgrade;
+        if (GameConstan.GetGem() >= numGem)
+        {
+            GameConstan.AddGem(-numGem, true);
+            UnityAnalyticsManager.Whisk_spending(numGem);
+            SupportCupcake.levelCupcake++;
+            PlayerPrefs.SetInt("LevelCupcake", SupportCupcake.levelCupcake);
+            LoadDataCupcake();
+            UpdateCupcake();
+            popupUpgrade.SetActive(false);
+        }
+        else if (SkeletonIRVExample.HasInternet())
+        {
+            GameSetting.ShowConfirmIAP(true);
+        }
+    }
+
     public void ClickBtnTime()
     {
         popupBuy.SetActive(true);

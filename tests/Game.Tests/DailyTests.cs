@@ -236,6 +236,45 @@ public class DailyTests
         Assert.False(machine.btnTime.activeSelf);
     }
 
+    [Fact]
+    public void CupcakeMachineUpgradesForTheGemsItsLevelAsksAndTooFewGemsOpenTheGemShop()
+    {
+        Host.Fresh();
+        DailyKit.Sound();
+        MiscScene.Net(true);
+        UIMapHandle shop = MiscScene.MapUI();
+        Host.Wire(shop.PopupConfirmIAP.AddComponent<ConfirmPopupIAP>());
+        CupcakeManage machine = Cupcakes();
+        machine.gameObject.SetActive(true);
+        EngineHost.Step();
+
+        GameConstan.AddGem(70);
+        machine.ClickBtnUpgrade();
+        Assert.True(machine.popupUpgrade.activeSelf);
+        machine.ClickBuyUpgrade();
+        Assert.Equal(50, GameConstan.GetGem());
+        Assert.Equal(2, PlayerPrefs.GetInt("LevelCupcake"));
+        Assert.False(machine.popupUpgrade.activeSelf);
+        machine.ClickBtnUpgrade();
+        machine.ClickBuyUpgrade();
+        Assert.Equal(10, GameConstan.GetGem());
+        Assert.Equal(3, PlayerPrefs.GetInt("LevelCupcake"));
+
+        machine.ClickBtnCupcake();
+        EngineHost.RunSeconds(2f);
+        Assert.Equal(3, GameConstan.GetNumberCupcake());
+        DateTime ready = DateTime.Parse(PlayerPrefs.GetString("TimeCountCupcake"));
+        Assert.InRange((ready - DateTime.Now).TotalHours, 5.9, 6.0);
+
+        machine.ClickBtnUpgrade();
+        machine.ClickBuyUpgrade();
+        Assert.Equal(10, GameConstan.GetGem());
+        Assert.Equal(3, PlayerPrefs.GetInt("LevelCupcake"));
+        Assert.True(machine.popupUpgrade.activeSelf);
+        Assert.NotNull(shop.canvasParent.transform.Find("PopupConfirmIAP(Clone)"));
+        MiscScene.Net(false);
+    }
+
     // ---- lucky box --------------------------------------------------------------------------
 
     [Fact]
