@@ -1,4 +1,4 @@
-// Stand-in for the Internet Reachability Verifier plug-in (InternetReachabilityVerifier, and SkeletonIRVExample's two static checks): offline unless the setting GAME_INTERNET says otherwise.
+// Stand-in for the Internet Reachability Verifier plug-in (InternetReachabilityVerifier, and SkeletonIRVExample's two static checks): reachable when the setting GAME_REMOTE_FILES names a folder (the stand-in for the game's file storage), else offline.
 using System;
 using UnityEngine;
 
@@ -8,7 +8,7 @@ public class InternetReachabilityVerifier : MonoBehaviour
 
     /// <summary>
     /// The verified state for the whole run: NetVerified when the environment variable
-    /// GAME_INTERNET is "1", "true" or "online", else Offline. A host (or a test) may set it.
+    /// GAME_REMOTE_FILES names a folder, else Offline. A host (or a test) may set it.
     /// </summary>
     public static Status StandInStatus = FromEnvironment();
 
@@ -16,8 +16,7 @@ public class InternetReachabilityVerifier : MonoBehaviour
 
     private static Status FromEnvironment()
     {
-        string v = (Environment.GetEnvironmentVariable("GAME_INTERNET") ?? string.Empty).Trim().ToLowerInvariant();
-        return v == "1" || v == "true" || v == "online" ? Status.NetVerified : Status.Offline;
+        return string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_REMOTE_FILES")) ? Status.Offline : Status.NetVerified;
     }
 }
 

@@ -281,7 +281,7 @@ public class PlayBurgerTests
     /// One burger kitchen as scene 3 holds it, plus the taps of a player who cooks what the customers
     /// at the counter ask for.
     /// </summary>
-    private sealed class Kitchen : GameplayKitchen
+    internal sealed class Kitchen : GameplayKitchen
     {
         public FoodManage Food;
         public DragButton Bun, Meat, Cheese, Lettuce, Tomato, Bacon;
@@ -362,7 +362,7 @@ public class PlayBurgerTests
     /// What the scenes hold for a level: the map's level button (scene 2) and the gameplay scene of
     /// the burger restaurant (scene 3), on the parts every gameplay scene shares (<see cref="GameplayScene"/>).
     /// </summary>
-    private static class PlayScene
+    internal static class PlayScene
     {
         /// <summary>
         /// An empty engine and a player past the tutorials that would stop play, with the statics a

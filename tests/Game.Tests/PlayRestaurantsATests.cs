@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -536,6 +537,50 @@ public class PlayRestaurantsATests
                 + pans.Count(p => k.Manage.SetState_Round_Pan["Meat" + p.PanCakeID] == 1);
             if (wanted.Count(id => id == 11) > onTheWay && pans.Any(p => k.Manage.SetState_Round_Pan["Meat" + p.PanCakeID] == 0))
                 GameplayScene.Tap(vanilla);
+        }
+    }
+
+    /// <summary>
+    /// Offline, a cake shop level asks for the internet. With the file storage stand-in's folder,
+    /// the tap downloads and loads the restaurant packs, and the levels of the cake shop, the
+    /// seafood and the ice cream restaurants open and play in their scenes.
+    /// </summary>
+    [Fact]
+    public void ARestaurantPackIsDownloadedFromTheMapAndItsLevelsOpen()
+    {
+        Play2.Fresh();
+        PlayBurgerTests.PlayScene.Map();
+        string folder = Environment.GetEnvironmentVariable("GAME_REMOTE_FILES");
+        InternetReachabilityVerifier.Status net = InternetReachabilityVerifier.StandInStatus;
+        InternetReachabilityVerifier.StandInStatus = InternetReachabilityVerifier.Status.Offline;
+        PlayBurgerTests.PlayScene.LevelButton(16, 1, true).ClickButton();
+        Assert.NotNull(GameObject.Find("PopudNeeddIE(Clone)"));
+        try
+        {
+            Environment.SetEnvironmentVariable("GAME_REMOTE_FILES", System.IO.Path.Combine(AppContext.BaseDirectory, "RemoteFiles"));
+            InternetReachabilityVerifier.StandInStatus = InternetReachabilityVerifier.Status.NetVerified;
+            PlayBurgerTests.PlayScene.LevelButton(16, 1, true).ClickButton();
+            Assert.True(EngineHost.RunUntil(() => !DownloadAsset.isDownloading, 5f));
+            Assert.Equal(6, PlayerPrefs.GetInt("keyDownloadAsset"));
+            Assert.NotNull(GameSetting.bundleCakeShop);
+            foreach ((int level, int scene) in new[] { (16, 5), (191, 17), (221, 19) })
+            {
+                MapController map = PlayBurgerTests.PlayScene.Map();
+                PlayBurgerTests.PlayScene.LevelButton(level, 1, true).ClickButton();
+                EngineHost.RunSeconds(0.5f);
+                Assert.True(map.levelScreen.activeSelf);
+                map.levelScreen.GetComponent<LevelScreen>().ClickPlay();
+                Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == scene, 5f));
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_REMOTE_FILES", folder);
+            InternetReachabilityVerifier.StandInStatus = net;
+            GameSetting.bundleCakeShop = GameSetting.bundleMexican = GameSetting.bundleDonut = null;
+            GameSetting.bundleSubway = GameSetting.bundleSeafood = GameSetting.bundleCream = null;
+            DownloadAsset.isReadCakeShop = DownloadAsset.isReadMexican = DownloadAsset.isReadDonut = false;
+            DownloadAsset.isReadSubway = DownloadAsset.isReadSeafood = DownloadAsset.isReadCream = false;
         }
     }
 }

@@ -1,24 +1,29 @@
-// Stand-in for UnityEngine (asset bundles): AssetBundle, AssetBundleRequest, AssetBundleCreateRequest, Caching. No bundle exists here: a request finds nothing.
+// Stand-in for UnityEngine (asset bundles): AssetBundle, AssetBundleRequest, AssetBundleCreateRequest, Caching. A blank placeholder pack (an empty file) reads as a bundle of blank placeholder assets; other data can't be read here.
 namespace UnityEngine
 {
     public class AssetBundle : Object
     {
         protected AssetBundle() { }
 
-        /// <summary>No bundle can be read here: the request completes at once with assetBundle null, as for bad data.</summary>
+        /// <summary>
+        /// Blank data (the placeholder packs of the file storage stand-in) gives a bundle; any other data can't be read
+        /// here, and the request completes at once with assetBundle null, as for bad data.
+        /// </summary>
         public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
         {
             if (binary == null) throw new System.ArgumentNullException(nameof(binary));
-            Debug.LogError("Failed to read data for the AssetBundle 'Memory' (" + binary.Length + " bytes): no bundle reader here.");
             var r = new AssetBundleCreateRequest();
+            if (binary.Length == 0) r.assetBundle = new AssetBundle();
+            else Debug.LogError("Failed to read data for the AssetBundle 'Memory' (" + binary.Length + " bytes): no bundle reader here.");
             r.Finish();
             return r;
         }
 
-        /// <summary>No asset is in a bundle here: the request completes at once with asset null.</summary>
+        /// <summary>The asset comes back at once as a blank placeholder of the asked type, as Resources.Load gives for missing art.</summary>
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object
         {
             var r = new AssetBundleRequest();
+            r.asset = Resources.Placeholder(name, typeof(T));
             r.Finish();
             return r;
         }

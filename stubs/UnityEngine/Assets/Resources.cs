@@ -95,7 +95,7 @@ namespace UnityEngine
         }
 
         // Absent art or prefab: a blank object of the asked type named after the asset (last path segment). Text is not invented.
-        static Object Placeholder(string path, Type type)
+        internal static Object Placeholder(string path, Type type)
         {
             string name = path.Replace('\\', '/').TrimEnd('/');
             name = name.Substring(name.LastIndexOf('/') + 1);

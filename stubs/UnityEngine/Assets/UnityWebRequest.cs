@@ -1,14 +1,11 @@
-// Stand-in for UnityEngine.Networking: UnityWebRequest (GET), UnityWebRequestAsyncOperation, DownloadHandler. Same fetch as WWW: file:// from disk, http(s) over the network.
+// Stand-in for UnityEngine.Networking: UnityWebRequest (GET), UnityWebRequestAsyncOperation, DownloadHandler. Same fetch as WWW: file:// from disk, http(s) from the GAME_REMOTE_FILES folder (else offline).
 using System;
-using System.Collections.Generic;
-using System.Threading;
 
 namespace UnityEngine.Networking
 {
     public class UnityWebRequest : IDisposable
     {
-        readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
-        volatile bool m_done;
+        bool m_done;
         WebFetch.Result m_result;
         UnityWebRequestAsyncOperation m_op;
 
@@ -29,43 +26,21 @@ namespace UnityEngine.Networking
         public bool isHttpError => m_done && !m_result.NetworkError && m_result.Code >= 400;
         public string error => !m_done ? null : m_result.NetworkError ? m_result.Error : m_result.Code >= 400 ? "HTTP/1.1 " + m_result.Error : null;
 
-        /// <summary>Starts the request; the operation completes on the frame after the answer came (file:// at once).</summary>
+        /// <summary>Sends the request; the answer comes at once (see WebFetch), and the operation completes with it.</summary>
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             if (m_op != null) throw new InvalidOperationException("UnityWebRequest has already been sent; its method can't be changed");
             if (method != "GET") throw new NotSupportedException("only GET requests are supported here");
             m_op = new UnityWebRequestAsyncOperation(this);
-            WebFetch.Start(url, m_cancel.Token, r =>
-            {
-                m_result = r;
-                if (downloadHandler != null) downloadHandler.m_data = r.Data ?? Array.Empty<byte>();
-                m_done = true;
-            });
-            if (m_done) m_op.Finish();
-            else Pending.Add(m_op);
+            m_result = WebFetch.Start(url);
+            if (downloadHandler != null) downloadHandler.m_data = m_result.Data ?? Array.Empty<byte>();
+            m_done = true;
+            m_op.Finish();
             return m_op;
         }
 
         public void Dispose()
         {
-            if (!m_done) m_cancel.Cancel();
-        }
-
-        // Completion is handed to the frame loop, so 'completed' handlers and coroutines resume on the main thread.
-        static class Pending
-        {
-            static readonly List<UnityWebRequestAsyncOperation> s_ops = new List<UnityWebRequestAsyncOperation>();
-            static bool s_hooked;
-            internal static void Add(UnityWebRequestAsyncOperation op)
-            {
-                if (!s_hooked) { s_hooked = true; EngineHost.FrameUpdate += Tick; }
-                s_ops.Add(op);
-            }
-            static void Tick()
-            {
-                foreach (UnityWebRequestAsyncOperation op in s_ops.ToArray())
-                    if (op.webRequest.m_done) { s_ops.Remove(op); op.Finish(); }
-            }
         }
     }
 

@@ -1,41 +1,34 @@
-// Stand-in for UnityEngine (WWW): file:// read from disk, http(s) fetched with HttpClient (the frame waits for the answer), other URLs (jar:, ...) fail as a missing file.
+// Stand-in for UnityEngine (WWW): file:// read from disk, http(s) answered from the folder that the setting GAME_REMOTE_FILES names (else offline), other URLs (jar:, ...) fail as a missing file.
 using System;
 using System.IO;
-using System.Net.Http;
 using System.Text;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
-        volatile bool m_done;
-        byte[] m_bytes = Array.Empty<byte>();
-        string m_error;
+        readonly byte[] m_bytes;
+        readonly string m_error;
         bool m_disposed;
 
+        /// <summary>The answer comes at once (see WebFetch).</summary>
         public WWW(string url)
         {
             this.url = url;
-            WebFetch.Start(url, m_cancel.Token, r =>
-            {
-                m_bytes = r.Data ?? Array.Empty<byte>();
-                m_error = r.Error;
-                m_done = true;
-            });
+            WebFetch.Result r = WebFetch.Start(url);
+            m_bytes = r.Data ?? Array.Empty<byte>();
+            m_error = r.Error;
         }
 
         public string url { get; }
-        public bool isDone => m_done;
-        public float progress => m_done ? 1f : 0f;
-        public override bool keepWaiting => !m_done;
+        public bool isDone => true;
+        public float progress => 1f;
+        public override bool keepWaiting => false;
 
         /// <summary>Null when the request succeeded.</summary>
-        public string error => m_done ? m_error : null;
+        public string error => m_error;
 
-        public byte[] bytes => m_done && !m_disposed ? m_bytes : Array.Empty<byte>();
+        public byte[] bytes => !m_disposed ? m_bytes : Array.Empty<byte>();
         public string text => TextAsset.DecodeText(bytes);
 
         /// <summary>A new texture each time, sized from the downloaded PNG/JPEG; other data gives Unity's 8x8 "unknown image" size.</summary>
@@ -61,9 +54,7 @@ namespace UnityEngine
 
         public void Dispose()
         {
-            if (m_disposed) return;
             m_disposed = true;
-            if (!m_done) m_cancel.Cancel();
         }
 
         public static string EscapeURL(string s) => EscapeURL(s, Encoding.UTF8);
@@ -85,8 +76,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The fetch behind WWW and UnityWebRequest. file:// answers at once; http(s) too: the frame waits
-    /// for the answer (at most 15 s), so the answer arrives in step with the simulated time.</summary>
+    /// <summary>The fetch behind WWW and UnityWebRequest; every request answers at once. file:// reads the file;
+    /// http(s) is the stand-in for the game's file storage: with the setting GAME_REMOTE_FILES naming a folder, the
+    /// answer is the file of that folder named by the URL's last path segment, URL-decoded, or a 404 when there is
+    /// none; without it the request fails as offline. No request goes to the network.</summary>
     internal static class WebFetch
     {
         internal struct Result
@@ -94,39 +87,25 @@ namespace UnityEngine
             public byte[] Data;
             public string Error;      // null on success
             public long Code;         // HTTP status, 0 when nothing answered
-            public bool NetworkError; // no answer at all (connection, missing file, unsupported URL)
+            public bool NetworkError; // no answer at all (offline, missing file, unsupported URL)
         }
 
-        static HttpClient s_client;
-        static HttpClient Client => s_client ??= new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
-
-        internal static void Start(string url, CancellationToken cancel, Action<Result> done)
+        internal static Result Start(string url)
         {
-            if (string.IsNullOrEmpty(url)) { done(Fail("Empty URL")); return; }
-            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) { done(ReadFile(url)); return; }
+            if (string.IsNullOrEmpty(url)) return Fail("Empty URL");
+            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) return ReadFile(url);
             if (!url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
                 // jar:file://...!/assets/... lives inside an Android package, which doesn't exist here.
-                done(Fail("Cannot open " + url + ": unsupported URL or missing file"));
-                return;
+                return Fail("Cannot open " + url + ": unsupported URL or missing file");
             }
-            Task.Run(async () =>
-            {
-                Result r;
-                try
-                {
-                    using (HttpResponseMessage resp = await Client.GetAsync(url, cancel).ConfigureAwait(false))
-                    {
-                        byte[] data = await resp.Content.ReadAsByteArrayAsync(cancel).ConfigureAwait(false);
-                        r = new Result { Data = data, Code = (int)resp.StatusCode };
-                        if ((int)resp.StatusCode >= 400) r.Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
-                    }
-                }
-                catch (OperationCanceledException) when (!cancel.IsCancellationRequested) { r = Fail("Request timeout"); }
-                catch (OperationCanceledException) { r = Fail("Request aborted"); }
-                catch (Exception e) { r = Fail(e.InnerException?.Message ?? e.Message); }
-                done(r);
-            }).Wait();
+            string folder = Environment.GetEnvironmentVariable("GAME_REMOTE_FILES");
+            if (string.IsNullOrEmpty(folder)) return Fail("Cannot resolve destination host");
+            // ".../o/Android%2Fcakeshop.unity3d?alt=media&token=..." names cakeshop.unity3d.
+            string path = Uri.UnescapeDataString(url.Split('?', '#')[0]);
+            string file = Path.Combine(folder, path.Substring(path.LastIndexOf('/') + 1));
+            if (!File.Exists(file)) return new Result { Data = Array.Empty<byte>(), Error = "404 Not Found", Code = 404 };
+            return new Result { Data = File.ReadAllBytes(file), Code = 200 };
         }
 
         static Result ReadFile(string url)
