@@ -205,21 +205,22 @@ public static class GameConstan
     public static int GetNumberNotFire() { return PlayerPrefs.GetInt(KEY_NOT_FIRE, 0); }
     public static int GetNumberDoubleCoin() { return PlayerPrefs.GetInt(KEY_DOUBLE_COIN, 0); }
     public static int GetNumberFastCook() { return PlayerPrefs.GetInt(KEY_FAST_COOK, 0); }
-    public static int GetNumberBoostStopTime() { return PlayerPrefs.GetInt(KEY_BOOST_STOP_TIME, 0); }
+    // A new player starts with 3 of the two level boosts, as BoostStopTime and BoostServeFast read them.
+    public static int GetNumberBoostStopTime() { return PlayerPrefs.GetInt(KEY_BOOST_STOP_TIME, 3); }
     public static int GetNumberCupcake() { return PlayerPrefs.GetInt(KEY_CUPCAKE, 0); }
-    public static int GetNumberBoostServeFast() { return PlayerPrefs.GetInt(KEY_BOOST_SERVE_FAST, 0); }
+    public static int GetNumberBoostServeFast() { return PlayerPrefs.GetInt(KEY_BOOST_SERVE_FAST, 3); }
 
-    public static void AddNumberNotFire(int number) { AddCount(KEY_NOT_FIRE, number); }
-    public static void AddNumberDoubleCoin(int number) { AddCount(KEY_DOUBLE_COIN, number); }
-    public static void AddNumberFastCook(int number) { AddCount(KEY_FAST_COOK, number); }
-    public static void AddNumberBoostStopTime(int number) { AddCount(KEY_BOOST_STOP_TIME, number); }
-    public static void AddNumberCupcake(int number) { AddCount(KEY_CUPCAKE, number); }
-    public static void AddNumberBoostServeFast(int number) { AddCount(KEY_BOOST_SERVE_FAST, number); }
+    public static void AddNumberNotFire(int number) { AddCount(KEY_NOT_FIRE, GetNumberNotFire(), number); }
+    public static void AddNumberDoubleCoin(int number) { AddCount(KEY_DOUBLE_COIN, GetNumberDoubleCoin(), number); }
+    public static void AddNumberFastCook(int number) { AddCount(KEY_FAST_COOK, GetNumberFastCook(), number); }
+    public static void AddNumberBoostStopTime(int number) { AddCount(KEY_BOOST_STOP_TIME, GetNumberBoostStopTime(), number); }
+    public static void AddNumberCupcake(int number) { AddCount(KEY_CUPCAKE, GetNumberCupcake(), number); }
+    public static void AddNumberBoostServeFast(int number) { AddCount(KEY_BOOST_SERVE_FAST, GetNumberBoostServeFast(), number); }
 
     /// <summary>Adds to a stored count that never drops below 0.</summary>
-    static void AddCount(string key, int number)
+    static void AddCount(string key, int current, int number)
     {
-        PlayerPrefs.SetInt(key, Mathf.Max(0, PlayerPrefs.GetInt(key, 0) + number));
+        PlayerPrefs.SetInt(key, Mathf.Max(0, current + number));
     }
     #endregion
 
@@ -233,7 +234,7 @@ public static class GameConstan
     /// <summary>Adds delta (1 on completion, -1 on claim) to the count of missions to claim.</summary>
     public static void setNumberMission(int delta)
     {
-        AddCount(KEY_NUMBER_MISSION, delta);
+        AddCount(KEY_NUMBER_MISSION, getNumberMission(), delta);
     }
 
     /// <summary>Marks key as done (PlayerPrefs 1), e.g. a mission counted once.</summary>

@@ -756,8 +756,7 @@ public class PriceController : MonoBehaviour
                     }
                 }
                 break;
-            // Pizza branch. Indices 8–12 add upgrade values (PeppersUp, MozarellaUp) on top of the
-            // base prices, so those fields feed straight into what the customer pays. Index 9
+            // Pizza branch. Each pizza adds the prices of its sauce, bun and toppings. Index 9
             // earns only the pizza credit and no topping credit.
             case 7:
                 for (int i = 0; i < 3; i++)

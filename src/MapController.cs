@@ -513,7 +513,10 @@ public class MapController : MonoBehaviour
         GameSetting.endScaleGift = true;
         isClickIconUpgrade = true;
         LoadData.levelScroll = 41;
-        LevelScreen.SetDataMexican();
+        GameSetting.Round_Pan_Num = PlayerPrefsX.GetInt("PanDonutUp", 1);
+        GameSetting.Dish_Bugger_Num = PlayerPrefsX.GetInt("DishDonutUp", 1);
+        GameSetting.Square_Pan_Num = 1;
+        GameSetting.Dish_Hotdog_Num = PlayerPrefsX.GetInt("DishCreamUp", 1);
         if (GameSetting.Num_Levels <= 40){
             GameSetting.Num_Levels = PlayerPrefsX.GetInt("Levels", 1);
         } else{
@@ -614,7 +617,10 @@ public class MapController : MonoBehaviour
         GameSetting.endScaleGift = true;
         isClickIconUpgrade = true;
         LoadData.levelScroll = 16;
-        LevelScreen.SetDataCakeShop();
+        GameSetting.Round_Pan_Num = PlayerPrefsX.GetInt("Pan1Up", 1);
+        GameSetting.Dish_Bugger_Num = PlayerPrefsX.GetInt("Disk1Up", 1);
+        GameSetting.Square_Pan_Num = PlayerPrefsX.GetInt("Pan2Up", 1);
+        GameSetting.Dish_Hotdog_Num = PlayerPrefsX.GetInt("Disk2Up", 1);
         if (GameSetting.Num_Levels <= 15){
             GameSetting.Num_Levels = PlayerPrefsX.GetInt("Levels", 1);
         } else{

@@ -55,12 +55,11 @@ public class TutorialRes2 : MonoBehaviour {
 			gameObject.SetActive(false);
 		}
 	}
+	public enum TutorialStep { Tortilla = 1, Round = 2, FlipRound = 3 }
 	/// <summary>
 	/// Every case only stores the step and shows its panel; step 3 also clears BurritoComplete on
 	/// the first pan. A step outside 0..10 changes CurrentStep but shows no panel.
 	/// </summary>
-	public enum TutorialStep { Tortilla = 1, Round = 2, FlipRound = 3 }
-
 	public void SetStep (int step){
 		CurrentStep = step;
 

@@ -1,4 +1,4 @@
-// Stand-in for PlistCS (PlistCS.Plist.readPlistSource / readPlist): hands on to the served package plist-cil and gives PlistCS's shapes (Dictionary<string,object>, List<object>, string, int/long, double, bool, DateTime, byte[]).
+// Stand-in for PlistCS (PlistCS.Plist.readPlistSource): hands on to the served package plist-cil and gives PlistCS's shapes (Dictionary<string,object>, List<object>, string, int/long, double, bool, DateTime, byte[]).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -11,17 +11,7 @@ namespace PlistCS
         /// <summary>Parses plist text (XML, or any form plist-cil reads).</summary>
         public static object readPlistSource(string source)
         {
-            return readPlist(Encoding.UTF8.GetBytes(source ?? string.Empty));
-        }
-
-        public static object readPlist(byte[] data)
-        {
-            return Convert(PropertyListParser.Parse(data));
-        }
-
-        public static object readPlist(string path)
-        {
-            return readPlist(System.IO.File.ReadAllBytes(path));
+            return Convert(PropertyListParser.Parse(Encoding.UTF8.GetBytes(source ?? string.Empty)));
         }
 
         private static object Convert(NSObject o)

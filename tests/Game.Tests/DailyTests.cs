@@ -295,7 +295,7 @@ public class DailyTests
         int[] amounts = GameSetting.rewardLuckyBox;
         int gained = GameConstan.GetGem() + GameConstan.GetCoin() + GameConstan.GetNumberDoubleCoin()
             + GameConstan.GetNumberFastCook() + GameConstan.GetNumberNotFire() + GameConstan.GetNumberCupcake()
-            + GameConstan.GetNumberBoostStopTime() + GameConstan.GetNumberBoostServeFast();
+            + GameConstan.GetNumberBoostStopTime() + GameConstan.GetNumberBoostServeFast() - 3 - 3;
         Assert.Equal("x" + gained, ((Text)Host.Get(box, "numberClaim")).text);
         Assert.Contains(gained, amounts);
 
@@ -813,8 +813,8 @@ public class DailyTests
 
         open.onClick.Invoke();
         ModelReward table = DataManager.Instance.rewardDailyRewardIAP;
-        int[] paid = { GameConstan.GetCoin(), GameConstan.GetGem(), GameConstan.GetNumberBoostStopTime(),
-            GameConstan.GetNumberCupcake(), GameConstan.GetNumberBoostServeFast(), GameConstan.GetNumberNotFire(),
+        int[] paid = { GameConstan.GetCoin(), GameConstan.GetGem(), GameConstan.GetNumberBoostStopTime() - 3,
+            GameConstan.GetNumberCupcake(), GameConstan.GetNumberBoostServeFast() - 3, GameConstan.GetNumberNotFire(),
             GameConstan.GetNumberDoubleCoin(), GameConstan.GetNumberFastCook() };
         int[] amounts = { table.coin, table.whisk, table.boostIce, table.boostCake, table.boostServe, table.boostPan, table.boostX2, table.boostTime };
         int given = 0;

@@ -318,7 +318,7 @@ public class SettingsEndlessTutorialTests
         RewardLoginFB reward = MiscScene.Active(Host.Make<RewardLoginFB>());
         EngineHost.RunFrames(3);
         Assert.Equal(1000, GameConstan.GetCoin());
-        Assert.Equal(3, GameConstan.GetNumberBoostStopTime());
+        Assert.Equal(3 + 3, GameConstan.GetNumberBoostStopTime());
         reward.ClosePopup();
         EngineHost.Step();
         Assert.True(reward == null);
@@ -593,7 +593,7 @@ public class SettingsEndlessTutorialTests
         reward.ClickBtnOke();
         Assert.Equal(300, GameConstan.GetCoin());
         Assert.Equal(2, GameConstan.GetGem());
-        Assert.Equal(1, GameConstan.GetNumberBoostStopTime());
+        Assert.Equal(3 + 1, GameConstan.GetNumberBoostStopTime());
         Assert.False(PlayerPrefs.HasKey("KEY_LEVEL_ENDLESS"));
     }
     // ---------- Tutorials ----------

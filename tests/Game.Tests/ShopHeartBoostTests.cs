@@ -442,11 +442,11 @@ public class ShopHeartBoostTests : IDisposable
         Assert.Equal("22", ice.txtCost.text);
         Assert.True(ice.imgSale.gameObject.activeSelf);
         ice.ShowPopUpBuy();
-        Assert.Equal(3, GameConstan.GetNumberBoostStopTime());
+        Assert.Equal(3 + 3, GameConstan.GetNumberBoostStopTime());  // a new player holds 3
         Assert.Equal(1, GameConstan.GetGem());
 
         ice.ShowPopUpBuy();
-        Assert.Equal(3, GameConstan.GetNumberBoostStopTime());
+        Assert.Equal(3 + 3, GameConstan.GetNumberBoostStopTime());
         Assert.Equal(1, GameConstan.GetGem());
         Assert.NotNull(ShopKit.Canvas.GetComponentInChildren<ConfirmPopupIAP>());
 
@@ -696,8 +696,8 @@ public class ShopHeartBoostTests : IDisposable
         Assert.Equal(bundle[2], GameConstan.GetNumberNotFire());
         Assert.Equal(bundle[3], GameConstan.GetNumberFastCook());
         Assert.Equal(bundle[4], GameConstan.GetNumberCupcake());
-        Assert.Equal(bundle[5], GameConstan.GetNumberBoostStopTime());
-        Assert.Equal(bundle[6], GameConstan.GetNumberBoostServeFast());
+        Assert.Equal(3 + bundle[5], GameConstan.GetNumberBoostStopTime());
+        Assert.Equal(3 + bundle[6], GameConstan.GetNumberBoostServeFast());
         Assert.Equal(bundle[7], SupportEndless.GetTicketEndless());
         Assert.Equal(0, GameConstan.GetCoin());
     }
@@ -741,8 +741,8 @@ public class ShopHeartBoostTests : IDisposable
         ModelReward reward = DataManager.Instance.rewardBuyStarterPack;
         Assert.Equal(reward.coin, GameConstan.GetCoin());
         Assert.Equal(reward.whisk, GameConstan.GetGem());
-        Assert.Equal(reward.boostIce, GameConstan.GetNumberBoostStopTime());
-        Assert.Equal(reward.boostServe, GameConstan.GetNumberBoostServeFast());
+        Assert.Equal(3 + reward.boostIce, GameConstan.GetNumberBoostStopTime());
+        Assert.Equal(3 + reward.boostServe, GameConstan.GetNumberBoostServeFast());
         Assert.Equal(1, PlayerPrefs.GetInt("is_buy_starter_pack"));
         Assert.Equal((float)GameSetting.moneyStarterPack, PlayerPrefs.GetFloat("Money"));
 

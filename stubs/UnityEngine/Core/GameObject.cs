@@ -60,7 +60,6 @@ namespace UnityEngine
             m_activeSelf = value;
             if (parentActive) Lifecycle.HierarchyActivationChanged(this, value);
         }
-        [Obsolete] public void SetActiveRecursively(bool state) { foreach (Transform t in m_transform.SelfAndDescendants()) t.m_gameObject.SetActive(state); }
 
         // ---- components ----
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -182,17 +181,6 @@ namespace UnityEngine
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError($"SendMessage {methodName} has no receiver!");
         }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (var go in SelfAndDescendants(false).ToArray()) any |= MessageCache.SendToObject(go, methodName, parameter);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError($"BroadcastMessage {methodName} has no receiver!");
-        }
-
         // ---- find ----
         public static GameObject Find(string name)
         {
@@ -216,7 +204,6 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => Registry.AllGameObjects().FirstOrDefault(g => g.m_tag == tag && g.activeInHierarchy);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Registry.AllGameObjects().Where(g => g.m_tag == tag && g.activeInHierarchy).ToArray();
     }

@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
@@ -32,10 +30,7 @@ namespace UnityEngine
             if (!ok || !(r is IEnumerator e)) return null;
             return CoroutineRunner.Start(this, e, methodName);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public void StopCoroutine(IEnumerator routine) => CoroutineRunner.Stop(this, routine);
-        public void StopCoroutine(Coroutine routine) => CoroutineRunner.Stop(this, routine);
-        public void StopCoroutine(string methodName) => CoroutineRunner.Stop(this, methodName);
         public void StopAllCoroutines() => CoroutineRunner.StopAll(this);
 
         internal bool CanRunCoroutines() => !m_destroyed && m_gameObject != null && m_gameObject.activeInHierarchy;
@@ -44,7 +39,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => InvokeScheduler.Add(this, methodName, time, repeatRate);
         public void CancelInvoke() => InvokeScheduler.Cancel(this, null);
         public void CancelInvoke(string methodName) => InvokeScheduler.Cancel(this, methodName);
-        public bool IsInvoking() => InvokeScheduler.IsInvoking(this, null);
         public bool IsInvoking(string methodName) => InvokeScheduler.IsInvoking(this, methodName);
 
         public static void print(object message) => Debug.Log(message);

@@ -6,7 +6,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single = 0, Additive = 1 }
 
-    public struct Scene : IEquatable<Scene>
+    public struct Scene
     {
         readonly int m_index;
         readonly string m_name;
@@ -14,16 +14,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int index, string name) { m_index = index; m_name = name; m_valid = true; }
         public int buildIndex => m_valid ? m_index : -1;
         public string name => m_name;
-        public string path => m_valid && m_index >= 0 ? "Assets/Scenes/" + m_name + ".unity" : "";
-        public bool isLoaded => m_valid;
-        public bool IsValid() => m_valid;
-        public int rootCount { get { int n = 0; foreach (var _ in Registry.Roots()) n++; return n; } }
-        public GameObject[] GetRootGameObjects() { var l = new List<GameObject>(Registry.Roots()); l.RemoveAll(g => g.m_dontDestroyOnLoad); return l.ToArray(); }
-        public static bool operator ==(Scene a, Scene b) => a.Equals(b);
-        public static bool operator !=(Scene a, Scene b) => !a.Equals(b);
-        public bool Equals(Scene o) => m_valid == o.m_valid && m_index == o.m_index && m_name == o.m_name;
-        public override bool Equals(object o) => o is Scene s && Equals(s);
-        public override int GetHashCode() => HashCode.Combine(m_index, m_name);
     }
 
     public static class SceneManager
@@ -35,26 +25,16 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>Raised after a scene load (Unity's delegate type is UnityAction&lt;Scene, LoadSceneMode&gt;; this stand-in uses Action).</summary>
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-
-        public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => s_names.Length;
 
         static string NameOf(int index) => index >= 0 && index < s_names.Length && !string.IsNullOrEmpty(s_names[index]) ? s_names[index] : index.ToString();
         static int IndexOf(string name) { int i = Array.IndexOf(s_names, name); return i; }
 
         public static Scene GetActiveScene() => new Scene(s_activeIndex, s_activeName ?? NameOf(s_activeIndex));
-        public static Scene GetSceneByBuildIndex(int index) => new Scene(index, NameOf(index));
 
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => Queue(sceneBuildIndex, null, null);
-        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(IndexOf(sceneName), sceneName, null);
+        public static void LoadScene(int sceneBuildIndex) => Queue(sceneBuildIndex, null, null);
+        public static void LoadScene(string sceneName) => Queue(IndexOf(sceneName), sceneName, null);
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { var op = new SceneLoadOperation(); Queue(sceneBuildIndex, null, op); return op; }
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { var op = new SceneLoadOperation(); Queue(IndexOf(sceneName), sceneName, op); return op; }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { var op = new SceneLoadOperation(); Queue(sceneBuildIndex, null, op); return op; }
 
         sealed class SceneLoadOperation : AsyncOperation
         {
@@ -90,9 +70,7 @@ namespace UnityEngine.SceneManagement
 
         static void DoLoad(int index, string name)
         {
-            Scene old = GetActiveScene();
             Lifecycle.DestroyAll(true);
-            try { sceneUnloaded?.Invoke(old); } catch (Exception e) { Debug.LogException(e); }
             s_activeIndex = index;
             s_activeName = name;
             Time.LevelLoaded();

@@ -31,30 +31,17 @@ namespace UnityEngine
                 return s_persistentDataPath;
             }
         }
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-        public static string temporaryCachePath => Path.GetTempPath();
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static string version => "1.0";
         public static string productName => "RestaurantGame";
-        public static string companyName => "RestaurantGame";
         public static string identifier => "com.example.restaurantgame";
         public static ApplicationSandboxType sandboxType => ApplicationSandboxType.NotSandboxed;
         public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static bool isPlaying => true;
         public static bool isFocused => true;
         public static bool runInBackground { get; set; } = true;
         public static int targetFrameRate { get; set; } = -1;
-        public static NetworkReachability internetReachability
-        {
-            get
-            {
-                try { return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
-                catch (Exception) { return NetworkReachability.NotReachable; }
-            }
-        }
-
         public static void OpenURL(string url) => Debug.Log("[Application] OpenURL " + url);
         /// <summary>Logged; EngineHost.QuitRequested becomes true (the host decides to stop; EngineHost.Quit() sends OnApplicationQuit).</summary>
         public static void Quit() { Debug.Log("[Application] Quit"); EngineHost.QuitRequested = true; }
@@ -108,12 +95,8 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition => Vector3.zero;
         public static bool multiTouchEnabled { get; set; } = true;
-        public static int touchCount => 0;
         public static bool GetButtonDown(string buttonName) => false;
-        public static bool GetButton(string buttonName) => false;
         public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKey(KeyCode key) => false;
-        public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButtonUp(int button) => false;
         public static bool GetMouseButton(int button) => false;
     }
