@@ -2,11 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The game's texts by key. The table is the text asset Resources/Localization: one entry per
+/// The game's texts by key. The English table is the text asset Resources/Localization, each
+/// other language's table Resources/Localization_CODE (Localization_JA, ...): one entry per
 /// line, "KEY&lt;TAB&gt;text", where "\n" in the text stands for a line break and lines starting
-/// with '#' are comments. The table holds one language; every language code falls back to it.
-/// The chosen code is kept in PlayerPrefs "DEFAULT_LANGUAGE" (codes EN, DE, CN, ES, FR, IT, JA,
-/// KO, PT, RU, as SettingControler.ChooseLanguage sets them).
+/// with '#' are comments. A key missing from the table of the language in use falls back to the
+/// English text. The chosen code is kept in PlayerPrefs "DEFAULT_LANGUAGE" (codes EN, DE, CN,
+/// ES, FR, IT, JA, KO, PT, RU, as SettingControler.ChooseLanguage sets them).
 /// </summary>
 public static class LocalizationText
 {
@@ -14,11 +15,13 @@ public static class LocalizationText
     const string DEFAULT_CODE = "EN";
     const string TABLE_PATH = "Localization";
 
+    static Dictionary<string, string> english;
     static Dictionary<string, string> table;
     static readonly HashSet<string> reportedMissing = new HashSet<string>();
     static string currentLanguage;
 
-    /// <summary>The text for key; a key missing from the table comes back as itself.</summary>
+    /// <summary>The text for key in the language in use, else in English; a key missing from
+    /// both tables comes back as itself.</summary>
     public static string GetText(string key)
     {
         if (key == null)
@@ -27,10 +30,10 @@ public static class LocalizationText
         }
         if (table == null)
         {
-            table = LoadTable();
+            LoadLanguage(GetLanguage());
         }
         string text;
-        if (table.TryGetValue(key, out text))
+        if (table.TryGetValue(key, out text) || english.TryGetValue(key, out text))
         {
             return text;
         }
@@ -41,7 +44,8 @@ public static class LocalizationText
         return key;
     }
 
-    /// <summary>Makes code the language in use and stores it under DEFAULT_LANGUAGE.</summary>
+    /// <summary>Makes code the language in use, switches to its table and stores it under
+    /// DEFAULT_LANGUAGE.</summary>
     public static void SetLanguage(string code)
     {
         if (string.IsNullOrEmpty(code))
@@ -50,6 +54,7 @@ public static class LocalizationText
         }
         currentLanguage = code;
         PlayerPrefs.SetString(KEY_LANGUAGE, code);
+        LoadLanguage(code);
     }
 
     /// <summary>The language code in use: the one set last, else the stored one, else EN.</summary>
@@ -66,13 +71,23 @@ public static class LocalizationText
         return currentLanguage;
     }
 
-    static Dictionary<string, string> LoadTable()
+    /// <summary>Makes the table of code (the English one for EN) the table in use.</summary>
+    static void LoadLanguage(string code)
+    {
+        if (english == null)
+        {
+            english = LoadTable(TABLE_PATH);
+        }
+        table = code == DEFAULT_CODE ? english : LoadTable(TABLE_PATH + "_" + code);
+    }
+
+    static Dictionary<string, string> LoadTable(string path)
     {
         Dictionary<string, string> result = new Dictionary<string, string>();
-        TextAsset asset = Resources.Load<TextAsset>(TABLE_PATH);
+        TextAsset asset = Resources.Load<TextAsset>(path);
         if (asset == null || string.IsNullOrEmpty(asset.text))
         {
-            Debug.LogError("LocalizationText: the table Resources/" + TABLE_PATH + " is missing or empty");
+            Debug.LogError("LocalizationText: the table Resources/" + path + " is missing or empty");
             return result;
         }
         string[] lines = asset.text.Split('\n');

@@ -158,6 +158,8 @@ public class SettingsEndlessTutorialTests
         Text title = (Text)Host.Get(settings, "txtSetting");
         title.text = "old";
         daily.Title.text = topBar.txtInfiniteHeart.text = "old";
+        GameSetting.Num_Levels = 5;
+        LevelScreen level = Host.Wire(Host.Make<LevelScreen>());
 
         settings.ChooseLanguage(6);
 
@@ -167,18 +169,40 @@ public class SettingsEndlessTutorialTests
         Assert.Same(settings.spriteFlagDeselected[0], settings.uiPoupMoreLanguage.modelLanguage[0].GetComponent<Image>().sprite);
         Image flag = (Image)Host.Get(settings, "iconFlag");
         Assert.Same(((Sprite[])Host.Get(settings, "spriteFlag"))[6], flag.sprite);
-        Assert.Equal("Settings", title.text);
+        Assert.Equal("設定", title.text);
         Assert.False(title.resizeTextForBestFit);
-        Assert.Equal("Achievements", mapButtons.buttonLabels[0].GetComponent<Text>().text);
-        Assert.Equal("Achievements", achievements.txtAchievement.text);
-        Assert.Equal("Daily Goals", daily.Title.text);
-        Assert.Equal("Unlimited", topBar.txtInfiniteHeart.text);
+        Assert.Equal("実績", mapButtons.buttonLabels[0].GetComponent<Text>().text);
+        Assert.Equal("実績", achievements.txtAchievement.text);
+        Assert.Equal("デイリー目標", daily.Title.text);
+        Assert.Equal("無制限", topBar.txtInfiniteHeart.text);
         TranslateUtility popupLabel = Host.Make<TranslateUtility>();
         popupLabel.gameObject.AddComponent<Text>();
         popupLabel.keyTranslate = "556";
         MiscScene.Active(popupLabel);
-        Assert.Equal("Settings", popupLabel.GetComponent<Text>().text);
+        Assert.Equal("設定", popupLabel.GetComponent<Text>().text);
         Assert.False(popupLabel.GetComponent<Text>().resizeTextForBestFit);
+        MiscScene.Active(level);
+        Assert.Equal("レベル 5", level.txtLevel.text);
+
+        // French, then English again: the open screens are rewritten; the level popup reads the new table when it opens.
+        string[] Shown()
+        {
+            level.gameObject.SetActive(false);
+            level.gameObject.SetActive(true);
+            return new[] { title.text, achievements.txtAchievement.text, daily.Title.text, level.txtLevel.text };
+        }
+        settings.ChooseLanguage(4);
+        Assert.Equal(new[] { "Paramètres", "Succès", "Objectifs du jour", "Niveau 5" }, Shown());
+        settings.ChooseLanguage(0);
+        Assert.Equal(new[] { "Settings", "Achievements", "Daily Goals", "Level 5" }, Shown());
+
+        // The next start: the boot reads the kept choice back, and the settings open in French.
+        settings.ChooseLanguage(4);
+        EngineHost.Reset();
+        StartTests.Boot();
+        EngineHost.Step();
+        MiscScene.Sound();
+        Assert.Equal("Paramètres", ((Text)Host.Get(MiscScene.Active(Settings()), "txtSetting")).text);
         LocalizationText.SetLanguage("EN");
     }
 

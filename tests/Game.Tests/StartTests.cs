@@ -5,7 +5,7 @@ using Xunit;
 
 public class StartTests
 {
-    static EasyDownloaderExample Boot()
+    internal static EasyDownloaderExample Boot()
     {
         EasyDownloaderExample boot = Host.Make<EasyDownloaderExample>();
         boot.loadingTxt = Host.Part<Text>();
@@ -47,5 +47,6 @@ public class StartTests
         Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 20f));
         Assert.Equal("FR", LocalizationText.GetLanguage());
         Assert.Equal(SettingControler.OnGetLanguageID("FR"), PlayerPrefs.GetInt("IdCountry"));
+        LocalizationText.SetLanguage("EN");
     }
 }
