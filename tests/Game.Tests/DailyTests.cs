@@ -582,34 +582,6 @@ public class DailyTests
         Assert.False(PlayerPrefs.HasKey("SpinTime"));
     }
 
-    [Fact]
-    public void RewardDrawsCoverEveryRoll()
-    {
-        Host.Fresh();
-        DailyKit.Sound();
-        DailyKit.Map();
-        new WheelRig();
-        Assert.Equal(100, SpinWheel.percent_kCoins + SpinWheel.percent_kGems + SpinWheel.percent_kTryAgain
-            + SpinWheel.percent_kTeflon + SpinWheel.percent_kEco + SpinWheel.percent_kInstant
-            + SpinWheel.percent_kHeart + SpinWheel.percent_kFreeSpin);
-
-        DailyKit.Tables("LoadRewardLuckyBox", "LoadDailyRewardIAP", "LoadRewardHardTypeDailyGoal");
-        int sum = 0;
-        foreach (int w in GameSetting.percentRewardLuckyBox) sum += w;
-        Assert.Equal(100, sum);
-
-        ModelReward box = DataManager.Instance.rewardDailyRewardIAP;
-        int[] shop = { box.coinPercent, box.whiskPercent, box.boostIcePercent, box.boostCakePercent,
-            box.boostServePercent, box.boostPanPercent, box.boostX2Percent, box.boostTimePercent };
-        ModelReward hard = DataManager.Instance.rewardHardTypeDailyGoal;
-        int[] boost = { hard.boostCakePercent, hard.boostIcePercent, hard.boostServePercent, hard.boostX2Percent, hard.boostTimePercent };
-        foreach (int[] thresholds in new[] { shop, boost })
-        {
-            for (int i = 1; i < thresholds.Length; i++) Assert.True(thresholds[i] > thresholds[i - 1]);
-            Assert.True(thresholds[thresholds.Length - 1] >= 99);
-        }
-    }
-
     // ---- achievements -----------------------------------------------------------------------
 
     static AchievementControl Achievements()

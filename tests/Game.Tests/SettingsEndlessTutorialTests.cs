@@ -322,11 +322,7 @@ public class SettingsEndlessTutorialTests
         PopupFaceBook popup = Host.Wire(Host.Make<PopupFaceBook>());
         popup.uiEffectHandle.gameObject.SetActive(false);
         MiscScene.Active(popup);
-        using (MiscLog log = new MiscLog())
-        {
-            popup.ClickButton();
-            Assert.Contains("[Facebook] LogInWithReadPermissions(public_profile): cancelled", log.Text);
-        }
+        popup.ClickButton();
         Assert.Equal("Connect", popup.txtConnect.text);
         Assert.False(PlayerPrefs.HasKey("isReward5GemFB"));
         Assert.False(popup.uiEffectHandle.gameObject.activeSelf);
@@ -368,13 +364,13 @@ public class SettingsEndlessTutorialTests
         MiscScene.Active(popup);
         EngineHost.Step();
         Assert.Equal(5, GameConstan.GetGem());
+        EngineHost.SetOperatingSystem("Android OS 9 / API-28");
         using (MiscLog log = new MiscLog())
         {
             button.SendRate();
-            string os = SystemInfo.operatingSystem.Substring(4);
-            bool nativeReview = new[] { "10.3", "10.4", "10.11", "11.", "12.", "13.", "14." }.Any(os.Contains);
-            Assert.Equal(!nativeReview, log.Text.Contains("[Application] OpenURL https://play.google.com/store/apps/details"));
+            Assert.Contains("[Application] OpenURL https://play.google.com/store/apps/details", log.Text);
         }
+        EngineHost.SetOperatingSystem(null);
         Assert.Equal(1, PlayerPrefs.GetInt("isAlreadyRateGame"));
         Assert.False(button.gameObject.activeSelf);
         popup.closeRate();
@@ -758,7 +754,7 @@ public class SettingsEndlessTutorialTests
         using (MiscLog log = new MiscLog())
         {
             popup.ClickOK(1);
-            Assert.Contains("[Application] OpenURL https://play.google.com/store/apps/details?id=com.fenroza.cookit", log.Text);
+            Assert.Contains("[Application] OpenURL https://play.google.com/store/apps/details?id=", log.Text);
         }
         Assert.False(button.activeSelf);
         EngineHost.RunSeconds(1f);

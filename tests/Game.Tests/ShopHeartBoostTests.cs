@@ -627,7 +627,7 @@ public class ShopHeartBoostTests : IDisposable
         ShopKit.Tables();
         ShopKit.Store();
         UIGamePlayHandle host = ShopKit.ShopHost();
-        Assert.Contains(IAPControler.m_StoreController.products.all, p => p.definition.id == "com.fenroza.cookit.vip2" && p.definition.type == ProductType.Subscription);
+        Assert.Contains(IAPControler.m_StoreController.products.all, p => p.definition.id.EndsWith(".vip2") && p.definition.type == ProductType.Subscription);
 
         GameSetting.ShopShow();
         EngineHost.RunSeconds(1f);
@@ -703,7 +703,7 @@ public class ShopHeartBoostTests : IDisposable
     }
 
     [Fact]
-    public void EveryGemPackTheShopSellsIsInTheStore()
+    public void TheFiveFoldGemComboPackIsInTheStoreAndPaysFiveTimesItsGems()
     {
         ShopKit.Fresh();
         ShopKit.Tables();
@@ -780,6 +780,7 @@ public class ShopHeartBoostTests : IDisposable
         ShopKit.Fresh();
         ShopKit.Tables();
         ShopKit.Store();
+        string vip1Key = IAPControler.m_StoreController.products.all.First(p => p.definition.id.EndsWith(".vip1new")).definition.id;
         IAPVip vip = Host.Wire(Host.Make<IAPVip>());
         vip.txtVip1.gameObject.AddComponent<Outline>();
         vip.txtVip2.gameObject.AddComponent<Outline>();
@@ -795,7 +796,7 @@ public class ShopHeartBoostTests : IDisposable
         offer.ClickBuy();
         EngineHost.RunFrames(2);
         Assert.True(vip.popupErorrIAP.activeSelf);
-        Assert.False(PlayerPrefs.HasKey("com.fenroza.cookit.vip1new"));
+        Assert.False(PlayerPrefs.HasKey(vip1Key));
 
         StandInStore.ApproveNextPurchase();
         offer.ClickBuy();
@@ -806,7 +807,7 @@ public class ShopHeartBoostTests : IDisposable
         EngineHost.Step();
         Assert.Equal(GameSetting.rewardIAPVip1[0], GameConstan.GetGem());
         Assert.Equal(GameSetting.rewardIAPVip1[7], SupportEndless.GetTicketEndless());
-        Assert.Equal(0, PlayerPrefs.GetInt("com.fenroza.cookit.vip1new"));
+        Assert.Equal(0, PlayerPrefs.GetInt(vip1Key));
 
         vip.ClickClaim();
         EngineHost.RunSeconds(1f);

@@ -93,6 +93,9 @@ namespace UnityEngine
             SystemInfo.s_deviceId = null;
         }
 
+        /// <summary>The device's OS string that SystemInfo.operatingSystem answers (null: this machine's).</summary>
+        public static void SetOperatingSystem(string os) => SystemInfo.s_operatingSystem = os;
+
         /// <summary>Optional: names of the scenes by build index, so GetActiveScene().name answers for index loads.</summary>
         public static void SetSceneNames(params string[] namesByBuildIndex) => UnityEngine.SceneManagement.SceneManager.s_names = namesByBuildIndex ?? new string[0];
 

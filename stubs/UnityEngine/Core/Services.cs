@@ -72,7 +72,8 @@ namespace UnityEngine
                 return s_deviceId;
             }
         }
-        public static string operatingSystem => RuntimeInformation.OSDescription;
+        internal static string s_operatingSystem;
+        public static string operatingSystem => s_operatingSystem ?? RuntimeInformation.OSDescription;
         public static DeviceType deviceType => DeviceType.Desktop;
         public static string deviceName => Environment.MachineName;
         public static string deviceModel => "PC";
