@@ -1,98 +1,353 @@
+using DG.Tweening;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Cooking clock of the burger restaurant (scene 3), on a station's clock object: the patty pans
 /// (Meat: ready, then burnt after the burn time), the drink glasses (Coke: a drink poured, food id
-/// 8) and the fryer (Machine: fries into the free side-dish slots). CookingClock runs the stages;
-/// DragButton starts it and reads the MeatCompletel/burn flags, and the first burnt patty opens
-/// the burn tutorial.
+/// 8) and the fryer (Machine: fries into the free side-dish slots). It counts on the engine frames
+/// as TimeCooking2 does; DragButton starts it and reads the MeatCompletel/burn flags, and the first
+/// burnt patty opens the burn tutorial.
 /// </summary>
-public class TimeCooking : CookingClock<DragButton>
+public class TimeCooking : MonoBehaviour
 {
+    public bool isDone;
+    private float _timeCook;
+    /// <summary>
+    /// Seconds of the current stage, set by the station when it starts the clock. After a cook
+    /// stage it becomes the burn time (or 7 with no burn stage).
+    /// </summary>
+    public float _timeNum;
+    public Image imgClock;
+    public Image imgClockEmpty;
+    public Image imgClockFull;
+    public Image img;
+    [SerializeField] private GameObject fastCook;
+    public AudioSource audio;
+    public AudioClip sound_done;
+    public AudioClip sound_cooking;
+    /// <summary>
+    /// Guards the pulse tween so only one scale-up/scale-down runs at a time.
+    /// </summary>
+    private bool completeScale = true;
+    private GameObject ClockParent;
+    private float Time_Burn_Item;
+    /// <summary>
+    /// True only during the burn countdown; the red warning and the pulse key off it.
+    /// </summary>
+    private bool isComplete;
     public enum FoodOption
     {
         Meat, Coke, Machine,
     }
     public FoodOption _foodOption;
-
-    protected override bool IsPan()
+    #region Components
+    protected DragButton _clickButton;
+    protected GameManage _manage;
+    /// <summary>
+    /// The station this clock belongs to (found on the parents), which carries the
+    /// ready and burnt flags.
+    /// </summary>
+    protected DragButton ClickButton
     {
-        return _foodOption == FoodOption.Meat;
-    }
-
-    protected override bool IsDrink()
-    {
-        return _foodOption == FoodOption.Coke;
-    }
-
-    protected override bool InFirstDayTutorial()
-    {
-        return TutorialController.isTutorial;
-    }
-
-    protected override bool IsReady()
-    {
-        return IsPan() && ClickButton.MeatCompletel;
-    }
-
-    protected override void SetReady(bool ready)
-    {
-        if (IsPan())
+        get
         {
-            ClickButton.MeatCompletel = ready;
+            if (_clickButton == null)
+            {
+                _clickButton = GetComponentInParent<DragButton>();
+            }
+            return _clickButton;
         }
     }
-
-    protected override void Cooked()
+    protected GameManage Manage
     {
-        if (IsPan())
+        get
         {
-            PlayFood(FoodManage.instance.Meat[ClickButton.PanMeatID], "B" + GameSetting.MeatUp + "_1");
+            if (_manage == null)
+            {
+                _manage = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManage>();
+            }
+            return _manage;
         }
     }
+    #endregion
 
-    protected override void Burn()
+    /// <summary>
+    /// Every enable starts a fresh stage: empty dial, timer at zero, the look for normal or fast
+    /// cooking, the cooking sound, and the burn time read again.
+    /// </summary>
+    private void OnEnable()
     {
-        if (IsPan())
+        isDone = false;
+        _timeCook = 0;
+        imgClockFull.fillAmount = 0;
+        imgClockFull.color = Color.white;
+        if (GameConstan.fastCooking)
         {
-            PlayFood(FoodManage.instance.Meat[ClickButton.PanMeatID], "B" + GameSetting.MeatUp + "_2");
-            ShowBurnTutorial();
+            if (UIGamePlay.instance)
+            {
+                imgClock.sprite = UIGamePlay.instance.clock3;
+                imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+            }
         }
-    }
-
-    protected override void MarkBurnt()
-    {
-        ClickButton.burn = true;
-    }
-
-    protected override void PourDrink()
-    {
-        GetComponentInParent<DragOderFood>().idFood = 8;
-        if (img)
+        else
         {
-            img.sprite = FoodManage.instance.imgCoca;
+            if (UIGamePlay.instance)
+            {
+                imgClock.sprite = UIGamePlay.instance.clock1;
+                imgClockEmpty.sprite = UIGamePlay.instance.clock1_empty;
+                imgClockFull.sprite = UIGamePlay.instance.clock1_full;
+            }
+        }
+        if (audio)
+        {
+            audio.clip = sound_cooking;
+            // The pans loop their cooking sound; the drinks and the fryer play it once, louder.
+            if (_foodOption == FoodOption.Meat)
+            {
+                audio.loop = true;
+                audio.volume = SettingSoundMusic.volumSound;
+            }
+            else
+            {
+                audio.loop = false;
+                audio.volume = SettingSoundMusic.volumSoundMax;
+            }
+            audio.Play();
+        }
+        Time_Burn_Item = GameConstan.TimeBurnItem;
+        isComplete = false;
+    }
+
+    /// <summary>
+    /// A drink station starts the level with its first drink already poured.
+    /// </summary>
+    private void Start()
+    {
+        if (_foodOption == FoodOption.Coke)
+        {
+            isDone = true;
+            GetComponentInParent<DragOderFood>().idFood = 8;
+            if (img)
+            {
+                img.sprite = FoodManage.instance.imgCoca;
+            }
+            gameObject.SetActive(false);
         }
     }
 
     /// <summary>
-    /// Each machine level fills one more free side-dish slot (state 0) with the fries.
+    /// The clock runs only while the game is playing and neither the Noel nor the VIP tutorial
+    /// holds it. A pan's first stage ends with the food ready and starts the burn countdown (none
+    /// with the no-burn boost); the second ends with the food burnt. The drinks and the fryer have
+    /// one stage.
     /// </summary>
-    protected override void FinishMachine()
+    private void Update()
     {
-        for (int i = 0; i < GameSetting.MachineUp && i < Manage.Fried.Length; i++)
+        if (audio)
         {
-            if (Manage.List_Fried["Fried" + i] == 0)
+            if (GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
             {
-                Manage.List_Fried["Fried" + i] = 1;
-                Manage.Fried[i].SetActive(true);
-                Manage.Fried[i].GetComponent<DragOderFood>().idFood = 9;
+                audio.UnPause();
+            }
+            else
+            {
+                audio.Pause();
             }
         }
-        Manage.StateMachine["Machine"] = 0;
-        Transform smoke = transform.parent.Find("Machine/cookingSmoke");
-        if (smoke)
+        if (GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
         {
-            smoke.gameObject.SetActive(false);
+            _timeCook += Time.deltaTime;
+            // The fill reaches 1 after _timeNum seconds.
+            imgClockFull.fillAmount += 1f / _timeNum * Time.deltaTime;
+            // Last quarter of the burn countdown: the fill turns red and the clock pulses as a
+            // warning.
+            if (imgClockFull.fillAmount >= 0.75f && isComplete && imgClockFull.fillAmount < 1f)
+            {
+                imgClockFull.DOColor(Color.red, 0.1f);
+                if (completeScale)
+                {
+                    completeScale = false;
+                    ClockParent = imgClock.transform.parent.gameObject;
+                    ClockParent.transform.DOScale(1.2f, 0.8f).OnComplete(() =>
+                    {
+                        ClockParent.transform.DOScale(0.9f, 0.8f).OnComplete(() =>
+                        {
+                            completeScale = true;
+                        });
+                    });
+                }
+            }
+            // Reaching _timeNum ends a stage; isDone stops it firing again after the food has
+            // finished or burnt.
+            if (_timeCook >= _timeNum && !isDone)
+            {
+                _timeCook = 0;
+                if (audio && sound_done)
+                {
+                    audio.clip = sound_done;
+                    audio.loop = false;
+                    audio.volume = SettingSoundMusic.volumSound;
+                    audio.Play();
+                }
+                if (_foodOption == FoodOption.Coke)
+                {
+                    isDone = true;
+                    GetComponentInParent<DragOderFood>().idFood = 8;
+                    if (img)
+                    {
+                        img.sprite = FoodManage.instance.imgCoca;
+                    }
+                    SoundManager.instance.Sound_dinkDone();
+                    gameObject.SetActive(false);
+                }
+                else if (_foodOption == FoodOption.Machine)
+                {
+                    isDone = true;
+                    // Each machine level fills one more free side-dish slot (state 0) with the
+                    // fries.
+                    for (int i = 0; i < GameSetting.MachineUp && i < Manage.Fried.Length; i++)
+                    {
+                        if (Manage.List_Fried["Fried" + i] == 0)
+                        {
+                            Manage.List_Fried["Fried" + i] = 1;
+                            Manage.Fried[i].SetActive(true);
+                            Manage.Fried[i].GetComponent<DragOderFood>().idFood = 9;
+                        }
+                    }
+                    Manage.StateMachine["Machine"] = 0;
+                    Transform smoke = transform.parent.Find("Machine/cookingSmoke");
+                    if (smoke)
+                    {
+                        smoke.gameObject.SetActive(false);
+                    }
+                    gameObject.SetActive(false);
+                }
+                else
+                {
+                    if (GameConstan.fastCooking && fastCook)
+                    {
+                        fastCook.SetActive(false);
+                    }
+                    // Default length for the next stage; the burn countdown below sets its own.
+                    _timeNum = 7f;
+                    if (_foodOption == FoodOption.Meat)
+                    {
+                        // The flag tells which stage just ended: set means the ready food has sat
+                        // through the burn countdown and burns; clear means it has just finished
+                        // cooking.
+                        if (ClickButton.MeatCompletel)
+                        {
+                            // A burn that falls while the game is not running, or in the first-day
+                            // tutorial, only hides the clock.
+                            if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialController.isTutorial)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else
+                            {
+                                ClickButton.MeatCompletel = false;
+                                FoodManage.instance.Meat[ClickButton.PanMeatID].gameObject.SetActive(true);
+                                FoodManage.instance.Meat[ClickButton.PanMeatID].startingAnimation = "B" + GameSetting.MeatUp + "_2";
+                                FoodManage.instance.Meat[ClickButton.PanMeatID].startingLoop = false;
+                                FoodManage.instance.Meat[ClickButton.PanMeatID].Initialize(true);
+                                ShowBurnTutorial();
+                                GameSetting.hasBurn = true;
+                                ClickButton.burn = true;
+                                isDone = true;
+                                gameObject.SetActive(false);
+                                // On levels that forbid burning a single burn loses the level
+                                // (deferred while the burn tutorial runs); in endless mode it ends
+                                // the run too.
+                                if (GameSetting.LevelNoBurn())
+                                {
+                                    GameSetting.numTypeError = 1;
+                                    GameLost.errorPlay = true;
+                                    if (!TutorialBurn.isTutorial)
+                                    {
+                                        TopBar.instance.CallGameLost();
+                                    }
+                                }
+                                AchievementControl.isBurn = true;
+                                if (GameSetting.isEndlessLv)
+                                {
+                                    GameSetting.typeError = GameSetting.TypeError.NoBurn;
+                                    TopBar.instance.CallGameLostEndless();
+                                }
+                            }
+                        }
+                        else
+                        {
+                            FoodManage.instance.Meat[ClickButton.PanMeatID].gameObject.SetActive(true);
+                            FoodManage.instance.Meat[ClickButton.PanMeatID].startingAnimation = "B" + GameSetting.MeatUp + "_1";
+                            FoodManage.instance.Meat[ClickButton.PanMeatID].startingLoop = false;
+                            FoodManage.instance.Meat[ClickButton.PanMeatID].Initialize(true);
+                            // Set before the clock moves on, so the next stage end takes the burn
+                            // branch.
+                            ClickButton.MeatCompletel = true;
+                            // With the no-burn boost the clock hides once the food is ready and no
+                            // burn countdown starts.
+                            if (GameConstan.notFire)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else if (UIGamePlay.instance)
+                            {
+                                // The same clock runs the burn countdown from zero on the warning
+                                // look.
+                                _timeNum = Time_Burn_Item;
+                                isComplete = true;
+                                imgClock.sprite = UIGamePlay.instance.clock2;
+                                imgClockEmpty.sprite = UIGamePlay.instance.clock2_empty;
+                                imgClockFull.sprite = UIGamePlay.instance.clock2_full;
+                                imgClockFull.fillAmount = 0;
+                            }
+                        }
+                    }
+                }
+            }
+            else if (GameConstan.notFire)
+            {
+                // With the no-burn boost a ready pan needs no clock any more.
+                if (!isDone && _foodOption == FoodOption.Meat && ClickButton.MeatCompletel)
+                {
+                    gameObject.SetActive(false);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Halves the rest of the current stage; a pan already in its burn countdown is left as it is,
+    /// so the boost never makes food burn sooner.
+    /// </summary>
+    public void UsedBoostFastCook()
+    {
+        switch (_foodOption)
+        {
+            case FoodOption.Coke:
+            case FoodOption.Machine:
+                _timeNum /= 2f;
+                if (UIGamePlay.instance)
+                {
+                    imgClock.sprite = UIGamePlay.instance.clock3;
+                    imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                    imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                }
+                break;
+            case FoodOption.Meat:
+                if (!ClickButton.MeatCompletel)
+                {
+                    _timeNum /= 2f;
+                    if (UIGamePlay.instance)
+                    {
+                        imgClock.sprite = UIGamePlay.instance.clock3;
+                        imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                        imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                    }
+                }
+                break;
         }
     }
 

@@ -1,118 +1,419 @@
+using DG.Tweening;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Cooking clock of the Mexican restaurant (scene 7): the burrito pans (Burrito, round) and taco
 /// pans (Taco, square) turn ready and then burnt, the soda glasses pour a soda (food id 12) and the
-/// guacamole machine fills the free side-dish slots (food id 13). CookingClock runs the stages;
-/// DragButton1 starts it and reads the BurritoComplete/TacoCompletel/burn flags.
+/// guacamole machine fills the free side-dish slots (food id 13). It counts on the engine frames as
+/// TimeCooking2 does; DragButton1 starts it and reads the BurritoComplete/TacoCompletel/burn flags.
 /// </summary>
-public class TimeCooking1 : CookingClock<DragButton1>
+public class TimeCooking1 : MonoBehaviour
 {
+    public bool isDone;
+    private float _timeCook;
+    /// <summary>
+    /// Seconds of the current stage, set by the station when it starts the clock. After a cook
+    /// stage it becomes the burn time (or 7 with no burn stage).
+    /// </summary>
+    public float _timeNum;
+    public Image imgClock;
+    public Image imgClockEmpty;
+    public Image imgClockFull;
+    public Image img;
+    [SerializeField] private GameObject fastCook;
+    public AudioSource audio;
+    public AudioClip sound_done;
+    public AudioClip sound_cooking;
+    /// <summary>
+    /// Guards the pulse tween so only one scale-up/scale-down runs at a time.
+    /// </summary>
+    private bool completeScale = true;
+    private GameObject ClockParent;
+    private float Time_Burn_Item;
+    /// <summary>
+    /// True only during the burn countdown; the red warning and the pulse key off it.
+    /// </summary>
+    private bool isComplete;
     public enum FoodOption
     {
         Burrito, Taco, Coke, Machine,
     }
     public FoodOption _foodOption;
-
-    protected override bool IsPan()
+    #region Components
+    protected DragButton1 _clickButton;
+    protected GameManage _manage;
+    /// <summary>
+    /// The station this clock belongs to (found on the parents), which carries the
+    /// ready and burnt flags.
+    /// </summary>
+    protected DragButton1 ClickButton
     {
-        return _foodOption == FoodOption.Burrito || _foodOption == FoodOption.Taco;
-    }
-
-    protected override bool IsDrink()
-    {
-        return _foodOption == FoodOption.Coke;
-    }
-
-    protected override bool InFirstDayTutorial()
-    {
-        return TutorialRes2.isTutorial;
-    }
-
-    protected override bool IsReady()
-    {
-        switch (_foodOption)
+        get
         {
-            case FoodOption.Burrito:
-                return ClickButton.BurritoComplete;
-            case FoodOption.Taco:
-                return ClickButton.TacoCompletel;
-        }
-        return false;
-    }
-
-    protected override void SetReady(bool ready)
-    {
-        switch (_foodOption)
-        {
-            case FoodOption.Burrito:
-                ClickButton.BurritoComplete = ready;
-                break;
-            case FoodOption.Taco:
-                ClickButton.TacoCompletel = ready;
-                break;
+            if (_clickButton == null)
+            {
+                _clickButton = GetComponentInParent<DragButton1>();
+            }
+            return _clickButton;
         }
     }
-
-    protected override void Cooked()
+    protected GameManage Manage
     {
-        switch (_foodOption)
+        get
         {
-            case FoodOption.Burrito:
-                PlayFood(FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID], "Burrito-done" + MexicanData.BurritoUp);
-                break;
-            case FoodOption.Taco:
-                PlayFood(FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID], "Taco-done" + MexicanData.MeatTacoUp);
-                break;
+            if (_manage == null)
+            {
+                _manage = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManage>();
+            }
+            return _manage;
         }
     }
+    #endregion
 
-    protected override void Burn()
+    /// <summary>
+    /// Every enable starts a fresh stage: empty dial, timer at zero, the look for normal or fast
+    /// cooking, the cooking sound, and the burn time read again.
+    /// </summary>
+    private void OnEnable()
     {
-        switch (_foodOption)
+        isDone = false;
+        _timeCook = 0;
+        imgClockFull.fillAmount = 0;
+        imgClockFull.color = Color.white;
+        if (GameConstan.fastCooking)
         {
-            case FoodOption.Burrito:
-                PlayFood(FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID], "Burrito-burn" + MexicanData.BurritoUp);
-                break;
-            case FoodOption.Taco:
-                PlayFood(FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID], "Taco-burn" + MexicanData.MeatTacoUp);
-                break;
+            if (UIGamePlay.instance)
+            {
+                imgClock.sprite = UIGamePlay.instance.clock3;
+                imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+            }
         }
-    }
-
-    protected override void MarkBurnt()
-    {
-        ClickButton.burn = true;
-    }
-
-    protected override void PourDrink()
-    {
-        GetComponentInParent<DragOderFood1>().idFood = 12;
-        if (img)
+        else
         {
-            img.sprite = FoodManage1.instance.imgSoda1;
+            if (UIGamePlay.instance)
+            {
+                imgClock.sprite = UIGamePlay.instance.clock1;
+                imgClockEmpty.sprite = UIGamePlay.instance.clock1_empty;
+                imgClockFull.sprite = UIGamePlay.instance.clock1_full;
+            }
+        }
+        if (audio)
+        {
+            audio.clip = sound_cooking;
+            // The pans loop their cooking sound; the drinks and the guacamole machine play it once,
+            // louder.
+            if (_foodOption == FoodOption.Burrito || _foodOption == FoodOption.Taco)
+            {
+                audio.loop = true;
+                audio.volume = SettingSoundMusic.volumSound;
+            }
+            else
+            {
+                audio.loop = false;
+                audio.volume = SettingSoundMusic.volumSoundMax;
+            }
+            audio.Play();
+        }
+        Time_Burn_Item = GameConstan.TimeBurnItem;
+        isComplete = false;
+    }
+
+    /// <summary>
+    /// A drink station starts the level with its first drink already poured.
+    /// </summary>
+    private void Start()
+    {
+        if (_foodOption == FoodOption.Coke)
+        {
+            isDone = true;
+            GetComponentInParent<DragOderFood1>().idFood = 12;
+            if (img)
+            {
+                img.sprite = FoodManage1.instance.imgSoda1;
+            }
+            gameObject.SetActive(false);
         }
     }
 
     /// <summary>
-    /// Each machine level fills one more free side-dish slot (state 0) with guacamole.
+    /// The clock runs only while the game is playing and neither the Noel nor the VIP tutorial
+    /// holds it. A pan's first stage ends with the food ready and starts the burn countdown (none
+    /// with the no-burn boost); the second ends with the food burnt. The drinks and the guacamole
+    /// machine have one stage.
     /// </summary>
-    protected override void FinishMachine()
+    private void Update()
     {
-        for (int i = 0; i < MexicanData.GuacamolMachineUp && i < Manage.Fried.Length; i++)
+        if (audio)
         {
-            if (Manage.List_Fried["Fried" + i] == 0)
+            if (GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
             {
-                Manage.List_Fried["Fried" + i] = 1;
-                Manage.Fried[i].SetActive(true);
-                Manage.Fried[i].GetComponent<DragOderFood1>().idFood = 13;
+                audio.UnPause();
+            }
+            else
+            {
+                audio.Pause();
             }
         }
-        Manage.StateMachine["Machine"] = 0;
-        Transform smoke = transform.parent.Find("Machine/cookingSmoke");
-        if (smoke)
+        if (GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
         {
-            smoke.gameObject.SetActive(false);
+            _timeCook += Time.deltaTime;
+            // The fill reaches 1 after _timeNum seconds.
+            imgClockFull.fillAmount += 1f / _timeNum * Time.deltaTime;
+            // Last quarter of the burn countdown: the fill turns red and the clock pulses as a
+            // warning.
+            if (imgClockFull.fillAmount >= 0.75f && isComplete && imgClockFull.fillAmount < 1f)
+            {
+                imgClockFull.DOColor(Color.red, 0.1f);
+                if (completeScale)
+                {
+                    completeScale = false;
+                    ClockParent = imgClock.transform.parent.gameObject;
+                    ClockParent.transform.DOScale(1.2f, 0.8f).OnComplete(() =>
+                    {
+                        ClockParent.transform.DOScale(0.9f, 0.8f).OnComplete(() =>
+                        {
+                            completeScale = true;
+                        });
+                    });
+                }
+            }
+            // Reaching _timeNum ends a stage; isDone stops it firing again after the food has
+            // finished or burnt.
+            if (_timeCook >= _timeNum && !isDone)
+            {
+                _timeCook = 0;
+                if (audio && sound_done)
+                {
+                    audio.clip = sound_done;
+                    audio.loop = false;
+                    audio.volume = SettingSoundMusic.volumSound;
+                    audio.Play();
+                }
+                if (_foodOption == FoodOption.Coke)
+                {
+                    isDone = true;
+                    GetComponentInParent<DragOderFood1>().idFood = 12;
+                    if (img)
+                    {
+                        img.sprite = FoodManage1.instance.imgSoda1;
+                    }
+                    SoundManager.instance.Sound_dinkDone();
+                    gameObject.SetActive(false);
+                }
+                else if (_foodOption == FoodOption.Machine)
+                {
+                    isDone = true;
+                    // Each machine level fills one more free side-dish slot (state 0) with
+                    // guacamole.
+                    for (int i = 0; i < MexicanData.GuacamolMachineUp && i < Manage.Fried.Length; i++)
+                    {
+                        if (Manage.List_Fried["Fried" + i] == 0)
+                        {
+                            Manage.List_Fried["Fried" + i] = 1;
+                            Manage.Fried[i].SetActive(true);
+                            Manage.Fried[i].GetComponent<DragOderFood1>().idFood = 13;
+                        }
+                    }
+                    Manage.StateMachine["Machine"] = 0;
+                    Transform smoke = transform.parent.Find("Machine/cookingSmoke");
+                    if (smoke)
+                    {
+                        smoke.gameObject.SetActive(false);
+                    }
+                    gameObject.SetActive(false);
+                }
+                else
+                {
+                    if (GameConstan.fastCooking && fastCook)
+                    {
+                        fastCook.SetActive(false);
+                    }
+                    // Default length for the next stage; the burn countdown below sets its own.
+                    _timeNum = 7f;
+                    if (_foodOption == FoodOption.Burrito)
+                    {
+                        // The flag tells which stage just ended: set means the ready food has sat
+                        // through the burn countdown and burns; clear means it has just finished
+                        // cooking.
+                        if (ClickButton.BurritoComplete)
+                        {
+                            // A burn that falls while the game is not running, or in the first-day
+                            // tutorial, only hides the clock.
+                            if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialRes2.isTutorial)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else
+                            {
+                                ClickButton.BurritoComplete = false;
+                                FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID].gameObject.SetActive(true);
+                                FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID].startingAnimation = "Burrito-burn" + MexicanData.BurritoUp;
+                                FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID].startingLoop = false;
+                                FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID].Initialize(true);
+                                GameSetting.hasBurn = true;
+                                ClickButton.burn = true;
+                                isDone = true;
+                                gameObject.SetActive(false);
+                                // On levels that forbid burning a single burn loses the level; in
+                                // endless mode it ends the run too.
+                                if (GameSetting.LevelNoBurn())
+                                {
+                                    GameSetting.numTypeError = 1;
+                                    GameLost.errorPlay = true;
+                                    TopBar.instance.CallGameLost();
+                                }
+                                AchievementControl.isBurn = true;
+                                if (GameSetting.isEndlessLv)
+                                {
+                                    GameSetting.typeError = GameSetting.TypeError.NoBurn;
+                                    TopBar.instance.CallGameLostEndless();
+                                }
+                            }
+                        }
+                        else
+                        {
+                            FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID].gameObject.SetActive(true);
+                            FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID].startingAnimation = "Burrito-done" + MexicanData.BurritoUp;
+                            FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID].startingLoop = false;
+                            FoodManage1.instance.ListMeatBurrito[ClickButton.PanMeatID].Initialize(true);
+                            // Set before the clock moves on, so the next stage end takes the burn
+                            // branch.
+                            ClickButton.BurritoComplete = true;
+                            // With the no-burn boost the clock hides once the food is ready and no
+                            // burn countdown starts.
+                            if (GameConstan.notFire)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else if (UIGamePlay.instance)
+                            {
+                                // The same clock runs the burn countdown from zero on the warning
+                                // look.
+                                _timeNum = Time_Burn_Item;
+                                isComplete = true;
+                                imgClock.sprite = UIGamePlay.instance.clock2;
+                                imgClockEmpty.sprite = UIGamePlay.instance.clock2_empty;
+                                imgClockFull.sprite = UIGamePlay.instance.clock2_full;
+                                imgClockFull.fillAmount = 0;
+                            }
+                        }
+                    }
+                    else if (_foodOption == FoodOption.Taco)
+                    {
+                        if (ClickButton.TacoCompletel)
+                        {
+                            if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialRes2.isTutorial)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else
+                            {
+                                ClickButton.TacoCompletel = false;
+                                FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID].gameObject.SetActive(true);
+                                FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID].startingAnimation = "Taco-burn" + MexicanData.MeatTacoUp;
+                                FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID].startingLoop = false;
+                                FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID].Initialize(true);
+                                GameSetting.hasBurn = true;
+                                ClickButton.burn = true;
+                                isDone = true;
+                                gameObject.SetActive(false);
+                                if (GameSetting.LevelNoBurn())
+                                {
+                                    GameSetting.numTypeError = 1;
+                                    GameLost.errorPlay = true;
+                                    TopBar.instance.CallGameLost();
+                                }
+                                AchievementControl.isBurn = true;
+                                if (GameSetting.isEndlessLv)
+                                {
+                                    GameSetting.typeError = GameSetting.TypeError.NoBurn;
+                                    TopBar.instance.CallGameLostEndless();
+                                }
+                            }
+                        }
+                        else
+                        {
+                            FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID].gameObject.SetActive(true);
+                            FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID].startingAnimation = "Taco-done" + MexicanData.MeatTacoUp;
+                            FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID].startingLoop = false;
+                            FoodManage1.instance.ListMeatTaco[ClickButton.PanSucsageID].Initialize(true);
+                            ClickButton.TacoCompletel = true;
+                            if (GameConstan.notFire)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else if (UIGamePlay.instance)
+                            {
+                                _timeNum = Time_Burn_Item;
+                                isComplete = true;
+                                imgClock.sprite = UIGamePlay.instance.clock2;
+                                imgClockEmpty.sprite = UIGamePlay.instance.clock2_empty;
+                                imgClockFull.sprite = UIGamePlay.instance.clock2_full;
+                                imgClockFull.fillAmount = 0;
+                            }
+                        }
+                    }
+                }
+            }
+            else if (GameConstan.notFire)
+            {
+                // With the no-burn boost a ready pan needs no clock any more.
+                if (!isDone && _foodOption == FoodOption.Burrito && ClickButton.BurritoComplete)
+                {
+                    gameObject.SetActive(false);
+                }
+                else if (!isDone && _foodOption == FoodOption.Taco && ClickButton.TacoCompletel)
+                {
+                    gameObject.SetActive(false);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Halves the rest of the current stage; a pan already in its burn countdown is left as it is,
+    /// so the boost never makes food burn sooner.
+    /// </summary>
+    public void UsedBoostFastCook()
+    {
+        switch (_foodOption)
+        {
+            case FoodOption.Coke:
+            case FoodOption.Machine:
+                _timeNum /= 2f;
+                if (UIGamePlay.instance)
+                {
+                    imgClock.sprite = UIGamePlay.instance.clock3;
+                    imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                    imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                }
+                break;
+            case FoodOption.Burrito:
+                if (!ClickButton.BurritoComplete)
+                {
+                    _timeNum /= 2f;
+                    if (UIGamePlay.instance)
+                    {
+                        imgClock.sprite = UIGamePlay.instance.clock3;
+                        imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                        imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                    }
+                }
+                break;
+            case FoodOption.Taco:
+                if (!ClickButton.TacoCompletel)
+                {
+                    _timeNum /= 2f;
+                    if (UIGamePlay.instance)
+                    {
+                        imgClock.sprite = UIGamePlay.instance.clock3;
+                        imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                        imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                    }
+                }
+                break;
         }
     }
 }

@@ -1,25 +1,123 @@
+using DG.Tweening;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Cooking clock of the seafood restaurant (scene 17): fish pans (Fish, round) and lobster pans
 /// (Shrimp, square) turn ready and then burnt, the drink glasses pour a cola (food id 9) and the
 /// soup machine makes soup (Machine), which a tap on the machine pours into a free side-dish slot
-/// (food id 10). CookingClock runs the stages; DragButton5 starts it and reads the
-/// MeatCompletel/SucsageComplete/burn flags.
+/// (food id 10). It counts on the engine frames as TimeCooking2 does; DragButton5 starts it and
+/// reads the MeatCompletel/SucsageComplete/burn flags.
 /// </summary>
-public class TimeCooking5 : CookingClock<DragButton5>
+public class TimeCooking5 : MonoBehaviour
 {
+    public bool isDone;
+    private float _timeCook;
+    /// <summary>
+    /// Seconds of the current stage, set by the station when it starts the clock. After a cook
+    /// stage it becomes the burn time (or 7 with no burn stage).
+    /// </summary>
+    public float _timeNum;
+    public Image imgClock;
+    public Image imgClockEmpty;
+    public Image imgClockFull;
+    public Image img;
+    [SerializeField] private GameObject fastCook;
+    public AudioSource audio;
+    public AudioClip sound_done;
+    public AudioClip sound_cooking;
+    /// <summary>
+    /// Guards the pulse tween so only one scale-up/scale-down runs at a time.
+    /// </summary>
+    private bool completeScale = true;
+    private GameObject ClockParent;
+    private float Time_Burn_Item;
+    /// <summary>
+    /// True only during the burn countdown; the red warning and the pulse key off it.
+    /// </summary>
+    private bool isComplete;
     public enum FoodOption
     {
         Fish, Shrimp, Coke, Machine,
     }
     public FoodOption _foodOption;
+    #region Components
+    protected DragButton5 _clickButton;
+    protected GameManage _manage;
+    /// <summary>
+    /// The station this clock belongs to (found on the parents), which carries the
+    /// ready and burnt flags.
+    /// </summary>
+    protected DragButton5 ClickButton
+    {
+        get
+        {
+            if (_clickButton == null)
+            {
+                _clickButton = GetComponentInParent<DragButton5>();
+            }
+            return _clickButton;
+        }
+    }
+    protected GameManage Manage
+    {
+        get
+        {
+            if (_manage == null)
+            {
+                _manage = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManage>();
+            }
+            return _manage;
+        }
+    }
+    #endregion
 
     /// <summary>
-    /// A new soup stage clears the machine's ready flag.
+    /// Every enable starts a fresh stage: empty dial, timer at zero, the look for normal or fast
+    /// cooking, the cooking sound, and the burn time read again.
     /// </summary>
-    protected override void StageStarted()
+    private void OnEnable()
     {
+        isDone = false;
+        _timeCook = 0;
+        imgClockFull.fillAmount = 0;
+        imgClockFull.color = Color.white;
+        if (GameConstan.fastCooking)
+        {
+            if (UIGamePlay.instance)
+            {
+                imgClock.sprite = UIGamePlay.instance.clock3;
+                imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+            }
+        }
+        else
+        {
+            if (UIGamePlay.instance)
+            {
+                imgClock.sprite = UIGamePlay.instance.clock1;
+                imgClockEmpty.sprite = UIGamePlay.instance.clock1_empty;
+                imgClockFull.sprite = UIGamePlay.instance.clock1_full;
+            }
+        }
+        if (audio)
+        {
+            audio.clip = sound_cooking;
+            // The pans loop their cooking sound; the drinks and the soup machine play it once,
+            // louder.
+            if (_foodOption == FoodOption.Fish || _foodOption == FoodOption.Shrimp)
+            {
+                audio.loop = true;
+                audio.volume = SettingSoundMusic.volumSound;
+            }
+            else
+            {
+                audio.loop = false;
+                audio.volume = SettingSoundMusic.volumSoundMax;
+            }
+            audio.Play();
+        }
+        // A new soup stage clears the machine's ready flag.
         if (_foodOption == FoodOption.Machine)
         {
             DragButton5 machine = FindMachine();
@@ -28,114 +126,304 @@ public class TimeCooking5 : CookingClock<DragButton5>
                 machine.burn = false;
             }
         }
+        Time_Burn_Item = GameConstan.TimeBurnItem;
+        isComplete = false;
     }
 
-    protected override bool IsPan()
+    /// <summary>
+    /// A drink station starts the level with its first drink already poured.
+    /// </summary>
+    private void Start()
     {
-        return _foodOption == FoodOption.Fish || _foodOption == FoodOption.Shrimp;
-    }
-
-    protected override bool IsDrink()
-    {
-        return _foodOption == FoodOption.Coke;
-    }
-
-    protected override bool InFirstDayTutorial()
-    {
-        return TutorialRestaurant1.isTutorial;
-    }
-
-    protected override bool IsReady()
-    {
-        switch (_foodOption)
+        if (_foodOption == FoodOption.Coke)
         {
-            case FoodOption.Fish:
-                return ClickButton.MeatCompletel;
-            case FoodOption.Shrimp:
-                return ClickButton.SucsageComplete;
-        }
-        return false;
-    }
-
-    protected override void SetReady(bool ready)
-    {
-        switch (_foodOption)
-        {
-            case FoodOption.Fish:
-                ClickButton.MeatCompletel = ready;
-                break;
-            case FoodOption.Shrimp:
-                ClickButton.SucsageComplete = ready;
-                break;
-        }
-    }
-
-    protected override void Cooked()
-    {
-        switch (_foodOption)
-        {
-            case FoodOption.Fish:
-                PlayFood(FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID], "Fish" + GameSetting.FishUp + "-done");
-                if (TutorialRestaurant1.isTutorial && TutorialRestaurant1.CurrentStep == 2)
-                {
-                    TutorialRestaurant1.instance.SetStep(3);
-                }
-                break;
-            case FoodOption.Shrimp:
-                PlayFood(FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID], "lobter" + GameSetting.ShrimpUp + "-done");
-                break;
-        }
-    }
-
-    protected override void Burn()
-    {
-        switch (_foodOption)
-        {
-            case FoodOption.Fish:
-                FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].gameObject.SetActive(false);
-                ShowBurnt("Grill");
-                break;
-            case FoodOption.Shrimp:
-                FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].gameObject.SetActive(false);
-                ShowBurnt("Omar");
-                break;
-        }
-    }
-
-    protected override void MarkBurnt()
-    {
-        ClickButton.burn = true;
-    }
-
-    protected override void PourDrink()
-    {
-        GetComponentInParent<DragOrderFood5>().idFood = 9;
-        if (img)
-        {
-            img.sprite = FoodManager5.instance.soda1;
+            isDone = true;
+            GetComponentInParent<DragOrderFood5>().idFood = 9;
+            if (img)
+            {
+                img.sprite = FoodManager5.instance.soda1;
+            }
+            gameObject.SetActive(false);
         }
     }
 
     /// <summary>
-    /// The soup waits in the machine; DragButton5 pours it into the first free side-dish slot on
-    /// the next tap of the machine (state 1 and the ready flag), so the free slots get the soup id
-    /// now.
+    /// The clock runs only while the game is playing and neither the Noel nor the VIP tutorial
+    /// holds it. A pan's first stage ends with the food ready and starts the burn countdown (none
+    /// with the no-burn boost); the second ends with the food burnt. The drinks and the soup
+    /// machine have one stage.
     /// </summary>
-    protected override void FinishMachine()
+    private void Update()
     {
-        for (int i = 0; i < Manage.Fried.Length; i++)
+        if (audio)
         {
-            if (Manage.List_Fried["Fried" + i] == 0)
+            if (GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
             {
-                Manage.Fried[i].GetComponent<DragOrderFood5>().idFood = 10;
+                audio.UnPause();
+            }
+            else
+            {
+                audio.Pause();
             }
         }
-        DragButton5 machine = FindMachine();
-        if (machine)
+        if (GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
         {
-            machine.burn = true;
+            _timeCook += Time.deltaTime;
+            // The fill reaches 1 after _timeNum seconds.
+            imgClockFull.fillAmount += 1f / _timeNum * Time.deltaTime;
+            // Last quarter of the burn countdown: the fill turns red and the clock pulses as a
+            // warning.
+            if (imgClockFull.fillAmount >= 0.75f && isComplete && imgClockFull.fillAmount < 1f)
+            {
+                imgClockFull.DOColor(Color.red, 0.1f);
+                if (completeScale)
+                {
+                    completeScale = false;
+                    ClockParent = imgClock.transform.parent.gameObject;
+                    ClockParent.transform.DOScale(1.2f, 0.8f).OnComplete(() =>
+                    {
+                        ClockParent.transform.DOScale(0.9f, 0.8f).OnComplete(() =>
+                        {
+                            completeScale = true;
+                        });
+                    });
+                }
+            }
+            // Reaching _timeNum ends a stage; isDone stops it firing again after the food has
+            // finished or burnt.
+            if (_timeCook >= _timeNum && !isDone)
+            {
+                _timeCook = 0;
+                if (audio && sound_done)
+                {
+                    audio.clip = sound_done;
+                    audio.loop = false;
+                    audio.volume = SettingSoundMusic.volumSound;
+                    audio.Play();
+                }
+                if (_foodOption == FoodOption.Coke)
+                {
+                    isDone = true;
+                    GetComponentInParent<DragOrderFood5>().idFood = 9;
+                    if (img)
+                    {
+                        img.sprite = FoodManager5.instance.soda1;
+                    }
+                    SoundManager.instance.Sound_dinkDone();
+                    gameObject.SetActive(false);
+                }
+                else if (_foodOption == FoodOption.Machine)
+                {
+                    isDone = true;
+                    // The soup waits in the machine; DragButton5 pours it into the first free
+                    // side-dish slot on the next tap of the machine (state 1 and the ready flag),
+                    // so the free slots get the soup id now.
+                    for (int i = 0; i < Manage.Fried.Length; i++)
+                    {
+                        if (Manage.List_Fried["Fried" + i] == 0)
+                        {
+                            Manage.Fried[i].GetComponent<DragOrderFood5>().idFood = 10;
+                        }
+                    }
+                    DragButton5 machine = FindMachine();
+                    if (machine)
+                    {
+                        machine.burn = true;
+                    }
+                    FoodManager5.instance.SetStateSoupDone();
+                    gameObject.SetActive(false);
+                }
+                else
+                {
+                    if (GameConstan.fastCooking && fastCook)
+                    {
+                        fastCook.SetActive(false);
+                    }
+                    // Default length for the next stage; the burn countdown below sets its own.
+                    _timeNum = 7f;
+                    if (_foodOption == FoodOption.Fish)
+                    {
+                        // The flag tells which stage just ended: set means the ready food has sat
+                        // through the burn countdown and burns; clear means it has just finished
+                        // cooking.
+                        if (ClickButton.MeatCompletel)
+                        {
+                            // A burn that falls while the game is not running, or in the first-day
+                            // tutorial, only hides the clock.
+                            if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialRestaurant1.isTutorial)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else
+                            {
+                                ClickButton.MeatCompletel = false;
+                                FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].gameObject.SetActive(false);
+                                ShowBurnt("Grill");
+                                GameSetting.hasBurn = true;
+                                ClickButton.burn = true;
+                                isDone = true;
+                                gameObject.SetActive(false);
+                                // On levels that forbid burning a single burn loses the level; in
+                                // endless mode it ends the run too.
+                                if (GameSetting.LevelNoBurn())
+                                {
+                                    GameSetting.numTypeError = 1;
+                                    GameLost.errorPlay = true;
+                                    TopBar.instance.CallGameLost();
+                                }
+                                AchievementControl.isBurn = true;
+                                if (GameSetting.isEndlessLv)
+                                {
+                                    GameSetting.typeError = GameSetting.TypeError.NoBurn;
+                                    TopBar.instance.CallGameLostEndless();
+                                }
+                            }
+                        }
+                        else
+                        {
+                            FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].gameObject.SetActive(true);
+                            FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].startingAnimation = "Fish" + GameSetting.FishUp + "-done";
+                            FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].startingLoop = false;
+                            FoodManager5.instance.SpineFishCook[ClickButton.PanMeatID].Initialize(true);
+                            if (TutorialRestaurant1.isTutorial && TutorialRestaurant1.CurrentStep == 2)
+                            {
+                                TutorialRestaurant1.instance.SetStep(3);
+                            }
+                            // Set before the clock moves on, so the next stage end takes the burn
+                            // branch.
+                            ClickButton.MeatCompletel = true;
+                            // With the no-burn boost the clock hides once the food is ready and no
+                            // burn countdown starts.
+                            if (GameConstan.notFire)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else if (UIGamePlay.instance)
+                            {
+                                // The same clock runs the burn countdown from zero on the warning
+                                // look.
+                                _timeNum = Time_Burn_Item;
+                                isComplete = true;
+                                imgClock.sprite = UIGamePlay.instance.clock2;
+                                imgClockEmpty.sprite = UIGamePlay.instance.clock2_empty;
+                                imgClockFull.sprite = UIGamePlay.instance.clock2_full;
+                                imgClockFull.fillAmount = 0;
+                            }
+                        }
+                    }
+                    else if (_foodOption == FoodOption.Shrimp)
+                    {
+                        if (ClickButton.SucsageComplete)
+                        {
+                            if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialRestaurant1.isTutorial)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else
+                            {
+                                ClickButton.SucsageComplete = false;
+                                FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].gameObject.SetActive(false);
+                                ShowBurnt("Omar");
+                                GameSetting.hasBurn = true;
+                                ClickButton.burn = true;
+                                isDone = true;
+                                gameObject.SetActive(false);
+                                if (GameSetting.LevelNoBurn())
+                                {
+                                    GameSetting.numTypeError = 1;
+                                    GameLost.errorPlay = true;
+                                    TopBar.instance.CallGameLost();
+                                }
+                                AchievementControl.isBurn = true;
+                                if (GameSetting.isEndlessLv)
+                                {
+                                    GameSetting.typeError = GameSetting.TypeError.NoBurn;
+                                    TopBar.instance.CallGameLostEndless();
+                                }
+                            }
+                        }
+                        else
+                        {
+                            FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].gameObject.SetActive(true);
+                            FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].startingAnimation = "lobter" + GameSetting.ShrimpUp + "-done";
+                            FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].startingLoop = false;
+                            FoodManager5.instance.SpineLobsterCook[ClickButton.PanSucsageID].Initialize(true);
+                            ClickButton.SucsageComplete = true;
+                            if (GameConstan.notFire)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else if (UIGamePlay.instance)
+                            {
+                                _timeNum = Time_Burn_Item;
+                                isComplete = true;
+                                imgClock.sprite = UIGamePlay.instance.clock2;
+                                imgClockEmpty.sprite = UIGamePlay.instance.clock2_empty;
+                                imgClockFull.sprite = UIGamePlay.instance.clock2_full;
+                                imgClockFull.fillAmount = 0;
+                            }
+                        }
+                    }
+                }
+            }
+            else if (GameConstan.notFire)
+            {
+                // With the no-burn boost a ready pan needs no clock any more.
+                if (!isDone && _foodOption == FoodOption.Fish && ClickButton.MeatCompletel)
+                {
+                    gameObject.SetActive(false);
+                }
+                else if (!isDone && _foodOption == FoodOption.Shrimp && ClickButton.SucsageComplete)
+                {
+                    gameObject.SetActive(false);
+                }
+            }
         }
-        FoodManager5.instance.SetStateSoupDone();
+    }
+
+    /// <summary>
+    /// Halves the rest of the current stage; a pan already in its burn countdown is left as it is,
+    /// so the boost never makes food burn sooner.
+    /// </summary>
+    public void UsedBoostFastCook()
+    {
+        switch (_foodOption)
+        {
+            case FoodOption.Coke:
+            case FoodOption.Machine:
+                _timeNum /= 2f;
+                if (UIGamePlay.instance)
+                {
+                    imgClock.sprite = UIGamePlay.instance.clock3;
+                    imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                    imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                }
+                break;
+            case FoodOption.Fish:
+                if (!ClickButton.MeatCompletel)
+                {
+                    _timeNum /= 2f;
+                    if (UIGamePlay.instance)
+                    {
+                        imgClock.sprite = UIGamePlay.instance.clock3;
+                        imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                        imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                    }
+                }
+                break;
+            case FoodOption.Shrimp:
+                if (!ClickButton.SucsageComplete)
+                {
+                    _timeNum /= 2f;
+                    if (UIGamePlay.instance)
+                    {
+                        imgClock.sprite = UIGamePlay.instance.clock3;
+                        imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                        imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                    }
+                }
+                break;
+        }
     }
 
     /// <summary>

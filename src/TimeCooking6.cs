@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -5,22 +6,118 @@ using UnityEngine.UI;
 /// Cooking clock of the pizza restaurant (scene 15): the ovens (Oven, square pans) bake the pizza
 /// the table put in (ready: the oven's order slot takes the pizza's food id from PizzaCook, then
 /// burnt), the soda glasses pour a soda (food id 13) and the fryer fries chicken (Machine), which a
-/// tap on the fryer moves into a free side-dish slot (food id 14). CookingClock runs the stages;
-/// DragButton6 starts it and reads the SucsageComplete/burn flags.
+/// tap on the fryer moves into a free side-dish slot (food id 14). It counts on the engine frames
+/// as TimeCooking2 does; DragButton6 starts it and reads the SucsageComplete/burn flags.
 /// </summary>
-public class TimeCooking6 : CookingClock<DragButton6>
+public class TimeCooking6 : MonoBehaviour
 {
+    public bool isDone;
+    private float _timeCook;
+    /// <summary>
+    /// Seconds of the current stage, set by the station when it starts the clock. After a cook
+    /// stage it becomes the burn time (or 7 with no burn stage).
+    /// </summary>
+    public float _timeNum;
+    public Image imgClock;
+    public Image imgClockEmpty;
+    public Image imgClockFull;
+    public Image img;
+    [SerializeField] private GameObject fastCook;
+    public AudioSource audio;
+    public AudioClip sound_done;
+    public AudioClip sound_cooking;
+    /// <summary>
+    /// Guards the pulse tween so only one scale-up/scale-down runs at a time.
+    /// </summary>
+    private bool completeScale = true;
+    private GameObject ClockParent;
+    private float Time_Burn_Item;
+    /// <summary>
+    /// True only during the burn countdown; the red warning and the pulse key off it.
+    /// </summary>
+    private bool isComplete;
     public enum FoodOption
     {
         Oven, Coke, Machine,
     }
     public FoodOption _foodOption;
+    #region Components
+    protected DragButton6 _clickButton;
+    protected GameManage _manage;
+    /// <summary>
+    /// The station this clock belongs to (found on the parents), which carries the
+    /// ready and burnt flags.
+    /// </summary>
+    protected DragButton6 ClickButton
+    {
+        get
+        {
+            if (_clickButton == null)
+            {
+                _clickButton = GetComponentInParent<DragButton6>();
+            }
+            return _clickButton;
+        }
+    }
+    protected GameManage Manage
+    {
+        get
+        {
+            if (_manage == null)
+            {
+                _manage = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManage>();
+            }
+            return _manage;
+        }
+    }
+    #endregion
 
     /// <summary>
-    /// A new chicken stage clears the fryer's ready flag.
+    /// Every enable starts a fresh stage: empty dial, timer at zero, the look for normal or fast
+    /// cooking, the cooking sound, and the burn time read again.
     /// </summary>
-    protected override void StageStarted()
+    private void OnEnable()
     {
+        isDone = false;
+        _timeCook = 0;
+        imgClockFull.fillAmount = 0;
+        imgClockFull.color = Color.white;
+        if (GameConstan.fastCooking)
+        {
+            if (UIGamePlay.instance)
+            {
+                imgClock.sprite = UIGamePlay.instance.clock3;
+                imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+            }
+        }
+        else
+        {
+            if (UIGamePlay.instance)
+            {
+                imgClock.sprite = UIGamePlay.instance.clock1;
+                imgClockEmpty.sprite = UIGamePlay.instance.clock1_empty;
+                imgClockFull.sprite = UIGamePlay.instance.clock1_full;
+            }
+        }
+        if (audio)
+        {
+            audio.clip = sound_cooking;
+            // The pans loop their cooking sound; the sodas and the chicken fryer play it once,
+            // louder.
+            if (_foodOption == FoodOption.Oven)
+            {
+                audio.loop = true;
+                audio.volume = SettingSoundMusic.volumSound;
+            }
+            else
+            {
+                audio.loop = false;
+                audio.volume = SettingSoundMusic.volumSoundMax;
+            }
+            audio.Play();
+        }
+        // A new chicken stage clears the fryer's ready flag.
         if (_foodOption == FoodOption.Machine)
         {
             DragButton6 fryer = FindFryer();
@@ -29,105 +126,247 @@ public class TimeCooking6 : CookingClock<DragButton6>
                 fryer.burn = false;
             }
         }
+        Time_Burn_Item = GameConstan.TimeBurnItem;
+        isComplete = false;
     }
 
-    protected override bool IsPan()
+    /// <summary>
+    /// A drink station starts the level with its first drink already poured.
+    /// </summary>
+    private void Start()
     {
-        return _foodOption == FoodOption.Oven;
-    }
-
-    protected override bool IsDrink()
-    {
-        return _foodOption == FoodOption.Coke;
-    }
-
-    protected override bool InFirstDayTutorial()
-    {
-        return TutorialRes6.isTutorial;
-    }
-
-    protected override bool IsReady()
-    {
-        return IsPan() && ClickButton.SucsageComplete;
-    }
-
-    protected override void SetReady(bool ready)
-    {
-        if (IsPan())
+        if (_foodOption == FoodOption.Coke)
         {
-            ClickButton.SucsageComplete = ready;
-        }
-    }
-
-    protected override void Cooked()
-    {
-        if (IsPan())
-        {
-            PizzaCook pizza = Manage.Sausage[ClickButton.PanSucsageID].GetComponent<PizzaCook>();
-            pizza.Pizza.sprite = FoodManager6.instance._pizzaDone;
-            Manage.Square_Pan[ClickButton.PanSucsageID].GetComponent<DragOrderFood6>().idFood = pizza.SetIdFood();
-        }
-    }
-
-    protected override void Burn()
-    {
-        if (IsPan())
-        {
-            Image oven = Manage.Sausage[ClickButton.PanSucsageID];
-            oven.GetComponent<PizzaCook>().Pizza.sprite = FoodManager6.instance._pizzaBurn;
-            Manage.Square_Pan[ClickButton.PanSucsageID].GetComponent<DragOrderFood6>().idFood = 0;
-            // The cooking smoke gives way to burn smoke, which DragButton6 removes with the
-            // pizza.
-            Transform smoke = oven.transform.Find("cookingSmoke(Clone)");
-            if (smoke)
+            isDone = true;
+            GetComponentInParent<DragOrderFood6>().idFood = 13;
+            if (img)
             {
-                Destroy(smoke.gameObject);
+                img.sprite = FoodManager6.instance._soda;
             }
-            GameObject burnSmoke = Instantiate(Resources.Load("burnSmoke")) as GameObject;
-            if (burnSmoke)
-            {
-                burnSmoke.transform.SetParent(oven.transform);
-                burnSmoke.transform.localPosition = Vector3.zero;
-                burnSmoke.transform.localScale = Vector3.one;
-            }
-        }
-    }
-
-    protected override void MarkBurnt()
-    {
-        ClickButton.burn = true;
-    }
-
-    protected override void PourDrink()
-    {
-        GetComponentInParent<DragOrderFood6>().idFood = 13;
-        if (img)
-        {
-            img.sprite = FoodManager6.instance._soda;
+            gameObject.SetActive(false);
         }
     }
 
     /// <summary>
-    /// The chicken waits in the fryer until a tap; the free side-dish slots get its id now.
+    /// The clock runs only while the game is playing and neither the Noel nor the VIP tutorial
+    /// holds it. A pan's first stage ends with the food ready and starts the burn countdown (none
+    /// with the no-burn boost); the second ends with the food burnt. The sodas and the chicken
+    /// fryer have one stage.
     /// </summary>
-    protected override void FinishMachine()
+    private void Update()
     {
-        for (int i = 0; i < Manage.Fried.Length; i++)
+        if (audio)
         {
-            if (Manage.List_Fried["Fried" + i] == 0)
+            if (GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
             {
-                Manage.Fried[i].GetComponent<DragOrderFood6>().idFood = 14;
+                audio.UnPause();
+            }
+            else
+            {
+                audio.Pause();
             }
         }
-        DragButton6 fryer = FindFryer();
-        if (fryer)
+        if (GameSetting._gameState == GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
         {
-            fryer.burn = true;
+            _timeCook += Time.deltaTime;
+            // The fill reaches 1 after _timeNum seconds.
+            imgClockFull.fillAmount += 1f / _timeNum * Time.deltaTime;
+            // Last quarter of the burn countdown: the fill turns red and the clock pulses as a
+            // warning.
+            if (imgClockFull.fillAmount >= 0.75f && isComplete && imgClockFull.fillAmount < 1f)
+            {
+                imgClockFull.DOColor(Color.red, 0.1f);
+                if (completeScale)
+                {
+                    completeScale = false;
+                    ClockParent = imgClock.transform.parent.gameObject;
+                    ClockParent.transform.DOScale(1.2f, 0.8f).OnComplete(() =>
+                    {
+                        ClockParent.transform.DOScale(0.9f, 0.8f).OnComplete(() =>
+                        {
+                            completeScale = true;
+                        });
+                    });
+                }
+            }
+            // Reaching _timeNum ends a stage; isDone stops it firing again after the food has
+            // finished or burnt.
+            if (_timeCook >= _timeNum && !isDone)
+            {
+                _timeCook = 0;
+                if (audio && sound_done)
+                {
+                    audio.clip = sound_done;
+                    audio.loop = false;
+                    audio.volume = SettingSoundMusic.volumSound;
+                    audio.Play();
+                }
+                if (_foodOption == FoodOption.Coke)
+                {
+                    isDone = true;
+                    GetComponentInParent<DragOrderFood6>().idFood = 13;
+                    if (img)
+                    {
+                        img.sprite = FoodManager6.instance._soda;
+                    }
+                    SoundManager.instance.Sound_dinkDone();
+                    gameObject.SetActive(false);
+                }
+                else if (_foodOption == FoodOption.Machine)
+                {
+                    isDone = true;
+                    // The chicken waits in the fryer until a tap; the free side-dish slots get its
+                    // id now.
+                    for (int i = 0; i < Manage.Fried.Length; i++)
+                    {
+                        if (Manage.List_Fried["Fried" + i] == 0)
+                        {
+                            Manage.Fried[i].GetComponent<DragOrderFood6>().idFood = 14;
+                        }
+                    }
+                    DragButton6 fryer = FindFryer();
+                    if (fryer)
+                    {
+                        fryer.burn = true;
+                    }
+                    Transform smoke = transform.parent.Find("Machine/cookingSmoke");
+                    if (smoke)
+                    {
+                        smoke.gameObject.SetActive(false);
+                    }
+                    gameObject.SetActive(false);
+                }
+                else
+                {
+                    if (GameConstan.fastCooking && fastCook)
+                    {
+                        fastCook.SetActive(false);
+                    }
+                    // Default length for the next stage; the burn countdown below sets its own.
+                    _timeNum = 7f;
+                    if (_foodOption == FoodOption.Oven)
+                    {
+                        // The flag tells which stage just ended: set means the ready food has sat
+                        // through the burn countdown and burns; clear means it has just finished
+                        // cooking.
+                        if (ClickButton.SucsageComplete)
+                        {
+                            // A burn that falls while the game is not running, or in the first-day
+                            // tutorial, only hides the clock.
+                            if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialRes6.isTutorial)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else
+                            {
+                                ClickButton.SucsageComplete = false;
+                                Image oven = Manage.Sausage[ClickButton.PanSucsageID];
+                                oven.GetComponent<PizzaCook>().Pizza.sprite = FoodManager6.instance._pizzaBurn;
+                                Manage.Square_Pan[ClickButton.PanSucsageID].GetComponent<DragOrderFood6>().idFood = 0;
+                                // The cooking smoke gives way to burn smoke, which DragButton6
+                                // removes with the pizza.
+                                Transform smoke = oven.transform.Find("cookingSmoke(Clone)");
+                                if (smoke)
+                                {
+                                    Destroy(smoke.gameObject);
+                                }
+                                GameObject burnSmoke = Instantiate(Resources.Load("burnSmoke")) as GameObject;
+                                if (burnSmoke)
+                                {
+                                    burnSmoke.transform.SetParent(oven.transform);
+                                    burnSmoke.transform.localPosition = Vector3.zero;
+                                    burnSmoke.transform.localScale = Vector3.one;
+                                }
+                                GameSetting.hasBurn = true;
+                                ClickButton.burn = true;
+                                isDone = true;
+                                gameObject.SetActive(false);
+                                // On levels that forbid burning a single burn loses the level; in
+                                // endless mode it ends the run too.
+                                if (GameSetting.LevelNoBurn())
+                                {
+                                    GameSetting.numTypeError = 1;
+                                    GameLost.errorPlay = true;
+                                    TopBar.instance.CallGameLost();
+                                }
+                                AchievementControl.isBurn = true;
+                                if (GameSetting.isEndlessLv)
+                                {
+                                    GameSetting.typeError = GameSetting.TypeError.NoBurn;
+                                    TopBar.instance.CallGameLostEndless();
+                                }
+                            }
+                        }
+                        else
+                        {
+                            PizzaCook pizza = Manage.Sausage[ClickButton.PanSucsageID].GetComponent<PizzaCook>();
+                            pizza.Pizza.sprite = FoodManager6.instance._pizzaDone;
+                            Manage.Square_Pan[ClickButton.PanSucsageID].GetComponent<DragOrderFood6>().idFood = pizza.SetIdFood();
+                            // Set before the clock moves on, so the next stage end takes the burn
+                            // branch.
+                            ClickButton.SucsageComplete = true;
+                            // With the no-burn boost the clock hides once the food is ready and no
+                            // burn countdown starts.
+                            if (GameConstan.notFire)
+                            {
+                                gameObject.SetActive(false);
+                            }
+                            else if (UIGamePlay.instance)
+                            {
+                                // The same clock runs the burn countdown from zero on the warning
+                                // look.
+                                _timeNum = Time_Burn_Item;
+                                isComplete = true;
+                                imgClock.sprite = UIGamePlay.instance.clock2;
+                                imgClockEmpty.sprite = UIGamePlay.instance.clock2_empty;
+                                imgClockFull.sprite = UIGamePlay.instance.clock2_full;
+                                imgClockFull.fillAmount = 0;
+                            }
+                        }
+                    }
+                }
+            }
+            else if (GameConstan.notFire)
+            {
+                // With the no-burn boost a ready pan needs no clock any more.
+                if (!isDone && _foodOption == FoodOption.Oven && ClickButton.SucsageComplete)
+                {
+                    gameObject.SetActive(false);
+                }
+            }
         }
-        Transform smoke = transform.parent.Find("Machine/cookingSmoke");
-        if (smoke)
+    }
+
+    /// <summary>
+    /// Halves the rest of the current stage; a pan already in its burn countdown is left as it is,
+    /// so the boost never makes food burn sooner.
+    /// </summary>
+    public void UsedBoostFastCook()
+    {
+        switch (_foodOption)
         {
-            smoke.gameObject.SetActive(false);
+            case FoodOption.Coke:
+            case FoodOption.Machine:
+                _timeNum /= 2f;
+                if (UIGamePlay.instance)
+                {
+                    imgClock.sprite = UIGamePlay.instance.clock3;
+                    imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                    imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                }
+                break;
+            case FoodOption.Oven:
+                if (!ClickButton.SucsageComplete)
+                {
+                    _timeNum /= 2f;
+                    if (UIGamePlay.instance)
+                    {
+                        imgClock.sprite = UIGamePlay.instance.clock3;
+                        imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
+                        imgClockFull.sprite = UIGamePlay.instance.clock3_full;
+                    }
+                }
+                break;
         }
     }
 
