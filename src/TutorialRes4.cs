@@ -7,9 +7,17 @@ using UnityEngine;
 /// (FinishTutorial("TutorialDay1Res4")); day two (level 132) teaches the double-tap discard at
 /// steps 9-10; the seaweed and onion tutorials start at steps 11 and 12.
 /// </summary>
-public class TutorialRes4 : TutorialStepPanels<TutorialRes4>
+public class TutorialRes4 : MonoBehaviour
 {
+    public static TutorialRes4 instance;
+    public GameObject[] Tutorial;
     public static int CurrentStep;
+    public static bool isTutorial;
+
+    private void OnEnable()
+    {
+        instance = this;
+    }
 
     private void Start()
     {
@@ -47,7 +55,7 @@ public class TutorialRes4 : TutorialStepPanels<TutorialRes4>
     /// the previous panel stays visible. The seaweed and onion panels are closed by their own
     /// button (FinishTutorial with their key).
     /// </summary>
-    public override void SetStep(int step)
+    public void SetStep(int step)
     {
         CurrentStep = step;
         // Step 10 follows the double tap that day two teaches, which ends that tutorial.
@@ -56,6 +64,42 @@ public class TutorialRes4 : TutorialStepPanels<TutorialRes4>
             FinishTutorial("TutorialDay2Res4");
             return;
         }
-        base.SetStep(step);
+        if (Tutorial != null && step >= 0 && step < Tutorial.Length)
+        {
+            ActiveTutorial(step);
+        }
+    }
+
+    /// <summary>
+    /// Shows panel number and hides all the others.
+    /// </summary>
+    public void ActiveTutorial(int number)
+    {
+        Tutorial[number].SetActive(true);
+        for (int i = 0; i < Tutorial.Length; i++)
+        {
+            if (i != number)
+            {
+                Tutorial[i].SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Saving the key makes HasTutorial false for this style from then on, so it never runs again.
+    /// </summary>
+    public void FinishTutorial(string style)
+    {
+        isTutorial = false;
+        gameObject.SetActive(false);
+        PlayerPrefs.SetInt(style, 1);
+    }
+
+    /// <summary>
+    /// True when the key has never been stored.
+    /// </summary>
+    public static bool HasTutorial(string style)
+    {
+        return !PlayerPrefs.HasKey(style);
     }
 }

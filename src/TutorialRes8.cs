@@ -7,13 +7,15 @@ using UnityEngine;
 /// dish ends it (FinishTutorialDay1). While CurrentStep is above 4, GameManage sends no new
 /// customer.
 /// </summary>
-public class TutorialRes8 : TutorialStepPanels<TutorialRes8>
+public class TutorialRes8 : MonoBehaviour
 {
     public const string KeyDay1 = "TutorialCakeShopDay1";
+    public static TutorialRes8 instance;
+    public GameObject[] Tutorial;
     public static int CurrentStep;
+    public static bool isTutorial;
 
-    // Unlike the other tutorials, the first one enabled stays the instance.
-    protected override void OnEnable()
+    private void OnEnable()
     {
         if (instance == null)
         {
@@ -23,16 +25,40 @@ public class TutorialRes8 : TutorialStepPanels<TutorialRes8>
 
     private void Start()
     {
-        StartOnLevel(16, KeyDay1);
+        if (HasTutorial(KeyDay1) && GameSetting.Num_Levels == 16)
+        {
+            isTutorial = true;
+            SetStep(0);
+        }
+        else
+        {
+            isTutorial = false;
+            gameObject.SetActive(false);
+        }
     }
 
     /// <summary>
     /// Stores the step and shows its panel; a step without a panel only changes CurrentStep.
     /// </summary>
-    public override void SetStep(int step)
+    public void SetStep(int step)
     {
         CurrentStep = step;
-        base.SetStep(step);
+        if (Tutorial != null && step >= 0 && step < Tutorial.Length)
+        {
+            ActiveTutorial(step);
+        }
+    }
+
+    public void ActiveTutorial(int number)
+    {
+        Tutorial[number].SetActive(true);
+        for (int i = 0; i < Tutorial.Length; i++)
+        {
+            if (i != number)
+            {
+                Tutorial[i].SetActive(false);
+            }
+        }
     }
 
     /// <summary>
@@ -40,6 +66,13 @@ public class TutorialRes8 : TutorialStepPanels<TutorialRes8>
     /// </summary>
     public void FinishTutorialDay1()
     {
-        FinishTutorial(KeyDay1);
+        isTutorial = false;
+        gameObject.SetActive(false);
+        PlayerPrefs.SetInt(KeyDay1, 1);
+    }
+
+    public static bool HasTutorial(string style)
+    {
+        return !PlayerPrefs.HasKey(style);
     }
 }

@@ -6,25 +6,69 @@ using UnityEngine;
 /// reports the serve (4), which ends the tutorial and records "CreamDay1" (the key the cloud
 /// restore sets for players past level 221).
 /// </summary>
-public class TutorialRes9 : TutorialStepPanels<TutorialRes9>
+public class TutorialRes9 : MonoBehaviour
 {
     public const string KeyDay1 = "CreamDay1";
+    public static TutorialRes9 instance;
+    public GameObject[] Tutorial;
+    public static bool isTutorial;
+
+    private void OnEnable()
+    {
+        instance = this;
+    }
 
     private void Start()
     {
-        StartOnLevel(221, KeyDay1);
+        if (HasTutorial(KeyDay1) && GameSetting.Num_Levels == 221)
+        {
+            isTutorial = true;
+            SetStep(0);
+        }
+        else
+        {
+            isTutorial = false;
+            gameObject.SetActive(false);
+        }
     }
 
     /// <summary>
     /// Shows the step's panel. Step 4 (the first serve) finishes the tutorial.
     /// </summary>
-    public override void SetStep(int step)
+    public void SetStep(int step)
     {
         if (step == 4)
         {
             FinishTutorial(KeyDay1);
             return;
         }
-        base.SetStep(step);
+        if (Tutorial != null && step >= 0 && step < Tutorial.Length)
+        {
+            ActiveTutorial(step);
+        }
+    }
+
+    public void ActiveTutorial(int number)
+    {
+        Tutorial[number].SetActive(true);
+        for (int i = 0; i < Tutorial.Length; i++)
+        {
+            if (i != number)
+            {
+                Tutorial[i].SetActive(false);
+            }
+        }
+    }
+
+    public void FinishTutorial(string style)
+    {
+        isTutorial = false;
+        gameObject.SetActive(false);
+        PlayerPrefs.SetInt(style, 1);
+    }
+
+    public static bool HasTutorial(string style)
+    {
+        return !PlayerPrefs.HasKey(style);
     }
 }
