@@ -50,7 +50,7 @@ public class BoostFixError : MonoBehaviour
         {
             txtTile.text = string.Format(LocalizationText.GetText("ui_97"), "\n");
         }
-        else if (GameSetting.typeError == GameSetting.TypeError.NoCookFood)
+        else if (GameSetting.typeError == GameSetting.TypeError.NoTrash)
         {
             txtTile.text = string.Format(LocalizationText.GetText("ui_96"), "\n");
         }

@@ -39,4 +39,27 @@ public class DataTests
         row.Close();
         conn.Close();
     }
+
+    /// <summary>
+    /// Across its levels and classes each restaurant uses every goal type 1-20 that the rules know
+    /// (GameSetting.LevelNoBurn and its siblings, GameManage.CheckGameOver), and no customer goal
+    /// asks for more customers than the level sends.
+    /// </summary>
+    [Fact]
+    public void EveryRestaurantsLevelsUseEachGoalTypeWithTargetsALevelCanReach()
+    {
+        Host.Fresh();
+        SqliteConnection conn = new SqliteConnection("URI=file:" + Application.dataPath + "/KB.db");
+        conn.Open();
+        foreach (string table in new[] { "Burger", "CakeShop", "Mexican", "Donut", "Subway", "Sushi", "Pizza", "Seafood", "IceCream" })
+        {
+            SqliteCommand cmd = new SqliteCommand("select count(distinct isFinish), count(case when isFinish in (9, 10, 11, 12, 13, 14, 19, 20)"
+                + " and STAR1 > CUS_NUM then 1 end) from GamePlay" + table + " where isFinish between 1 and 20", conn);
+            SqliteDataReader row = cmd.ExecuteReader();
+            Assert.True(row.Read());
+            Assert.Equal((20, 0), (row.GetInt32(0), row.GetInt32(1)));
+            row.Close();
+        }
+        conn.Close();
+    }
 }

@@ -99,12 +99,13 @@ public class PlayBurgerTests
     }
 
     [Theory]
-    [InlineData(2)]
-    [InlineData(3)]
-    public void EachGoalOfTheBurgerLevelsIsWonByReachingItsTarget(int cls)
+    [InlineData(1, 2)]
+    [InlineData(1, 3)]
+    [InlineData(3, 3)]
+    public void EachGoalOfTheBurgerLevelsIsWonByReachingItsTarget(int level, int cls)
     {
         PlayScene.Fresh();
-        GameplayScene.Level(1, cls);
+        GameplayScene.Level(level, cls);
         Kitchen k = PlayScene.Burger();
         Assert.True(k.PlayUntil(() => k.Win.gameObject.activeSelf, 200f));
         Assert.True((GameSetting.LevelCoin() ? GameSetting.Current_Coins : GameSetting.Current_Cus) >= GameSetting.STAR1);
@@ -148,49 +149,50 @@ public class PlayBurgerTests
         Assert.False(k.Lost.gameObject.activeSelf);
     }
 
+    /// <summary>
+    /// A shipped level of each rule, its rule broken as a player would: a patty left to burn (level 2
+    /// class 3, goal 8), a burger thrown in the bin (level 2 class 2, goal 7), a customer left to go
+    /// (level 1 class 3, goal 3). The fix offer names the fault; paid, play goes on; declined, the
+    /// level is lost and a heart is taken.
+    /// </summary>
     [Theory]
-    [InlineData(8)]
-    [InlineData(7)]
-    [InlineData(3)]
-    public void BreakingTheLevelsRuleOffersAFixAndDecliningLosesTheLevel(int goal)
+    [InlineData(2, 3, "ui_95", false)]
+    [InlineData(2, 2, "ui_96", false)]
+    [InlineData(1, 3, "ui_97", false)]
+    [InlineData(2, 3, "ui_95", true)]
+    [InlineData(2, 2, "ui_96", true)]
+    [InlineData(1, 3, "ui_97", true)]
+    public void BreakingAShippedLevelsRuleOffersAFixThatResumesPlayWhenPaidAndLosesTheLevelWhenDeclined(int level, int cls, string fault, bool pay)
     {
         PlayScene.Fresh();
-        GameplayScene.Level(10, 1);
-        GameSetting.isFinish = goal;
+        GameplayScene.Level(level, cls);
+        GameSetting.priceBuyNSC1 = 20;
         Kitchen k = PlayScene.Burger();
         EngineHost.RunSeconds(1f);
-        if (goal == 8)
+        if (fault != "ui_97")
         {
             k.Tap(k.Bun);
             k.Tap(k.Meat);
         }
-        else if (goal == 7)
+        if (fault == "ui_96")
         {
-            k.Tap(k.Bun);
-            k.Tap(k.Meat);
             EngineHost.RunSeconds(GameSetting.TimeMeat + 0.5f);
             k.Tap(k.Pans[0]);
             k.Tap(k.Tomato);
             k.Tap(k.Dishes[0]);
             k.Tap(k.Dishes[0]);
         }
-        Assert.True(EngineHost.RunUntil(() => k.FixError.gameObject.activeSelf, 60f));
+        Assert.True(EngineHost.RunUntil(() => k.FixError.gameObject.activeSelf, 90f));
         Assert.Equal(0f, Time.timeScale);
-        k.FixError.Closed();
-        Assert.True(EngineHost.RunUntil(() => k.Lost.gameObject.activeSelf, 5f));
-        Assert.True(((GameObject)Host.Get(k.Top, "iconError")).activeSelf);
-        Assert.Equal(2, GameConstan.GetHeart());
-    }
-
-    [Fact]
-    public void PayingTheFixOfferTakesGemsAndPlayGoesOn()
-    {
-        PlayScene.Fresh();
-        GameplayScene.Level(10, 2);
-        GameSetting.isFinish = 17;
-        GameSetting.priceBuyNSC1 = 20;
-        Kitchen k = PlayScene.Burger();
-        Assert.True(EngineHost.RunUntil(() => k.FixError.gameObject.activeSelf, 60f));
+        Assert.Equal(string.Format(LocalizationText.GetText(fault), "\n"), k.FixError.txtTile.text);
+        if (!pay)
+        {
+            k.FixError.Closed();
+            Assert.True(EngineHost.RunUntil(() => k.Lost.gameObject.activeSelf, 5f));
+            Assert.True(((GameObject)Host.Get(k.Top, "iconError")).activeSelf);
+            Assert.Equal(2, GameConstan.GetHeart());
+            return;
+        }
         k.FixError.ClickUsed();
         EngineHost.RunSeconds(1f);
         Assert.True(k.FixError.gameObject.activeSelf);
@@ -205,6 +207,7 @@ public class PlayBurgerTests
         EngineHost.RunSeconds(3f);
         Assert.True(GameSetting.TIME_LEVEL < time);
         Assert.False(k.Lost.gameObject.activeSelf);
+        Assert.Equal(3, GameConstan.GetHeart());
     }
 
     [Theory]

@@ -84,7 +84,14 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
         public static Object FindObjectOfType(Type type) => EnumerateLive(type, false).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type) => EnumerateLive(type, false).ToArray();
+        /// <summary>As in Unity, the array is of the asked type, so a script may cast it to that type's array.</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            Object[] live = EnumerateLive(type, false).ToArray();
+            Object[] found = (Object[])Array.CreateInstance(type, live.Length);
+            live.CopyTo(found, 0);
+            return found;
+        }
         public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)EnumerateLive(typeof(T), includeInactive).FirstOrDefault();
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => EnumerateLive(typeof(T), includeInactive).Cast<T>().ToArray();
 
