@@ -348,6 +348,26 @@ public class UpgradeDecorateTests
     }
 
     [Fact]
+    public void TheTopRankAsksGemsAsWellAsCoinsAndTooFewGemsOpenTheNotEnoughPopupTakingNothing()
+    {
+        Host.Fresh();
+        PlayerPrefs.SetInt("PanSushiUp", 2);
+        UpgradeScene.Money(140, 500, 0);
+        UpgradeManage m = UpgradeScene.Build();
+        DragProductUpgrade4 cooker = UpgradeScene.Card<DragProductUpgrade4>(1);
+        m.productUpgrade4 = new[] { cooker };
+        UpgradeScene.Open(cooker);
+        Assert.True(cooker.objPriceAll.activeSelf);
+        Assert.Equal(("500", "5"), (cooker.txtPriceCoin.text, cooker.txtPriceGem.text));
+
+        cooker.ClickButton();
+        EngineHost.RunSeconds(1f);
+        Assert.True(UpgradeScene.NotEnough.gameObject.activeSelf);
+        Assert.Equal("5", ((Text)Host.Get(UpgradeScene.NotEnough, "txtGem")).text);
+        Assert.Equal((500, 0, 2), (GameConstan.GetCoin(), GameConstan.GetGem(), PlayerPrefs.GetInt("PanSushiUp")));
+    }
+
+    [Fact]
     public void IceCreamWaffleUpgradeGoesThroughItsPopupAndRaisesTheKitchenPrice()
     {
         Host.Fresh();
@@ -809,7 +829,7 @@ public class UpgradeDecorateTests
     public void EveryItemOfTheSushiOrPizzaKitchenStopsAtRankThreeAndThenTheRestaurantCountsAsFullyUpgraded(int level, int items, int shop)
     {
         Host.Fresh();
-        UpgradeScene.Money(level, 100000, 0);
+        UpgradeScene.Money(level, 100000, items * 5);
         UpgradeManage m = UpgradeScene.Build();
         Component[] cards = new Component[items];
         for (int i = 0; i < items; i++)
@@ -826,6 +846,7 @@ public class UpgradeDecorateTests
             }
 
         Assert.Equal(100000 - items * 700, GameConstan.GetCoin());
+        Assert.Equal(0, GameConstan.GetGem());
         Assert.True(GameSetting.isFullUpgradeInRestaurant(shop));
     }
 }
