@@ -17,7 +17,7 @@ public class DailyTaskControl : MonoBehaviour
         new DailyObject(DailyType.Type7,0,3,"ui_27","ui_26",2,1,true,new int[]{48},new string[]{}, new int[]{20,50,200,0},1,0),
         new DailyObject(DailyType.Type8,0,150,"ui_29","ui_28",2,1,true,new int[]{6,22,32},new string[]{"RedGem"},new int[]{20,50,200,0},1,0),
         new DailyObject(DailyType.Type9,0,10,"ui_31","ui_30",3,1,true,new int[]{6,22,48},new string[]{"RedGem"},new int[]{20,50,200,0},1,0),
-        new DailyObject(DailyType.Type28,0,35,"daily_100","daily_101",1,1,true,new int[]{},new string[]{}, new int[]{20,50,200,0},1,30),
+        new DailyObject(DailyType.Type28,0,3,"daily_100","daily_101",1,1,true,new int[]{},new string[]{}, new int[]{20,50,200,0},1,30),
         new DailyObject(DailyType.Type29,0,20,"daily_102","daily_103",1,1,true,new int[]{},new string[]{}, new int[]{20,50,200,0},1,30),
         new DailyObject(DailyType.Type30,0,15,"daily_104","daily_105",1,1,true,new int[]{},new string[]{}, new int[]{20,50,200,0},1,30),
         new DailyObject(DailyType.Type31,0,15,"daily_106","daily_107",1,1,true,new int[]{},new string[]{}, new int[]{20,50,200,0},1,30),
@@ -38,7 +38,7 @@ public class DailyTaskControl : MonoBehaviour
         new DailyObject(DailyType.Type17,1,150,"ui_53","ui_52",2,2,true,new int[]{19},new string[0],new int[]{0,80,300,0},1,0,11),
         new DailyObject(DailyType.Type18,1,10,"ui_55","ui_54",3,2,true,new int[]{3,7,16,10,4,13},new string[]{"RedGem"},new int[]{0,80,300,0},1,0,11),
         new DailyObject(DailyType.Type38,1,35,"daily_120", "daily_121",1,1,true,new int[]{},new string[]{}, new int[]{0,80,300,0},1,30),
-        new DailyObject(DailyType.Type39,1,20,"daily_122", "daily_123",1,1,true,new int[]{},new string[]{}, new int[]{0,80,300,0},1,30),
+        new DailyObject(DailyType.Type39,1,5,"daily_122", "daily_123",1,1,true,new int[]{},new string[]{}, new int[]{0,80,300,0},1,30),
         new DailyObject(DailyType.Type40,1,15,"daily_124", "daily_125",1,1,true,new int[]{},new string[]{}, new int[]{0,80,300,0},1,30),
         new DailyObject(DailyType.Type41,1,15,"daily_126", "daily_127",1,1,true,new int[]{},new string[]{}, new int[]{0,80,300,0},1,30),
         new DailyObject(DailyType.Type42,1,15,"daily_128", "daily_129",1,1,true,new int[]{},new string[]{}, new int[]{0,80,300,0},1,30),
@@ -59,7 +59,7 @@ public class DailyTaskControl : MonoBehaviour
         new DailyObject(DailyType.Type26,2,150,"ui_77","ui_76",2,3,true,new int[]{17},new string[0],new int[]{0,0,500,0},1,0,11),
         new DailyObject(DailyType.Type27,2,10,"ui_79","ui_78",3,3,true,new int[]{1,5,26,23,11,37},new string[]{"RedGem"},new int[]{0,0,500,0},1,0,11),
         new DailyObject(DailyType.Type49,2,35,"daily_142","daily_143",1,3,true,new int[]{},new string[]{}, new int[]{0,0,500,0},1,30),
-        new DailyObject(DailyType.Type50,2,20,"daily_144","daily_145",1,3,true,new int[]{},new string[]{}, new int[]{0,0,500,0},1,30),
+        new DailyObject(DailyType.Type50,2,7,"daily_144","daily_145",1,3,true,new int[]{},new string[]{}, new int[]{0,0,500,0},1,30),
         new DailyObject(DailyType.Type51,2,15,"daily_146","daily_147",1,3,true,new int[]{},new string[]{}, new int[]{0,0,500,0},1,30),
         new DailyObject(DailyType.Type52,2,15,"daily_148","daily_149",1,3,true,new int[]{},new string[]{}, new int[]{0,0,500,0},1,30),
         new DailyObject(DailyType.Type53,2,15,"daily_150","daily_151",1,3,true,new int[]{},new string[]{}, new int[]{0,0,500,0},1,30),
@@ -811,7 +811,8 @@ public class DailyTaskControl : MonoBehaviour
         DailyGoalCompleteEndlessLevelFromStage(endlessStage, DailyType.Type50);
     }
     /// <summary>
-    /// Scores only when the stage equals the task's level1 exactly. A higher stage does not count.
+    /// Scores only when the stage equals the task's level1 exactly, and then the score is that
+    /// stage, which meets the task's target (level2 = level1). A higher stage does not count.
     /// </summary>
     public static void DailyGoalCompleteEndlessLevelFromStage(int stage, DailyType dailyType)
     {
@@ -822,7 +823,7 @@ public class DailyTaskControl : MonoBehaviour
 
         if (stage == temp.level1)
         {
-            AddScoreDaily(dailyType, 1);
+            SetScoreDaily(dailyType, stage);
         }
 
     }

@@ -686,6 +686,40 @@ public class DailyTests
     }
 
     [Fact]
+    public void AnEndlessRunThatReachesTheAskedStageCompletesItsDailyTask()
+    {
+        Host.Fresh();
+        DailyKit.Sound();
+        DailyKit.Map();
+        DailyKit.Tables("LoadRewardHardTypeDailyGoal");
+        DrawnToday(28, 39, 50);
+        GameSetting.isEndlessLv = true;
+        GameSetting.isFinish = 1;
+        GameSetting.Current_Coins = 0;
+        SupportEndless.indexRestaurant = 0;
+        TutorialVipEndless.isTutorial = false;
+        GameManage.instance = Host.Make<GameManage>();
+        TopBar top = TopBar.instance = Host.Wire(Host.Make<TopBar>());
+        UIDecorateControl.instace = Host.Make<UIDecorateControl>();
+        UIDecorateControl.instace.boxDecorateFull = Host.Wire(Host.Make<UIEffectHandle>());
+        MiscScene.Active(Host.Wire(Host.Make<EndlessManager>()));
+        EngineHost.Step();
+        foreach (int coins in new[] { 120, 260, 460 })
+        {
+            GameSetting.Current_Coins = coins;
+            top.updateProgressCoin();
+        }
+        GameSetting.isEndlessLv = false;
+        Assert.Equal(3, SupportEndless.LevelEndless);
+
+        DailyTaskControl control = DailyGoals();
+        DailyItem easy = Task(control, DailyType.Type28);
+        Assert.Equal("3/3", easy.txtProcess.text);
+        Assert.True(easy.btnClaim.gameObject.activeSelf);
+        Assert.Equal("0/5", Task(control, DailyType.Type39).txtProcess.text);
+    }
+
+    [Fact]
     public void DailyTasksAreDrawnOncePerDayOneOfEachTierAndANewDayStartsOver()
     {
         Host.Fresh();
