@@ -326,6 +326,7 @@ public class PlayRestaurantsATests
         }, 300f), k.Status());
         Assert.True(combo5, k.Status());
         Assert.True(GameSetting.numCombo >= GameSetting.rewardCombo5, k.Status());
+        GameSetting.timeCoutCombo = 3f;
         Assert.True(k.Win.gameObject.activeSelf, k.Status());
         Assert.True(k.Served.Count >= GameSetting.CUS_NUM);
         Assert.All(k.Served, id => Assert.Contains(id, new[] { 1, 9 }));

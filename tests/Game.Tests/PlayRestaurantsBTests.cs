@@ -46,6 +46,7 @@ internal static class Play3Scene
         Host.Wire(ui);
         UIGamePlayHandle handle = Host.Make<UIGamePlayHandle>();
         handle.Combo = Host.Obj("Combo", null, false);
+        Host.Wire(handle.Combo.AddComponent<ComboController>());
         typeof(UIGamePlayHandle).GetProperty("Instance").SetValue(null, handle);
         Top = GameplayScene.Bar(null);
         Camera cam = Host.Part<Camera>("Main Camera");
