@@ -3,7 +3,8 @@
 -- Re-runnable: each table is dropped and made again.
 BEGIN TRANSACTION;
 
--- Levels 1-15 x Class 1-5 (LoadData.LoadInfoGameplay; times in seconds).
+-- Levels 1-15 x Class 1-5 (LoadData.LoadInfoGameplay; times in seconds). Class 1 of the levels
+-- with a first-run tutorial (1, 2, 3, 4, 7) keeps goal type 1, coins with no rule.
 DROP TABLE IF EXISTS GamePlayBurger;
 CREATE TABLE GamePlayBurger (
   LEVEL INTEGER NOT NULL DEFAULT 0,
@@ -28,17 +29,17 @@ INSERT INTO GamePlayBurger VALUES (1,2,2,0,82,7,35,4.0,6.0,40.0,7,1,0,0,100);
 INSERT INTO GamePlayBurger VALUES (1,3,3,0,134,9,45,4.0,6.0,40.0,7,1,0,0,100);
 INSERT INTO GamePlayBurger VALUES (1,4,4,0,106,11,55,4.0,6.0,40.0,7,1,0,0,100);
 INSERT INTO GamePlayBurger VALUES (1,5,5,0,118,13,65,4.0,6.0,40.0,7,1,0,0,100);
-INSERT INTO GamePlayBurger VALUES (2,1,6,0,110,5,25,4.0,6.0,40.0,7,1,0,0,100);
+INSERT INTO GamePlayBurger VALUES (2,1,1,0,110,5,25,4.0,6.0,40.0,7,1,0,0,100);
 INSERT INTO GamePlayBurger VALUES (2,2,7,0,82,7,35,4.0,6.0,40.0,7,1,0,0,100);
 INSERT INTO GamePlayBurger VALUES (2,3,8,0,134,9,45,4.0,6.0,40.0,7,1,0,0,100);
 INSERT INTO GamePlayBurger VALUES (2,4,9,0,106,11,9,4.0,6.0,40.0,7,1,0,0,100);
 INSERT INTO GamePlayBurger VALUES (2,5,10,0,118,13,13,4.0,6.0,40.0,7,1,0,0,100);
-INSERT INTO GamePlayBurger VALUES (3,1,11,0,114,6,5,4.0,6.0,39.0,7,2,0,0,100);
+INSERT INTO GamePlayBurger VALUES (3,1,1,0,114,6,30,4.0,6.0,39.0,7,2,0,0,100);
 INSERT INTO GamePlayBurger VALUES (3,2,12,0,87,8,7,4.0,6.0,39.0,7,2,0,0,100);
 INSERT INTO GamePlayBurger VALUES (3,3,13,0,138,10,10,4.0,6.0,39.0,7,2,0,0,100);
 INSERT INTO GamePlayBurger VALUES (3,4,14,0,111,12,12,4.0,6.0,39.0,7,2,0,0,100);
 INSERT INTO GamePlayBurger VALUES (3,5,15,0,123,14,70,4.0,6.0,39.0,7,2,0,0,100);
-INSERT INTO GamePlayBurger VALUES (4,1,16,0,112,6,30,4.0,6.0,38.0,7,2,0,0,100);
+INSERT INTO GamePlayBurger VALUES (4,1,1,0,112,6,30,4.0,6.0,38.0,7,2,0,0,100);
 INSERT INTO GamePlayBurger VALUES (4,2,17,0,86,8,40,4.0,6.0,38.0,7,2,0,0,100);
 INSERT INTO GamePlayBurger VALUES (4,3,18,0,136,10,50,4.0,6.0,38.0,7,2,0,0,100);
 INSERT INTO GamePlayBurger VALUES (4,4,19,0,110,12,10,4.0,6.0,38.0,7,2,0,0,100);
@@ -53,7 +54,7 @@ INSERT INTO GamePlayBurger VALUES (6,2,7,0,82,9,45,3.0,5.0,37.0,7,3,0,0,100);
 INSERT INTO GamePlayBurger VALUES (6,3,8,0,129,11,55,3.0,5.0,37.0,7,3,0,0,100);
 INSERT INTO GamePlayBurger VALUES (6,4,9,0,102,13,11,3.0,5.0,37.0,7,3,0,0,100);
 INSERT INTO GamePlayBurger VALUES (6,5,10,0,112,15,15,3.0,5.0,37.0,7,3,0,0,100);
-INSERT INTO GamePlayBurger VALUES (7,1,11,0,112,8,7,3.0,5.0,36.0,7,3,0,0,100);
+INSERT INTO GamePlayBurger VALUES (7,1,1,0,112,8,40,3.0,5.0,36.0,7,3,0,0,100);
 INSERT INTO GamePlayBurger VALUES (7,2,12,0,86,10,8,3.0,5.0,36.0,7,3,0,0,100);
 INSERT INTO GamePlayBurger VALUES (7,3,13,0,132,12,12,3.0,5.0,36.0,7,3,0,0,100);
 INSERT INTO GamePlayBurger VALUES (7,4,14,0,106,14,14,3.0,5.0,36.0,7,3,0,0,100);
