@@ -1,15 +1,15 @@
+// Stand-in for the boot scene's file transfer plug-in (UploadAndDownload): downloads go through WWW; uploads are stored in the file storage stand-in, the folder that the setting GAME_REMOTE_FILES names (else they fail as offline).
 using System;
 using System.Collections;
 using System.IO;
-using System.Net.Http;
-using System.Threading.Tasks;
 using UnityEngine;
 
 /// <summary>
 /// File transfers of the boot scene: Download fetches a URL (or, fromDisk, a local file) and can
-/// save it under downloadDirectory; UploadBytes / UploadFile post a file to an upload script as a
-/// form ("folder" and "file" fields). Progress, completion and errors are raised through the
-/// static events, on the main thread. One download and one upload at a time.
+/// save it under downloadDirectory; UploadBytes / UploadFile store a file in the file storage
+/// stand-in (the GAME_REMOTE_FILES folder, under the file's name; nothing goes to the network).
+/// Progress, completion and errors are raised through the static events, on the main thread.
+/// One download and one upload at a time.
 /// </summary>
 public class UploadAndDownload : MonoBehaviour
 {
@@ -24,7 +24,7 @@ public class UploadAndDownload : MonoBehaviour
     public static event Action<string> onSaved;
     /// <summary>Download progress, 0..1.</summary>
     public static event Action<float> onProgress;
-    /// <summary>The upload script's answer.</summary>
+    /// <summary>The storage's answer (the stored file's path).</summary>
     public static event Action<string> onUploadComplete;
     /// <summary>Upload progress, 0..1.</summary>
     public static event Action<float> onUploadProgress;
@@ -114,7 +114,7 @@ public class UploadAndDownload : MonoBehaviour
         }
     }
 
-    /// <summary>Posts bytes as fileName to the upload script at phpUrl, into folder.</summary>
+    /// <summary>Stores bytes as fileName in the file storage stand-in (phpUrl and folder name the upload script and its folder).</summary>
     public void UploadBytes(string phpUrl, string folder, string fileName, byte[] bytes)
     {
         if (IsUploading)
@@ -126,7 +126,7 @@ public class UploadAndDownload : MonoBehaviour
         StartCoroutine(uploadRoutine);
     }
 
-    /// <summary>Posts the file at filePath to the upload script at phpUrl, into folder.</summary>
+    /// <summary>Stores the file at filePath in the file storage stand-in, under its name.</summary>
     public void UploadFile(string phpUrl, string folder, string filePath)
     {
         byte[] bytes;
@@ -149,17 +149,23 @@ public class UploadAndDownload : MonoBehaviour
         {
             onUploadProgress(0f);
         }
-        Task<string> post = Post(phpUrl, folder, fileName, bytes);
-        while (!post.IsCompleted)
-        {
-            yield return null;
-        }
+        yield return null;
         IsUploading = false;
         uploadRoutine = null;
-        if (post.IsFaulted || post.IsCanceled)
+        string storage = Environment.GetEnvironmentVariable("GAME_REMOTE_FILES");
+        if (string.IsNullOrEmpty(storage))
         {
-            string reason = post.Exception != null ? post.Exception.GetBaseException().Message : "cancelled";
-            RaiseError("Upload of " + fileName + " failed: " + reason);
+            RaiseError("Upload of " + fileName + " to " + phpUrl + " failed: Cannot resolve destination host");
+            yield break;
+        }
+        string path = Path.Combine(storage, Path.GetFileName(fileName));
+        try
+        {
+            File.WriteAllBytes(path, bytes ?? new byte[0]);
+        }
+        catch (Exception e)
+        {
+            RaiseError("Upload of " + fileName + " failed: " + e.Message);
             yield break;
         }
         if (onUploadProgress != null)
@@ -168,24 +174,7 @@ public class UploadAndDownload : MonoBehaviour
         }
         if (onUploadComplete != null)
         {
-            onUploadComplete(post.Result);
-        }
-    }
-
-    static async Task<string> Post(string phpUrl, string folder, string fileName, byte[] bytes)
-    {
-        using (HttpClient client = new HttpClient())
-        using (MultipartFormDataContent form = new MultipartFormDataContent())
-        {
-            form.Add(new StringContent(folder ?? string.Empty), "folder");
-            form.Add(new ByteArrayContent(bytes ?? new byte[0]), "file", fileName);
-            HttpResponseMessage response = await client.PostAsync(phpUrl, form).ConfigureAwait(false);
-            string answer = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-            if (!response.IsSuccessStatusCode)
-            {
-                throw new HttpRequestException((int)response.StatusCode + " " + response.ReasonPhrase + ": " + answer);
-            }
-            return answer;
+            onUploadComplete("Stored " + path);
         }
     }
 
