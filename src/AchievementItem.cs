@@ -202,6 +202,7 @@ public class AchievementItem : MonoBehaviour
         // Only the daily-reset types poll, every half second, until the row is complete.
         if (archivnetType == AchievementType.Type11 || archivnetType == AchievementType.Type19)
         {
+            CancelInvoke("OnCheckAndResetAchievement");
             InvokeRepeating("OnCheckAndResetAchievement", 0, 0.5f);
         }
     }
