@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Linq;
 
 public class AutoTranslateAchievement : MonoBehaviour {
     public static AutoTranslateAchievement instance;
@@ -26,7 +27,7 @@ public class AutoTranslateAchievement : MonoBehaviour {
     public void UpdateChangeLanguage()
     {
         txtName = GetComponent<Text>();
-        txtContent = transform.GetComponentInChildren<Text>();
+        txtContent = GetComponentsInChildren<Text>().FirstOrDefault(t => t != txtName);
 
         // This Text must sit directly under an AchievementItem, whose type and level choose the
         // keys and the description slot.
