@@ -125,6 +125,7 @@ public class BoostFixError : MonoBehaviour
     }
     public void ClickUsed()
     {
+        if (!imgBlack.gameObject.activeSelf) return;
         SoundManager.instance.SoundButtonClick();
         if (GameConstan.GetGem() >= PriceGem)
         {
