@@ -73,7 +73,7 @@ public class BuyCoinGem : MonoBehaviour {
 			GameSetting.ShowSPScale ();
 		}
         // Inside a level the underlying buy popup is rescaled back to full size and this popup is
-        // destroyed at once; on the map it shrinks first and is destroyed when the tween ends.
+        // hidden at once; on the map it shrinks first and is hidden when the tween ends.
         if (GameManage.instance)
         {
             //dong popup buy cao nhat
@@ -85,8 +85,8 @@ public class BuyCoinGem : MonoBehaviour {
             {
                 GameManage.instance._CusBuyTime.transform.localScale = Vector3.one;
             }
-            Destroy(gameObject);
             transform.localScale = Vector3.zero;
+            gameObject.SetActive(false);
         }
         else
         {
@@ -95,7 +95,7 @@ public class BuyCoinGem : MonoBehaviour {
             {
                 LeanTween.scale(gameObject, Vector3.zero, 0.2f).setUseEstimatedTime(true).setEase(LeanTweenType.easeInBack).setOnComplete(() =>
                 {
-                    Destroy(gameObject);
+                    gameObject.SetActive(false);
                 });
             }
         }
