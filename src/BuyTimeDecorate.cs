@@ -163,11 +163,11 @@ public class BuyTimeDecorate : MonoBehaviour
         }
         // The first test catches the tick that lands exactly on zero; the second catches a timer
         // that was already past due when the dialog opened.
-        if (timeCountDown.Hours == 0 && timeCountDown.Minutes == 0 && timeCountDown.Seconds == 0)
+        if (timeCountDown.Days == 0 && timeCountDown.Hours == 0 && timeCountDown.Minutes == 0 && timeCountDown.Seconds == 0)
         {
             FinishCountTime();
         }
-        else if (timeCountDown.Hours < 0 || timeCountDown.Minutes < 0 || timeCountDown.Seconds < 0)
+        else if (timeCountDown.Days < 0 || timeCountDown.Hours < 0 || timeCountDown.Minutes < 0 || timeCountDown.Seconds < 0)
         {
             FinishCountTime();
         }
