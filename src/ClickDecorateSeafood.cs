@@ -36,9 +36,9 @@ public class ClickDecorateSeafood : MonoBehaviour, IPointerClickHandler {
 	{
 		try
 		{
-			// On iPhone the database file lives in persistentDataPath; every other platform uses
-			// dataPath.
-			if (Application.platform != RuntimePlatform.IPhonePlayer)
+			// On iPhone and Android the database file lives in persistentDataPath; every other
+			// platform uses dataPath.
+			if (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android)
 			{
 				path = Application.dataPath + "/" + GameConstan.dataName;
 			}
