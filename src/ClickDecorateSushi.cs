@@ -46,9 +46,9 @@ public class ClickDecorateSushi : MonoBehaviour,IPointerClickHandler
 	void ConnectDB()
 	{
 		try {
-			// Every platform except iPhone reads the database beside the app data; iPhone uses the
-			// writable persistent folder.
-			if(Application.platform!=RuntimePlatform.IPhonePlayer)
+			// Every platform except iPhone and Android reads the database beside the app data;
+			// iPhone and Android use the writable persistent folder.
+			if(Application.platform!=RuntimePlatform.IPhonePlayer && Application.platform!=RuntimePlatform.Android)
 			{
 				path=Application.dataPath + "/"+GameConstan.dataName;
 			}
