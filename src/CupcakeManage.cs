@@ -262,10 +262,10 @@ public class CupcakeManage : MonoBehaviour {
             txtTime.text =  "00: " + m + ": " + s;
         }
         //Time Finish
-        if (NowTime.Hours == 0 && NowTime.Minutes == 0 && NowTime.Seconds == 0)
+        if (NowTime.Days == 0 && NowTime.Hours == 0 && NowTime.Minutes == 0 && NowTime.Seconds == 0)
         {
             FinishCountTime();
-        } else if (NowTime.Hours < 0 || NowTime.Minutes < 0 || NowTime.Seconds < 0)
+        } else if (NowTime.Days < 0 || NowTime.Hours < 0 || NowTime.Minutes < 0 || NowTime.Seconds < 0)
         {
             FinishCountTime();
         }
