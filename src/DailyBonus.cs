@@ -49,6 +49,7 @@ public class DailyBonus : MonoBehaviour
     {
         if (GameSetting.ScreenIpad()) transform.localScale = new Vector3(0.88f, 0.88f, 0);
 
+        btnClaim.onClick.RemoveAllListeners();
         btnClaim.onClick.AddListener(() =>
         {
             ClaimButton(CurDay);
