@@ -176,6 +176,7 @@ namespace DownLoadLibrary
 			{
 				lock (obj)
 				{
+					new Uri(Uri.UnescapeDataString(fileURL));
 					pair.fileURL = fileURL;
 					pair.savePath = savePath;
 					downloadQueue.Add(pair);
@@ -224,6 +225,7 @@ namespace DownLoadLibrary
 
 			lock (obj)
 			{
+				new Uri(Uri.UnescapeDataString(fileURL));
 				pair.fileURL = fileURL;
 				pair.savePath = savePath;
 				downloadQueue.Add(pair);
@@ -393,7 +395,7 @@ namespace DownLoadLibrary
 		{
 			// An empty queue means Dispose or CancelAll ran, so no event is raised and nothing
 			// restarts.
-			if (downloadQueue.Count > 0)
+			if (downloadQueue != null && downloadQueue.Count > 0)
 			{
 				if (e.Cancelled)
 				{
