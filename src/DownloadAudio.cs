@@ -67,7 +67,7 @@ public class DownloadAudio : MonoBehaviour {
 		yield return www3;
 		donutClip = www3.GetAudioClip();
 		donutClip.name = "videoDonut";
-		WWW www4 = new WWW(pathAudioDonut);
+		WWW www4 = new WWW(pathAudioSushi);
 		if( isDownloadDoneAudio ){
 			www4 = new WWW("URI=file:"+Application.persistentDataPath+
 				"/videoSushi.ogg");
