@@ -56,13 +56,13 @@ public class DragButton6 : MonoBehaviour, IPointerDownHandler
 	{
 		try
 		{
-			if (Application.platform != RuntimePlatform.IPhonePlayer)
+			if (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android)
 			{
 				path = Application.dataPath + "/" + GameConstan.dataName;
 			}
 			else
 			{
-				// Iphone
+				// Iphone and Android
 				path = Application.persistentDataPath + "/" + GameConstan.dataName;
 			}
 
@@ -266,12 +266,12 @@ public class DragButton6 : MonoBehaviour, IPointerDownHandler
 						transform.Find ("Machine").GetComponent<Image> ().sprite = FoodManager6.instance._machine0;
 						Manage.List_Fried ["Fried" + i] = 1;
 						Manage.Fried [i].SetActive (true);
+						Manage.StateMachine ["Machine"] = 0;
 						break;
 					}
 				}
 			}
-			// The machine goes back to idle on every tap, whether or not a fried slot was free.
-			Manage.StateMachine ["Machine"] = 0;
+			// The machine goes back to idle only when the fried item was moved into a free slot.
 
 			break;
 		case Function.SodaPizza:
