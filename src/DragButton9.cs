@@ -216,7 +216,7 @@ public class DragButton9 : MonoBehaviour, IPointerDownHandler
     }
     /// <summary>
     /// Spine animation names are built from the upgrade levels. For example, WaffleUp 2 and
-    /// CreamWaffleUp 1 give "w2-cr1". The sauce part ("-s") reuses the CreamWaffleUp level. The
+    /// CreamWaffleUp 1 give "w2-cr1". The sauce part ("-s") uses the SauceUp level. The
     /// names are fixed here, so an upgrade changed later shows only after a restart of this
     /// component.
     /// </summary>
@@ -226,11 +226,11 @@ public class DragButton9 : MonoBehaviour, IPointerDownHandler
         nameAnimPanWaffle = "Open_1";
         nameAnimWaffle = "w" + CreamData.WaffleUp + "-0";
         nameAnimCreamWaffle = "w" + CreamData.WaffleUp + "-cr" + CreamData.CreamWaffleUp;
-        nameAnimSauce1 = "w" + CreamData.WaffleUp + "-cr" + CreamData.CreamWaffleUp + "-s" + CreamData.CreamWaffleUp;
+        nameAnimSauce1 = "w" + CreamData.WaffleUp + "-cr" + CreamData.CreamWaffleUp + "-s" + CreamData.SauceUp;
         // The segment order records which topping came first. Here the cherry was added before the
         // sauce, while nameAnimCherry1 has the sauce first.
-        nameAnimSauce2 = "w" + CreamData.WaffleUp + "-cr" + CreamData.CreamWaffleUp + "-ch" + CreamData.CherryUp + "-s" + CreamData.CreamWaffleUp;
-        nameAnimCherry1 = "w" + CreamData.WaffleUp + "-cr" + CreamData.CreamWaffleUp + "-s" + CreamData.CreamWaffleUp + "-ch" + CreamData.CherryUp;
+        nameAnimSauce2 = "w" + CreamData.WaffleUp + "-cr" + CreamData.CreamWaffleUp + "-ch" + CreamData.CherryUp + "-s" + CreamData.SauceUp;
+        nameAnimCherry1 = "w" + CreamData.WaffleUp + "-cr" + CreamData.CreamWaffleUp + "-s" + CreamData.SauceUp + "-ch" + CreamData.CherryUp;
         nameAnimCherry2 = "w" + CreamData.WaffleUp + "-cr" + CreamData.CreamWaffleUp + "-ch" + CreamData.CherryUp;
 
         nameAnimPanCookie = "C" + CreamData.CookieUp + "-cook";
