@@ -7,10 +7,11 @@ public class DragCorrector : MonoBehaviour {
     public int basePPI = 210;
     /// <summary>
     /// Scales the drag threshold with screen density: 6 px at 210 dpi, so 420 dpi gives 12; where
-    /// Screen.dpi reports 0, the threshold is 0.
+    /// Screen.dpi reports 0, the base threshold is used.
     /// </summary>
     void Start () {
-        dragTH = (baseTH * (int)Screen.dpi) / basePPI;
+        int dpi = (int)Screen.dpi;
+        dragTH = dpi > 0 ? (baseTH * dpi) / basePPI : baseTH;
         EventSystem esys = GetComponent<EventSystem>();
         if (esys)
         {
