@@ -128,6 +128,9 @@ public class DragOderFood : MonoBehaviour, IPointerDownHandler
                     PriceFood = GameSetting.PriceSoda;
                     SoundManager.instance.SoundDrinkClick();
                     break;
+                default:
+                    PriceFood = 0;
+                    break;
             }
             // Example: PriceFood 10 with doubleCoin on gives 20. A customer with isNoel doubles it
             // again, to 40.
