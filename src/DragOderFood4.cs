@@ -169,14 +169,13 @@ public class DragOderFood4 : MonoBehaviour,IPointerDownHandler
         // away in the else branch.
         if (_list_player.Count > 0)
         {
+            min = float.MinValue;
             for (int i = 0; i < _list_player.Count; i++)
             {
                 if (_list_player[i] != null)
                 {
-                    // Picks the customer with the largest _timeLeft among the matches. min is a
-                    // field that is never reset, so on a later tap a customer only wins if their
-                    // _timeLeft exceeds the largest value seen on any earlier tap; otherwise idCus
-                    // stays 0 and the first match is served.
+                    // Picks the customer with the largest _timeLeft among the matches. min is
+                    // reset before this loop on every tap, so only this tap's matches compete.
                     if (min < _list_player[i]._timeLeft)
                     {
                         min = _list_player[i]._timeLeft;
