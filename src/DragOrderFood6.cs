@@ -138,6 +138,7 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler // required int
         // doubling and the coin split, works on the boosted price.
         PriceFood = PriceFood * k;
         idCus = 0;
+        min = 0;
 
         // Each customer is added at most once, thanks to the break, and only while still tagged
         // "Player"; customers whose whole order is done are retagged "PlayerDone" below and drop
@@ -160,9 +161,8 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler // required int
             {
                 if (_list_player[i] != null)
                 {
-                    // min is never reset between taps, so after one serve a later tap only picks a
-                    // customer whose _timeLeft exceeds the highest value seen so far; otherwise
-                    // idCus stays 0, the first matching customer.
+                    // min is reset on every tap, so each serve picks the customer with the highest
+                    // _timeLeft; if none exceeds 0, idCus stays 0, the first matching customer.
                     if (min < _list_player[i]._timeLeft)
                     {
                         min = _list_player[i]._timeLeft;
