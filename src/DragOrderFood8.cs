@@ -164,6 +164,7 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 		}
 		this.PriceFood *= num;
 		this.idCus = 0;
+		this.min = 0f;
 		// Gathers every customer still tagged "Player" with this dish in one of the three order
 		// slots. The break stops a customer who ordered the dish twice from being added twice.
 		for (int i = 0; i < this.Manage._List_Player.Count; i++)
@@ -354,7 +355,7 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 		else if (base.transform.Find("CakeSpine") != null)
 		{
 			// The tutorial never lets a dish be thrown away.
-			if (TutorialRes2.isTutorial)
+			if (TutorialRes8.isTutorial)
 			{
 				return;
 			}
@@ -385,7 +386,7 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 		}
 		else if (base.transform.Find("CanolliSpine") != null)
 		{
-			if (TutorialRes2.isTutorial)
+			if (TutorialRes8.isTutorial)
 			{
 				return;
 			}
