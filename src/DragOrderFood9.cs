@@ -155,11 +155,12 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
         if (_list_player.Count > 0)
         {
             //find time player low
+            min = 0;
             for (int i = 0; i < _list_player.Count; i++)
             {
-                // This picks the entry whose _timeLeft is above min. Because min is a field, the
-                // bar stays raised from earlier taps. If no entry beats it, idCus stays 0 and the
-                // first customer in the list is served.
+                // This picks the entry with the highest _timeLeft (waited longest). min is reset
+                // before each search. If no entry is above 0, idCus stays 0 and the first customer
+                // in the list is served.
                 if (_list_player[i] != null)
                     if (min < _list_player[i]._timeLeft)
                     {
