@@ -925,9 +925,9 @@ public class DragProductUpgrade8 : MonoBehaviour
                 txt2.text = (CakeShopData.CreamMachineUp + 1).ToString();
                 ShowInfo(idProduct, (int)CakeShopData.CreamMachineUp, txt3);
                 ShowInfo(idProduct, (int)CakeShopData.CreamMachineUp + 1, txt4);
-                // Here setNew is parsed from txt2, which holds the next level number set just
-                // above.
-                infoProduct.setNew = int.Parse(txt2.text);
+                // Here setNew is parsed from txt4, which holds the next stat value filled by
+                // ShowInfo above.
+                infoProduct.setNew = int.Parse(txt4.text);
                 break;
         }
         // The type is set again after the switch, so the popup gets _type8 even for values with no
