@@ -121,8 +121,9 @@ public class EndlessManager : MonoBehaviour
 				SupportEndless.List_Time_Burn[i] = _reader.GetInt32(4);
 				SupportEndless.List_Coin_Init_Vip[i] = _reader.GetInt32(5);
 			}
+			_reader.Close();
 		}
-		// Only the reader from the last query is closed here.
+		// Each reader is closed after its query; closing the last one again here has no effect.
 		_reader.Close();
 		_conn.Close();
 	}
@@ -150,6 +151,7 @@ public class EndlessManager : MonoBehaviour
 				SupportEndless.List_Reward_Ticket[i] = _reader.GetInt32(6);
 				SupportEndless.List_Reward_Percent_Coin[i] = _reader.GetInt32(7);
 			}
+			_reader.Close();
 		}
 		_reader.Close();
 		_conn.Close();
