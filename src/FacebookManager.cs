@@ -42,9 +42,9 @@ public class FacebookManager : MonoBehaviour
         }
         for (int i = 0; i < fbListAvatar.Count; i++)
         {
-            // Avatars are written in reverse index order, so the last texture in fbListAvatar
-            // becomes ava0.png. With three avatars, index 0 is saved as ava2 and index 2 as ava0.
-            File.WriteAllBytes(Application.persistentDataPath + "ava"+(fbListAvatar.Count-i-1).ToString()+".png", fbListAvatar[i].EncodeToPNG());
+            // Avatars are written in index order, so the texture at index i in fbListAvatar
+            // becomes ava{i}.png.
+            File.WriteAllBytes(Application.persistentDataPath + "ava"+i.ToString()+".png", fbListAvatar[i].EncodeToPNG());
         }
         Debug.Log(Application.persistentDataPath + "/Avatars/ava");
         // The leaderboard is stored as MiniJSON text, so loadCacheFB can rebuild the same
