@@ -123,11 +123,11 @@ public class FinishEndless : MonoBehaviour
 
         coinBonus = GameSetting.Current_Coins * GameSetting.PercentTotalCoin / 100;
         coinReward = GameSetting.Current_Coins + coinBonus;
-        // The check compares the score with its bonus against the best, but only the raw coin
-        // count is stored as the new best.
+        // The check compares the score with its bonus against the best, and that same score is
+        // stored as the new best.
         if (coinReward > SupportEndless.GetHightScoreEndless())
         {
-            SupportEndless.SetHightScoreEndless(GameSetting.Current_Coins);
+            SupportEndless.SetHightScoreEndless(coinReward);
         }
         txtHightScore.text = "" + (SupportEndless.GetHightScoreEndless());
         txtScore.text = "" + (coinReward);
