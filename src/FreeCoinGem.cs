@@ -461,7 +461,7 @@ public class FreeCoinGem : MonoBehaviour
             }
 
             // SaveListToPrefs sets FacebookInvitesSent to the deduplicated list size, and the
-            // block below then adds this batch's count again; GetListFromPrefs uses that stored
+            // block below keeps it equal to that size; GetListFromPrefs uses that stored
             // count as the number of FBInvites keys to read.
             SaveListToPrefs(idList);
 
@@ -473,7 +473,7 @@ public class FreeCoinGem : MonoBehaviour
             else
             {
                 int _count = PlayerPrefs.GetInt("FacebookInvitesSent");
-                _count += _LSUID.Count;
+                _count = idList.Count;
                 PlayerPrefs.SetInt("FacebookInvitesSent", _count);
             }
 
