@@ -235,7 +235,7 @@ public class GameLostEndless : MonoBehaviour
 
 	/// <summary>
 	/// With count = customers/25, 50 to 124 customers give (count-1)*Gem1Endless; from 125 the
-	/// formula is (count-4)*Gem2Endless minus 3*Gem1Endless, e.g. 125 gives Gem2Endless -
+	/// formula is (count-4)*Gem2Endless plus 3*Gem1Endless, e.g. 125 gives Gem2Endless +
 	/// 3*Gem1Endless.
 	/// </summary>
 	private int CaculateGemEarn(int numCus)
@@ -247,7 +247,7 @@ public class GameLostEndless : MonoBehaviour
 		}
 		else if (count > 4)
 		{
-			return (count - 4) * GameSetting.Gem2Endless - (GameSetting.Gem1Endless * 3);
+			return (count - 4) * GameSetting.Gem2Endless + (GameSetting.Gem1Endless * 3);
 		}
 		else
 		{
