@@ -940,7 +940,7 @@ public class GameManage : MonoBehaviour
 			return true;
 		if(TutorialRestaurant1.isTutorial && CountCus == 2 && TutorialRestaurant1.CurrentStep != 9)
 			return true;
-		if(TutorialRestaurant1.isTutorial && CountCus == 1 && TutorialRestaurant1.CurrentStep != 9)
+		if(TutorialRestaurant1.isTutorial && CountCus == 1 && TutorialRestaurant1.CurrentStep != 6 && TutorialRestaurant1.CurrentStep != 9)
 			return true;
 		if(TutorialController.isTutorial && CountCus == 1 && TutorialController.CurrentStep != 11 && GameSetting.Num_Levels == 3)
 			return true;
