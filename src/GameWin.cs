@@ -166,14 +166,17 @@ public class GameWin : MonoBehaviour
                 UnityEngine.Object.Destroy(gameObject);
             }
         }
-        // Stores this win's class unconditionally, so a replay with a lower class overwrites a
-        // better earlier result.
-        PlayerPrefs.SetInt("LevelUp" + GameSetting.Num_Levels, GameSetting.Num_Class);
+        // Stores this win's class only when it beats the stored one, so a replay with a lower
+        // class keeps the better earlier result.
+        if (GameSetting.Num_Class > PlayerPrefs.GetInt("LevelUp" + GameSetting.Num_Levels, 0))
+        {
+            PlayerPrefs.SetInt("LevelUp" + GameSetting.Num_Levels, GameSetting.Num_Class);
+        }
         if (GameSetting.NumCard > 0)
         {
             PlayerPrefs.SetInt("CardLevel" + GameSetting.Num_Levels, 1);
         }
-        // Num_Class was just stored, so this reads it back; it must be 1 or higher or GroupStar is
+        // This reads back the best stored class, at least Num_Class; it must be 1 or higher or GroupStar is
         // indexed at -1.
         OnShowStar(PlayerPrefs.GetInt("LevelUp" + GameSetting.Num_Levels, 0));
         // Only a class-3 result gets the lucky box; PlayTextTip reads checkOpenLuckyBox to decide
