@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Data;
+using System.Globalization;
 using UnityEngine.UI;
 
 public class LoadData : MonoBehaviour {
@@ -1439,7 +1440,7 @@ public class LoadData : MonoBehaviour {
 
 	void LoadValueForPromoFromDB(string deviceId)
 	{
-		if (!PlayerPrefs.HasKey("PATH_DATABASE_PROMOTE"))
+		if (!PlayerPrefs.HasKey("PATH_DATABASE_PROMOTE") || !File.Exists(PlayerPrefs.GetString("PATH_DATABASE_PROMOTE")))
 		{
 			return;
 		}
@@ -1456,8 +1457,8 @@ public class LoadData : MonoBehaviour {
 		int coin = 0;
 		string unique = string.Empty;
 
-		// When the promo file is missing, _conn is left as the previous connection, which was
-		// closed earlier.
+		// ConnectDBPromote leaves _conn as the previous, closed connection when the promo file is
+		// missing; the check at the top returns before that case.
 		ConnectDBPromote();
 
 		String query = "select * from AddGemsAndCoins where deviceId=@deviceId";
@@ -1669,7 +1670,8 @@ public class LoadData : MonoBehaviour {
 
     public void ShowDailyBonus()
     {
-        if (!PlayerPrefs.HasKey("TimeLogin"))
+        DateTime TimeSave;
+        if (!PlayerPrefs.HasKey("TimeLogin") || !TryParseTimeLogin(PlayerPrefs.GetString("TimeLogin"), out TimeSave))
         {
             PlayerPrefs.SetString("TimeLogin", System.DateTime.Now.ToString());
             _dailyBonus.gameObject.SetActive(true);
@@ -1678,10 +1680,9 @@ public class LoadData : MonoBehaviour {
         }
         else
         {
-            // DateTime.Parse reads the string written by DateTime.Now.ToString(), so it depends on
-            // the current culture matching the one used when saving; a culture change can make the
-            // parse throw.
-            DateTime TimeSave = DateTime.Parse(PlayerPrefs.GetString("TimeLogin"));
+            // TimeSave was read above from the string written by DateTime.Now.ToString(), trying the
+            // current culture and then the invariant one; a value neither can read is treated as no
+            // saved login.
             DateTime RecheckTime = DateTime.Now;
             TimeSpan difference = RecheckTime - TimeSave;
             // A negative gap means the device clock moved back before the saved login time; no
@@ -1807,7 +1808,11 @@ public class LoadData : MonoBehaviour {
             return true;
         }
 
-        DateTime TimeSave = DateTime.Parse(PlayerPrefs.GetString("TimeLogin"));
+        DateTime TimeSave;
+        if (!TryParseTimeLogin(PlayerPrefs.GetString("TimeLogin"), out TimeSave))
+        {
+            return true;
+        }
         DateTime RecheckTime = DateTime.Now;
         TimeSpan difference = RecheckTime - TimeSave;
         // The day count is computed before the negative check, but the check runs first, so a
@@ -1826,6 +1831,12 @@ public class LoadData : MonoBehaviour {
         {
            return false;
         }
+    }
+
+    private bool TryParseTimeLogin(string value, out DateTime result)
+    {
+        return DateTime.TryParse(value, out result)
+            || DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out result);
     }
     #endregion DailyBonus
 
