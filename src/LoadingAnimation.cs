@@ -75,12 +75,14 @@ public class LoadingAnimation : MonoBehaviour
         emptyProgressBar.fillAmount = Random.Range(0.1f, 0.2f);
         txtProgress.text = ((int) (emptyProgressBar.fillAmount * 100)) + "%";
 
-        // Async is assigned from outside; the wait holds until it exists and loading reaches 0.9,
-        // where Unity stops while activation is not allowed.
-        yield return new WaitUntil(() => async != null && async.progress >= 0.9f);
+        // Async is assigned from outside; the wait holds until it exists.
+        yield return new WaitUntil(() => async != null);
 
         // Stops the scene from switching before the two-second fill below has finished.
         async.allowSceneActivation = false;
+
+        // Loading then reaches 0.9, where Unity stops while activation is not allowed.
+        yield return new WaitUntil(() => async.progress >= 0.9f);
 
         // Fills only to 0.99, so the label tops out at 99 percent before the scene activates.
         emptyProgressBar.DOFillAmount(0.99f, 2f).OnUpdate(() => { txtProgress.text = ((int) (emptyProgressBar.fillAmount * 100)) + "%"; }).OnComplete(() =>
