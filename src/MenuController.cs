@@ -340,7 +340,7 @@ public class MenuController : MonoBehaviour
       }
       else
       {
-        IndexFood.isCall = true;
+        IndexFood.isCall = false;
       }
     }
   }
