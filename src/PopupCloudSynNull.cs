@@ -23,7 +23,9 @@ public class PopupCloudSynNull : MonoBehaviour {
 			PlayerPrefs.SetInt ("keyUpCloudSyn", 1);
 			PlayerGameData.UpDataToCloud ();
 			Destroy (this.gameObject);
-			SettingControler.intance.btnCloudData.SetActive (false);
+			if (SettingControler.intance != null) {
+				SettingControler.intance.btnCloudData.SetActive (false);
+			}
             LoadData.instance.CheckTutorial();
 		}
 	}
