@@ -404,9 +404,9 @@ public class SetInfoProduct2 : MonoBehaviour
                     LeanTween.scale(item, new Vector3(1.2f, 1.2f, 1f), 0.3f).setUseEstimatedTime(true)
                         .setEase(LeanTweenType.easeInBack).setOnComplete(delegate ()
                         {
-                            // This second tween does not use estimated time, unlike the first, so
-                            // it follows timeScale.
-                            LeanTween.scale(item, Vector3.one, 0.3f).setOnComplete(() =>
+                            // This second tween also uses estimated time, like the first, so
+                            // it runs while timeScale is zero.
+                            LeanTween.scale(item, Vector3.one, 0.3f).setUseEstimatedTime(true).setOnComplete(() =>
                             {
                                 var starUpgrade = Instantiate(UIUpgradeHandle.Instance.FxUpgradeItem, Vector3.one,
                                     Quaternion.identity);
