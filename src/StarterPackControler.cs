@@ -204,7 +204,8 @@ public class StarterPackControler : MonoBehaviour
             if (PlayerPrefs.GetString("HasOffer") == "true")
             {
                 hasOffer = true;
-                updateState();
+                CancelInvoke("CountDownTimeFirst");
+                InvokeRepeating("CountDownTimeLast", 0f, 1f);
                 SetInfor();
             }
             else
