@@ -272,6 +272,7 @@ public class TimeOffer : MonoBehaviour
             if (PlayerPrefs.GetString("HasOffer") == "true")
             {
                 hasOffer = true;
+                CancelInvoke("CountDownTimeFirst");
                 InvokeRepeating("CountDownTimeLast", 0f, 1f);
             }
             else
