@@ -623,7 +623,7 @@ public class TopBar : MonoBehaviour
 	private void PlayEffectError (GameObject bgIcon, GameObject iconError)
 	{
 		EndlessManager.instance.FxError.SetActive (true);
-		bgIcon.transform.DOShakeRotation (0.6f, 30f, 10, 90f).OnComplete (() =>
+		bgIcon.transform.DOShakeRotation (0.6f, 30f, 10, 90f).SetUpdate (true).OnComplete (() =>
 		  {
 			  LeanTween.scale (bgIcon, new Vector3 (1.3f, 1.3f, 1f), 0.35f).setUseEstimatedTime (true).setOnComplete (() =>
 			  {
