@@ -835,7 +835,7 @@ public class UnityAnalyticsManager : MonoBehaviour
         {
             {"index", index }
         };
-        Analytics.CustomEvent("level_quit", parameters);
+        Analytics.CustomEvent("tutorial_complete", parameters);
     }
     public void Tutorial_skip()
     {
@@ -1017,6 +1017,7 @@ public class UnityAnalyticsManager : MonoBehaviour
     {
         var parameters = new Dictionary<string, object>
         {
+            { "coins", coins },
             { "restaurant", restaurant },
             { "stage", stage }
         };
