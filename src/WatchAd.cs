@@ -106,7 +106,7 @@ public class WatchAd : MonoBehaviour
 
 	/// <summary>
 	/// Polls every 0.2 s for up to 25 tries, about 5 s. If no ad is ready after that, the loading
-	/// overlay stays on.
+	/// overlay is hidden and the no-reward-ads notice shows.
 	/// </summary>
 	private void LoadAndShowAds()
 	{
@@ -120,6 +120,11 @@ public class WatchAd : MonoBehaviour
 		{
 			ShowRewardedVideoScript.instance.LoadRewardedVideo();
 			Invoke("LoadAndShowAds", 0.2f);
+		}
+		else
+		{
+			loadAdBlue.SetActive(value: false);
+			GameSetting.ShowPopupNoRewardAds();
 		}
 	}
 
