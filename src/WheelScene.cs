@@ -475,7 +475,7 @@ public class WheelScene : MonoBehaviour
     
     /// <summary>
     /// Polls every 0.2s until an ad is ready, at most 25 tries (about 5s). If none becomes ready,
-    /// the loading overlay stays on.
+    /// the loading overlay is hidden.
     /// </summary>
     void OnLoadAndShowAd()
     {
@@ -495,6 +495,10 @@ public class WheelScene : MonoBehaviour
             {
                 ShowRewardedVideoScript.instance.LoadRewardedVideo();
                 Invoke("OnLoadAndShowAd", 0.2f);
+            }
+            else
+            {
+                onSetLoadingAds(false);
             }
         }
     }
