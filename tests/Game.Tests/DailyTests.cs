@@ -237,6 +237,21 @@ public class DailyTests
     }
 
     [Fact]
+    public void CupcakeWaitWithAWholeDayLeftIsNotOverYet()
+    {
+        Host.Fresh();
+        DailyKit.Sound();
+        CupcakeManage machine = Cupcakes();
+        // Starts on a whole second, so the first tick finds one day and under a second left.
+        System.Threading.Thread.Sleep(1000 - DateTime.Now.Millisecond);
+        PlayerPrefs.SetString("TimeCountCupcake", DateTime.Now.AddDays(1).AddSeconds(1).ToString());
+        machine.gameObject.SetActive(true);
+        EngineHost.RunFrames(2);
+        Assert.True(machine.btnTime.activeSelf);
+        Assert.False(machine.btnCupcake.activeSelf);
+    }
+
+    [Fact]
     public void CupcakeMachineUpgradesForTheGemsItsLevelAsksAndTooFewGemsOpenTheGemShop()
     {
         Host.Fresh();

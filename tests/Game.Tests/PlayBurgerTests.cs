@@ -210,6 +210,23 @@ public class PlayBurgerTests
         Assert.Equal(3, GameConstan.GetHeart());
     }
 
+    [Fact]
+    public void TheFixOfferTappedTwiceWhileItClosesChargesItsPriceOnce()
+    {
+        PlayScene.Fresh();
+        GameplayScene.Level(1, 3);
+        GameSetting.priceBuyNSC1 = 20;
+        Kitchen k = PlayScene.Burger();
+        Assert.True(EngineHost.RunUntil(() => k.FixError.gameObject.activeSelf, 90f));
+        EngineHost.RunFrames(2);
+        GameConstan.AddGem(45);
+        k.FixError.ClickUsed();
+        k.FixError.ClickUsed();
+        EngineHost.RunSeconds(1f);
+        Assert.False(k.FixError.gameObject.activeSelf);
+        Assert.Equal(25, GameConstan.GetGem());
+    }
+
     [Theory]
     [InlineData(1, 4)]
     [InlineData(200, 18)]

@@ -526,6 +526,26 @@ public class ShopHeartBoostTests : IDisposable
     }
 
     [Fact]
+    public void TheGemPopupClosedOnTheMapOpensAgainFromTheShopsBuyPopup()
+    {
+        ShopKit.Fresh();
+        BuyBoostShop confirm = Host.Make<BuyBoostShop>();
+        BuyCoinGem gems = Host.Make<BuyCoinGem>();
+        confirm.buyCoinGem = gems.gameObject;
+        Host.Wire(confirm);
+        confirm.cost = 25;
+        confirm.gameObject.SetActive(true);
+        confirm.ButtonOk();
+        Assert.True(gems.gameObject.activeInHierarchy);
+
+        gems.ClosedPopup();
+        EngineHost.RunSeconds(1f);
+        confirm.gameObject.SetActive(true);
+        confirm.ButtonOk();
+        Assert.True(confirm.buyCoinGem.activeInHierarchy);
+    }
+
+    [Fact]
     public void APickedBoostIsSpentWhenTheLevelStartsAndUsedInPlay()
     {
         ShopKit.Fresh();
