@@ -139,6 +139,7 @@ public class DragOderFood1 : MonoBehaviour, IPointerDownHandler
         // recover the base share by dividing by Double.
         PriceFood *= Double;
         idCus = 0;
+        min = 0;
         for (int i = 0; i < Manage._List_Player.Count; i++)
         {
             for (int j = 0; j < 3; j++)
@@ -159,10 +160,9 @@ public class DragOderFood1 : MonoBehaviour, IPointerDownHandler
             {
                 if (_list_player[index] != null)
                 {
-                    // Picks the matching customer with the largest _timeLeft. min is a field and
-                    // is never reset here, so it carries over between taps; a customer only wins
-                    // if its _timeLeft beats every earlier best. If none does, idCus stays 0 and
-                    // the first match is served.
+                    // Picks the matching customer with the largest _timeLeft. min is reset on
+                    // every tap; if no _timeLeft is above 0, idCus stays 0 and the first match is
+                    // served.
                     if (min < _list_player[index]._timeLeft)
                     {
                         min = _list_player[index]._timeLeft;
