@@ -148,6 +148,7 @@ public class DragOderFood2 : MonoBehaviour ,IPointerDownHandler  {
 		// Only customers still tagged "Player" qualify; the inner break keeps a customer from
 		// being added twice when they ordered the same item more than once.
 		idCus = 0;
+		min = 0;
 		for (int i = 0; i < Manage._List_Player.Count; i++) {
 			for (int j = 0; j < 3; j++) {
 				if (Manage._List_Player[i].idFood[j] == idFood && Manage._List_Player[i].tag == "Player") {
@@ -163,9 +164,8 @@ public class DragOderFood2 : MonoBehaviour ,IPointerDownHandler  {
 
 				if (_list_player[i] != null) {
 
-					// Picks the candidate with the most time left. min is a field that is never
-					// reset, so after one serve only a customer with more time left than that
-					// earlier best can replace index 0.
+					// Picks the candidate with the most time left. min is reset on every tap, so
+					// only this tap's candidates compete.
 					if (min < _list_player [i]._timeLeft) {
 						
 						min = _list_player [i]._timeLeft;
