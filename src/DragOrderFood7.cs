@@ -131,6 +131,7 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
         }
         PriceFood *= Coins;
         idCus = 0;
+        min = 0;
         for (int i = 0; i < Manage._List_Player.Count; i++)
         {
             for (int j=0;j<3;j++)
@@ -151,9 +152,8 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
             {
                 if(_list_player[i]!=null)
                 {
-                    // min is a field and is never reset, so it keeps the largest time left seen
-                    // across taps; a later tap whose customers all have less time left leaves
-                    // idCus at 0, the first match.
+                    // min is reset on every tap, so this picks the largest time left among this
+                    // tap's matches; if none is above 0, idCus stays 0, the first match.
                     if(min < _list_player[i]._timeLeft)
                     {
                         min = _list_player[i]._timeLeft;
