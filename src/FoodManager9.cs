@@ -167,7 +167,7 @@ public class FoodManager9 : MonoBehaviour
             top_cherry = LoadSprite("top-cream" + CreamData.CherryUp + "");
         }
 
-        top_sauce = LoadSprite("top-sauce" + CreamData.CreamWaffleUp + "");
+        top_sauce = LoadSprite("top-sauce" + CreamData.SauceUp + "");
         top_chocolate = LoadSprite("top-chocolate" + CreamData.ChocolateUp + "");
         top_sprinkes = LoadSprite("top-sprinkes" + CreamData.SprinkesUp + "");
         beer = LoadSprite("beer" + CreamData.BeerUp + "");
