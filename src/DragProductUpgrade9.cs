@@ -729,13 +729,13 @@ public class DragProductUpgrade9 : MonoBehaviour
 				
 				case Product_Type9.BeerMachine:
 					infoProduct._typeName = _type9;
-					// Unlike the pans, setNew here is the next level number from txt2, not a
-					// database value.
+					// Like the pans, setNew here is the next row's value from txt4, the new drink
+					// time.
 					txt1.text             = CreamData.BeerMachineUp.ToString();
 					txt2.text             = (CreamData.BeerMachineUp + 1).ToString();
 					ShowInfo(idProduct, CreamData.BeerMachineUp, txt3);
 					ShowInfo(idProduct, CreamData.BeerMachineUp + 1, txt4);
-					infoProduct.setNew = int.Parse(txt2.text);
+					infoProduct.setNew = int.Parse(txt4.text);
 					break;
 
 				case Product_Type9.CreamCookie:
