@@ -271,8 +271,8 @@ public class DragButton5 : MonoBehaviour, IPointerDownHandler
                     break;
                 case Function.Machine:
                     // A finished, burnt machine puts its output into the first free of three fried
-                    // slots. If all three are taken, nothing is shown. The machine state is reset
-                    // to 0 either way.
+                    // slots. If all three are taken, nothing is shown. The machine state goes back
+                    // to 0 only when the output was placed.
                     if (Manage.StateMachine["Machine"] == 1 && burn)
                     {
                         for (int n = 0; n < 3; n++)
@@ -281,11 +281,11 @@ public class DragButton5 : MonoBehaviour, IPointerDownHandler
                             {
                                 Manage.List_Fried["Fried" + n] = 1;
                                 Manage.Fried[n].SetActive(true);
+                                Manage.StateMachine["Machine"] = 0;
                                 break;
                             }
                         }
                     }
-                    Manage.StateMachine["Machine"] = 0;
                     break;
                 case Function.Soup:
                     // A soup run starts only when the machine is idle (state 0).
