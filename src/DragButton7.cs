@@ -252,7 +252,7 @@ public class DragButton7:MonoBehaviour, IPointerDownHandler
 
             // Tapping the machine while it is in state 1 with burn set moves the result into the
             // first of the three Fried slots whose state is 0. If all three are taken, nothing is
-            // placed. The machine state is reset to 0 in every case, even when nothing was placed.
+            // placed. The machine state goes back to 0 only when the result was placed.
             case Function.SoupMachine:
                 if (Manage.StateMachine["Machine"] == 1)
                 {
@@ -265,12 +265,12 @@ public class DragButton7:MonoBehaviour, IPointerDownHandler
                                 transform.Find("Machine").GetComponent<Image>().sprite = Resources.Load<Sprite>("Machine0");
                                 Manage.List_Fried["Fried" + j] = 1;
                                 Manage.Fried[j].SetActive(true);
+                                Manage.StateMachine["Machine"] = 0;
                                 break;
                             }
                         }
                     }
                 }
-                Manage.StateMachine["Machine"] = 0;
                 break;
 
             case Function.Soda:
