@@ -584,4 +584,110 @@ public class PlayRestaurantsBTests
         Assert.Equal(dough + sauce + cheese + pepperoni, PriceController.PriceOder(9, 0, 0, false));
         Assert.Equal(dough + sauce + cheese + pepperoni + peppers + mushrooms, PriceController.PriceOder(12, 0, 0, false));
     }
+
+    /// <summary>An ice-cream kitchen with only its float glass, the level's customers cleared out.</summary>
+    static DragOrderFood9 FloatGlass()
+    {
+        Host.Fresh();
+        Play3Scene.PickLevel(221);
+        Play3Scene.Services();
+        GameManage gm = Play3Scene.Controller();
+        FoodManager9 food = Host.Make<FoodManager9>();
+        food.List_Food = Play3Scene.Flyers<MoveOrder9>(3);
+        DragOrderFood9 glass = Play3Scene.Station<DragOrderFood9>("FloatGlass", gm.transform);
+        glass._listFoodOrder = DragOrderFood9.ListFood.BeerOrder;
+        Host.Obj("Glass", glass.transform).AddComponent<Image>();
+        glass.BeerSpine = Host.Part<SkeletonGraphic>("BeerSpine", glass.transform);
+        GameplayScene.Clock<TimeCooking9>("Clock", glass.transform)._foodOption = TimeCooking9.FoodOption.Coke;
+        Play3Scene.Wire(food, 4);
+        Play3Scene.Finish(gm);
+        food.gameObject.SetActive(true);
+        gm.gameObject.SetActive(true);
+        glass.gameObject.SetActive(true);
+        EngineHost.Step();
+        gm._List_Player.Clear();
+        return glass;
+    }
+
+    /// <summary>A customer at the counter who wants a float and a waffle and has waited this long.</summary>
+    static PlayerController Waiting(float waited)
+    {
+        PlayerController pc = Play3Scene.Manage.Player[Play3Scene.Manage._List_Player.Count].GetComponent<PlayerController>();
+        pc.idFood = new[] { 7, 1, 0 };
+        pc.tag = "Player";
+        pc.isOrder = true;
+        pc._timeLeft = waited;
+        Play3Scene.Manage._List_Player.Add(pc);
+        return pc;
+    }
+
+    [Fact]
+    public void EachFloatGoesToTheCustomerWhoHasWaitedLongest()
+    {
+        DragOrderFood9 glass = FloatGlass();
+        PlayerController a = Waiting(30f), b = Waiting(10f);
+        glass.idFood = 7;
+        Play3Scene.Press(glass.gameObject);
+        Assert.Equal(new[] { 0, 1, 0 }, a.idFood);
+        Assert.Equal(new[] { 7, 1, 0 }, b.idFood);
+
+        PlayerController c = Waiting(20f);
+        glass.idFood = 7;
+        Play3Scene.Press(glass.gameObject);
+        Assert.Equal(new[] { 0, 1, 0 }, c.idFood);
+        Assert.Equal(new[] { 7, 1, 0 }, b.idFood);
+    }
+
+    [Fact]
+    public void TappingThePizzaFryerBeforeItsChickenCanComeOutLeavesItCooking()
+    {
+        Host.Fresh();
+        Play3Scene.PickLevel(182);
+        Play3Scene.Services();
+        GameManage gm = Play3Scene.Controller();
+        Play3Scene.Finish(gm);
+        gm.gameObject.SetActive(true);
+        FoodManager6.instance = Host.Make<FoodManager6>();
+        DragButton6 fryer = Play3Scene.Station<DragButton6>("ChickenMachine", null);
+        fryer.FoodID = DragButton6.Function.ChickenMachine;
+        Host.Obj("Machine", fryer.transform).AddComponent<Image>();
+        gm.StateMachine["Machine"] = 1;
+
+        GameplayScene.Tap(fryer);
+        Assert.Equal(1, gm.StateMachine["Machine"]);
+
+        // Cooked, but all three side-dish slots are taken: the chicken stays in the fryer.
+        fryer.burn = true;
+        for (int i = 0; i < 3; i++) gm.List_Fried["Fried" + i] = 1;
+        GameplayScene.Tap(fryer);
+        Assert.Equal(1, gm.StateMachine["Machine"]);
+
+        gm.List_Fried["Fried1"] = 0;
+        GameplayScene.Tap(fryer);
+        Assert.Equal(0, gm.StateMachine["Machine"]);
+        Assert.True(gm.Fried[1].activeSelf);
+    }
+
+    [Fact]
+    public void DuringTheCakeTutorialADoubleTappedCakeIsNotThrownAway()
+    {
+        Host.Fresh();
+        Play3Scene.PickLevel(16);
+        Play3Scene.Services();
+        GameManage gm = Play3Scene.Controller();
+        Play3Scene.Finish(gm);
+        gm.gameObject.SetActive(true);
+        DragOrderFood8 dish = Play3Scene.Station<DragOrderFood8>("DishCake", null);
+        dish._listFoodOrder = DragOrderFood8.ListFood.CakeOrder;
+        dish._list_player = new System.Collections.Generic.List<PlayerController>();
+        GameObject cake = Host.Obj("CakeSpine", dish.transform);
+        dish.idFood = 1;
+        TutorialRes8.isTutorial = true;
+
+        Play3Scene.Press(dish.gameObject);
+        Play3Scene.Press(dish.gameObject);
+        TutorialRes8.isTutorial = false;
+        Assert.Equal(1, dish.idFood);
+        Assert.True(cake.activeSelf);
+    }
 }
