@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using GameSupport;
@@ -132,6 +133,30 @@ public class DailyTests
         map.ShowDailyBonus();
         EngineHost.Step();
         Assert.False(bonus.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LoginBonusStillOpensAfterTheRegionChangesTheDateFormat()
+    {
+        Host.Fresh();
+        DailyKit.Sound();
+        LoadData map = DailyKit.Map();
+        DailyBonus bonus = DailyKit.Bonus(map);
+        CultureInfo region = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            PlayerPrefs.SetString("TimeLogin", new DateTime(2023, 12, 25, 10, 0, 0).ToString());
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            map.ShowDailyBonus();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = region;
+        }
+        EngineHost.Step();
+        Assert.True(bonus.gameObject.activeSelf);
+        Assert.Equal(1, bonus.CurDay);
     }
 
     [Fact]

@@ -574,6 +574,26 @@ public class SettingsEndlessTutorialTests
     }
 
     [Fact]
+    public void AnEndlessRunsBestScoreIsTheScoreShownWithItsBonus()
+    {
+        Host.Fresh();
+        MiscScene.Sound();
+        MiscScene.Music();
+        GameSetting.Current_Coins = 200;
+        GameSetting.PercentTotalCoin = 10;
+        SupportEndless.indexRestaurant = 0;
+        SupportEndless.LevelEndless = 0;
+        TutorialVipEndless.isTutorial = false;
+        FinishEndless finish = MiscScene.Active(Host.Wire(Host.Make<FinishEndless>()));
+        EngineHost.Step();
+        GameSetting.PercentTotalCoin = 0;
+
+        Assert.Equal("220", ((Text)Host.Get(finish, "txtScore")).text);
+        Assert.Equal("220", ((Text)Host.Get(finish, "txtHightScore")).text);
+        Assert.Equal(220, SupportEndless.GetHightScoreEndless());
+    }
+
+    [Fact]
     public void LeavingALostEndlessRunBanksItsCoinsAndReturnsToTheMap()
     {
         Host.Fresh();

@@ -429,6 +429,22 @@ public class ShopHeartBoostTests : IDisposable
     }
 
     [Fact]
+    public void TheBoostShopSellsThreeEndlessTicketsAtTheirShownPrice()
+    {
+        ShopKit.Fresh();
+        PlayerPrefs.SetInt(SupportEndless.KEY_OPEN_ENDLESS, 1);
+        GameConstan.AddGem(SupportEndless.priceBuyX3 + 1);
+        int tickets = SupportEndless.GetTicketEndless();
+        ItemBoostShop row = ShopKit.BoostRow(KindBoost.TicketEndless);
+        row.OnInitData();
+        Assert.Equal(SupportEndless.priceBuyX3.ToString(), row.txtCost.text);
+
+        row.ShowPopUpBuy();
+        Assert.Equal(tickets + 3, SupportEndless.GetTicketEndless());
+        Assert.Equal(1, GameConstan.GetGem());
+    }
+
+    [Fact]
     public void ABoostShopRowRefusesWithoutGemsOrBeforeItsLevelAndSellsCheaperOnSale()
     {
         ShopKit.Fresh();
@@ -1015,5 +1031,17 @@ public class ShopHeartBoostTests : IDisposable
         EngineHost.Step();
         ShopKit.Call(map, "LoadValueForPromoFromDB", SystemInfo.deviceUniqueIdentifier);
         Assert.Null(ShopKit.Canvas.GetComponentInChildren<RewardPromote>(true));
+    }
+
+    [Fact]
+    public void APromoPathWhoseFileIsGoneOffersNothing()
+    {
+        ShopKit.Fresh();
+        PlayerPrefs.SetString("PATH_DATABASE_PROMOTE", Path.Combine(Application.persistentDataPath, GameConstan.dataPromoteName));
+        LoadData map = Host.Wire(Host.Make<LoadData>());
+        LoadData.instance = map;
+
+        ShopKit.Call(map, "LoadValueForPromoFromDB", SystemInfo.deviceUniqueIdentifier);
+        Assert.False(map.havePromote);
     }
 }
