@@ -451,7 +451,7 @@ public class SetInforProduct8 : MonoBehaviour
                     LeanTween.scale(item, new Vector3(1.2f, 1.2f, 1f), 0.3f).setUseEstimatedTime(true)
                         .setEase(LeanTweenType.easeInBack).setOnComplete(delegate ()
                         {
-                            LeanTween.scale(item, Vector3.one, 0.3f).setOnComplete(() =>
+                            LeanTween.scale(item, Vector3.one, 0.3f).setUseEstimatedTime(true).setOnComplete(() =>
                             {
                                 var starUpgrade = Instantiate(UIUpgradeHandle.Instance.FxUpgradeItem, Vector3.one,
                                     Quaternion.identity);
