@@ -259,7 +259,7 @@ public class DragProductUpgrade6 : MonoBehaviour
         LeanTween.scale(item, new Vector3(1.2f, 1.2f, 1f), 0.3f).setUseEstimatedTime(true)
             .setEase(LeanTweenType.easeInBack).setOnComplete(() =>
             {
-                LeanTween.scale(item, Vector3.one, 0.3f).setOnComplete(() =>
+                LeanTween.scale(item, Vector3.one, 0.3f).setUseEstimatedTime(true).setOnComplete(() =>
                 {
                     var starUpgrade = Instantiate(UIUpgradeHandle.Instance.FxUpgradeItem, Vector3.one, Quaternion.identity);
                     starUpgrade.transform.parent = item.transform;
