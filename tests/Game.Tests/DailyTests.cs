@@ -622,6 +622,26 @@ public class DailyTests
         Assert.False(PlayerPrefs.HasKey("SpinTime"));
     }
 
+    [Fact]
+    public void WhenNoVideoComesTheWheelsAdSpinTakesItsLoadingCoverDown()
+    {
+        Host.Fresh();
+        DailyKit.Sound();
+        DailyKit.Map();
+        MiscScene.Net(true);
+        PlayerPrefs.SetString("WheelDate", DateTime.Now.AddHours(-1).ToOADate().ToString());
+        PlayerPrefs.SetString("WheelTime", DateTime.Now.AddHours(23).ToOADate().ToString());
+        PlayerPrefs.SetInt("SpinTime", 1);
+        WheelRig rig = new WheelRig();
+        rig.scene.OpenWheel();
+        rig.scene.spineMore.onClick.Invoke();
+        GameObject cover = (GameObject)Host.Get(rig.scene, "loadingAds");
+        Assert.True(cover.activeSelf);
+        EngineHost.RunSeconds(6f);
+        Assert.False(cover.activeSelf);
+        MiscScene.Net(false);
+    }
+
     // ---- achievements -----------------------------------------------------------------------
 
     static AchievementControl Achievements()

@@ -929,6 +929,20 @@ public class ShopHeartBoostTests : IDisposable
     }
 
     [Fact]
+    public void WhenNoGemVideoComesTheMapsWatchPopupTakesItsLoadingCoverDown()
+    {
+        ShopKit.Fresh();
+        ShopKit.Tables();
+        ShopKit.TopBar();
+        WatchAd watch = Host.Wire(Host.Make<WatchAd>());
+        watch.gameObject.SetActive(true);
+        watch.WatchVideo();
+        Assert.True(watch.loadAdBlue.activeSelf);
+        EngineHost.RunSeconds(6f);
+        Assert.False(watch.loadAdBlue.activeSelf);
+    }
+
+    [Fact]
     public void WithNoAdTheHeartVideoGivesNothingAndItsCallbacksGiveHearts()
     {
         ShopKit.Fresh();
