@@ -18,7 +18,7 @@ public class DragOderFood : MonoBehaviour, IPointerDownHandler
     public List<PlayerController> _list_player;
     public SkeletonGraphic glassSpine;
     public SkeletonGraphic machineSpine;
-    float min;
+    float max;
     int idCus;
 
     protected GameManage _manage;
@@ -137,7 +137,7 @@ public class DragOderFood : MonoBehaviour, IPointerDownHandler
             PriceFood = PriceFood * doubleCoins;
 
             idCus = 0;
-            min = 0;
+            max = 0;
             // Collects every customer still tagged "Player" who has this food in any of the three
             // order slots. The break stops one customer from being added twice when two slots hold
             // the same food.
@@ -157,16 +157,16 @@ public class DragOderFood : MonoBehaviour, IPointerDownHandler
             }
             if (_list_player.Count > 0)
             {
-                // Picks the customer with the highest _timeLeft. Because min starts at 0, if no
+                // Picks the customer with the highest _timeLeft. Because max starts at 0, if no
                 // entry has _timeLeft above 0, idCus stays 0 and the first collected customer is
                 // served.
                 for (int i = 0; i < _list_player.Count; i++)
                 {
                     if (_list_player[i] != null)
                     {
-                        if (min < _list_player[i]._timeLeft)
+                        if (max < _list_player[i]._timeLeft)
                         {
-                            min = _list_player[i]._timeLeft;
+                            max = _list_player[i]._timeLeft;
                             idCus = i;
                         }
                     }

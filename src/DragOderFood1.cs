@@ -14,7 +14,7 @@ public class DragOderFood1 : MonoBehaviour, IPointerDownHandler
     public SkeletonGraphic machineSpine;
     public SkeletonGraphic sodaSpine;
     public List<PlayerController> _list_player;
-    private float min = 0.0f;
+    private float max = 0.0f;
     private int idCus = 0;
     protected GameManage _manage;
     protected int PriceFood;
@@ -139,7 +139,7 @@ public class DragOderFood1 : MonoBehaviour, IPointerDownHandler
         // recover the base share by dividing by Double.
         PriceFood *= Double;
         idCus = 0;
-        min = 0;
+        max = 0;
         for (int i = 0; i < Manage._List_Player.Count; i++)
         {
             for (int j = 0; j < 3; j++)
@@ -160,12 +160,12 @@ public class DragOderFood1 : MonoBehaviour, IPointerDownHandler
             {
                 if (_list_player[index] != null)
                 {
-                    // Picks the matching customer with the largest _timeLeft. min is reset on
+                    // Picks the matching customer with the largest _timeLeft. max is reset on
                     // every tap; if no _timeLeft is above 0, idCus stays 0 and the first match is
                     // served.
-                    if (min < _list_player[index]._timeLeft)
+                    if (max < _list_player[index]._timeLeft)
                     {
-                        min = _list_player[index]._timeLeft;
+                        max = _list_player[index]._timeLeft;
                         idCus = index;
                     }
                 }

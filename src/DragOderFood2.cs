@@ -20,7 +20,7 @@ public class DragOderFood2 : MonoBehaviour ,IPointerDownHandler  {
 	public SkeletonGraphic coffeSpine;
 
 	public List<PlayerController> _list_player;
-	float min;
+	float max;
 	int idCus;
 	protected GameManage _manage;
 	float timeTap;
@@ -148,7 +148,7 @@ public class DragOderFood2 : MonoBehaviour ,IPointerDownHandler  {
 		// Only customers still tagged "Player" qualify; the inner break keeps a customer from
 		// being added twice when they ordered the same item more than once.
 		idCus = 0;
-		min = 0;
+		max = 0;
 		for (int i = 0; i < Manage._List_Player.Count; i++) {
 			for (int j = 0; j < 3; j++) {
 				if (Manage._List_Player[i].idFood[j] == idFood && Manage._List_Player[i].tag == "Player") {
@@ -164,11 +164,11 @@ public class DragOderFood2 : MonoBehaviour ,IPointerDownHandler  {
 
 				if (_list_player[i] != null) {
 
-					// Picks the candidate with the most time left. min is reset on every tap, so
+					// Picks the candidate with the most time left. max is reset on every tap, so
 					// only this tap's candidates compete.
-					if (min < _list_player [i]._timeLeft) {
+					if (max < _list_player [i]._timeLeft) {
 						
-						min = _list_player [i]._timeLeft;
+						max = _list_player [i]._timeLeft;
 						idCus = i;
 					}
 				}					

@@ -51,7 +51,7 @@ public class DragOderFood4 : MonoBehaviour,IPointerDownHandler
 
     }
 
-    float min;
+    float max;
     int idCus;
     private float timeTap;
     private void Update()
@@ -169,16 +169,16 @@ public class DragOderFood4 : MonoBehaviour,IPointerDownHandler
         // away in the else branch.
         if (_list_player.Count > 0)
         {
-            min = float.MinValue;
+            max = float.MinValue;
             for (int i = 0; i < _list_player.Count; i++)
             {
                 if (_list_player[i] != null)
                 {
-                    // Picks the customer with the largest _timeLeft among the matches. min is
+                    // Picks the customer with the largest _timeLeft among the matches. max is
                     // reset before this loop on every tap, so only this tap's matches compete.
-                    if (min < _list_player[i]._timeLeft)
+                    if (max < _list_player[i]._timeLeft)
                     {
-                        min = _list_player[i]._timeLeft;
+                        max = _list_player[i]._timeLeft;
                         idCus = i;
                     }
 

@@ -27,7 +27,7 @@ public class DragOrderFood5 : MonoBehaviour, IPointerDownHandler
     public int DishFishID;
     public int DishLobsterID;
     public List<PlayerController> _list_player;
-    private float min;
+    private float max;
     private int idCus;
     protected GameManage _manage;
     protected int PriceFood;
@@ -96,7 +96,7 @@ public class DragOrderFood5 : MonoBehaviour, IPointerDownHandler
         }
         PriceFood = GetPrice(idFood) * num;
         idCus = 0;
-        min = 0;
+        max = 0;
         if (_list_player == null)
         {
             _list_player = new List<PlayerController>();
@@ -119,9 +119,9 @@ public class DragOrderFood5 : MonoBehaviour, IPointerDownHandler
             // The customer who has waited longest (largest _timeLeft) is served first.
             for (int k = 0; k < _list_player.Count; k++)
             {
-                if (_list_player[k] != null && min < _list_player[k]._timeLeft)
+                if (_list_player[k] != null && max < _list_player[k]._timeLeft)
                 {
-                    min = _list_player[k]._timeLeft;
+                    max = _list_player[k]._timeLeft;
                     idCus = k;
                 }
             }

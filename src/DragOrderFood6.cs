@@ -10,7 +10,7 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler // required int
     public int PanSucsageID;
     public int PanMeatID;
     public List<PlayerController> _list_player;
-    private float min;
+    private float max;
     private int idCus;
     protected GameManage _manage;
     private float timeTap;
@@ -138,7 +138,7 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler // required int
         // doubling and the coin split, works on the boosted price.
         PriceFood = PriceFood * k;
         idCus = 0;
-        min = 0;
+        max = 0;
 
         // Each customer is added at most once, thanks to the break, and only while still tagged
         // "Player"; customers whose whole order is done are retagged "PlayerDone" below and drop
@@ -161,11 +161,11 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler // required int
             {
                 if (_list_player[i] != null)
                 {
-                    // min is reset on every tap, so each serve picks the customer with the highest
+                    // max is reset on every tap, so each serve picks the customer with the highest
                     // _timeLeft; if none exceeds 0, idCus stays 0, the first matching customer.
-                    if (min < _list_player[i]._timeLeft)
+                    if (max < _list_player[i]._timeLeft)
                     {
-                        min = _list_player[i]._timeLeft;
+                        max = _list_player[i]._timeLeft;
                         idCus = i;
                     }
                 }

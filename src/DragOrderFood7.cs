@@ -13,7 +13,7 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
     public int PanDonutID;
     public enum ListFood { Coke, Soup, DonutOrder, SubwayOrder }
     public List<PlayerController> _list_player;
-    float min = 0;
+    float max = 0;
     int idCus;
     protected GameManage _manage;
     float timeTap = 0;
@@ -131,7 +131,7 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
         }
         PriceFood *= Coins;
         idCus = 0;
-        min = 0;
+        max = 0;
         for (int i = 0; i < Manage._List_Player.Count; i++)
         {
             for (int j=0;j<3;j++)
@@ -152,11 +152,11 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
             {
                 if(_list_player[i]!=null)
                 {
-                    // min is reset on every tap, so this picks the largest time left among this
+                    // max is reset on every tap, so this picks the largest time left among this
                     // tap's matches; if none is above 0, idCus stays 0, the first match.
-                    if(min < _list_player[i]._timeLeft)
+                    if(max < _list_player[i]._timeLeft)
                     {
-                        min = _list_player[i]._timeLeft;
+                        max = _list_player[i]._timeLeft;
                         idCus = i;
                     }
                 }

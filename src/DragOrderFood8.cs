@@ -33,7 +33,7 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 
 	public List<PlayerController> _list_player;
 
-	private float min;
+	private float max;
 
 	private int idCus;
 
@@ -164,7 +164,7 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 		}
 		this.PriceFood *= num;
 		this.idCus = 0;
-		this.min = 0f;
+		this.max = 0f;
 		// Gathers every customer still tagged "Player" with this dish in one of the three order
 		// slots. The break stops a customer who ordered the dish twice from being added twice.
 		for (int i = 0; i < this.Manage._List_Player.Count; i++)
@@ -182,11 +182,11 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 		{
 			for (int k = 0; k < this._list_player.Count; k++)
 			{
-				// Picks the candidate with the largest _timeLeft above min. If none beats min,
+				// Picks the candidate with the largest _timeLeft above max. If none beats max,
 				// idCus stays 0, which is the first candidate.
-				if (this._list_player[k] != null && this.min < this._list_player[k]._timeLeft)
+				if (this._list_player[k] != null && this.max < this._list_player[k]._timeLeft)
 				{
-					this.min = this._list_player[k]._timeLeft;
+					this.max = this._list_player[k]._timeLeft;
 					this.idCus = k;
 				}
 			}

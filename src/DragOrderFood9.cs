@@ -21,7 +21,7 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
     public int DishWaffleID, DishCookieID;
     public SkeletonGraphic BeerSpine;
     public List<PlayerController> _list_player;
-    private float min = 0;
+    private float max = 0;
     private int idCus;
     protected GameManage _manage;
     protected int PriceFood;
@@ -155,16 +155,16 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
         if (_list_player.Count > 0)
         {
             //find time player low
-            min = 0;
+            max = 0;
             for (int i = 0; i < _list_player.Count; i++)
             {
-                // This picks the entry with the highest _timeLeft (waited longest). min is reset
+                // This picks the entry with the highest _timeLeft (waited longest). max is reset
                 // before each search. If no entry is above 0, idCus stays 0 and the first customer
                 // in the list is served.
                 if (_list_player[i] != null)
-                    if (min < _list_player[i]._timeLeft)
+                    if (max < _list_player[i]._timeLeft)
                     {
-                        min = _list_player[i]._timeLeft;
+                        max = _list_player[i]._timeLeft;
                         idCus = i;
                     }
             }
