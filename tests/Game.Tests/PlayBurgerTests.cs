@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue #9 for the burger restaurant (levels 1-15, scene 3) and the rules every restaurant shares:
+/// Playing the burger restaurant (levels 1-15, scene 3) and the rules every restaurant shares:
 /// a level chosen on the map, played through GameManage, FoodManage, DragButton, DragOderFood and
 /// PlayerController, and ended by GameWin or GameLost.
 /// </summary>

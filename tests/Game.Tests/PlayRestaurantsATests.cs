@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue #9 for the cake shop (levels 16-40), the Mexican restaurant (41-70), the donut shop
+/// Playing the cake shop (levels 16-40), the Mexican restaurant (41-70), the donut shop
 /// (71-100) and the deli (101-130): a level read as the map reads it, customers ordering from the
 /// restaurant's menu, the player's taps cooking and serving, and the level won.
 /// </summary>
