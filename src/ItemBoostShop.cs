@@ -300,7 +300,7 @@ public class ItemBoostShop : MonoBehaviour
             // Tickets are never discounted and are never added to
             // BoostShopControler.listKindBoost.
             case KindBoost.TicketEndless:
-                whiskCost = (float)SupportEndless.priceBuyX3;
+                whiskCost = SupportEndless.priceBuyX3;
                 txtCost.text = SupportEndless.priceBuyX3+ "";
                 numberCurrent.text = "" + SupportEndless.GetTicketEndless();
                 // While endless mode is locked, clicks still reach ShowPopUpBuy, which does
