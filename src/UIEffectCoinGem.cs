@@ -33,6 +33,8 @@ public class UIEffectCoinGem : MonoBehaviour
 
     private int coin;
 
+    private bool isPauseMusic;
+
     private Tween tween;
 
     public bool isComplete { get; private set; }
@@ -52,7 +54,7 @@ public class UIEffectCoinGem : MonoBehaviour
             });
         });
         // Only the first background audio source found in this order is paused; onEnableMapSound
-        // resumes map or upgrade sound but not BackgroudMusic.
+        // resumes the same one, background music only if it was playing.
         if ((bool)MapController.instance)
         {
             if (MapController.instance.audioMap.isPlaying)
@@ -66,6 +68,7 @@ public class UIEffectCoinGem : MonoBehaviour
         }
         else if ((bool)BackgroudMusic.Intance)
         {
+            isPauseMusic = BackgroudMusic.Intance.audioSouce.isPlaying;
             BackgroudMusic.Intance.PauseMusic();
         }
         if ((bool)UICameraHandle.Instance)
@@ -209,6 +212,10 @@ public class UIEffectCoinGem : MonoBehaviour
         else if ((bool)UpgradeManage.intance)
         {
             UpgradeManage.intance.OnPlayUpgradeBGSound();
+        }
+        else if (isPauseMusic && (bool)BackgroudMusic.Intance)
+        {
+            BackgroudMusic.Intance.PlayMusic();
         }
         TopBarMap.isUpdateTopBar = true;
         IAPItem.CheckShowIapAfter();

@@ -18,6 +18,7 @@ public class UIEffectCoinIAP : MonoBehaviour {
     public SkeletonAnimation animationGem;
     private AudioSource audioSource;
     private int gem;
+    private bool isPauseMusic;
 
     #region STATE
     private void Start() {
@@ -44,6 +45,7 @@ public class UIEffectCoinIAP : MonoBehaviour {
             UpgradeManage.intance.OnPauseUpgradeBGSound();
         }
         else if (BackgroudMusic.Intance) {
+            isPauseMusic = BackgroudMusic.Intance.audioSouce.isPlaying;
             BackgroudMusic.Intance.PauseMusic();
         }
         if (UICameraHandle.Instance) {
@@ -150,6 +152,9 @@ public class UIEffectCoinIAP : MonoBehaviour {
         }
         else if (UpgradeManage.intance) {
             UpgradeManage.intance.OnPlayUpgradeBGSound();
+        }
+        else if (isPauseMusic && BackgroudMusic.Intance) {
+            BackgroudMusic.Intance.PlayMusic();
         }
         TopBarMap.isUpdateTopBar = true;
         // Destroy takes effect at frame end, so the lines after it still run.

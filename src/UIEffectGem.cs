@@ -18,6 +18,7 @@ public class UIEffectGem : MonoBehaviour {
     public SkeletonAnimation animationGem;
     private AudioSource audioSource;
     private int gem;
+    private bool isPauseMusic;
 
     #region STATE
     private void Start() {
@@ -44,6 +45,7 @@ public class UIEffectGem : MonoBehaviour {
             UpgradeManage.intance.OnPauseUpgradeBGSound();
         }
         else if (BackgroudMusic.Intance) {
+            isPauseMusic = BackgroudMusic.Intance.audioSouce.isPlaying;
             BackgroudMusic.Intance.PauseMusic();
         }
         if (UICameraHandle.Instance) {
@@ -147,6 +149,9 @@ public class UIEffectGem : MonoBehaviour {
         }
         else if (UpgradeManage.intance) {
             UpgradeManage.intance.OnPlayUpgradeBGSound();
+        }
+        else if (isPauseMusic && BackgroudMusic.Intance) {
+            BackgroudMusic.Intance.PlayMusic();
         }
         TopBarMap.isUpdateTopBar = true;
         // Destroy is deferred to frame end, so the follow-up check and flag reset still run.

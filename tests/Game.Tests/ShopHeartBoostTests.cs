@@ -753,6 +753,47 @@ public class ShopHeartBoostTests : IDisposable
         Assert.Equal(GameSetting.iapGemPackGem3 * 5, GameConstan.GetGem());
     }
 
+
+    [Fact]
+    public void AfterAPurchaseEffectInAKitchenItsMusicPlaysAgainUnlessItWasPausedBefore()
+    {
+        ShopKit.Fresh();
+        MapController.instance = null;
+        UpgradeManage.intance = null;
+        GameManage.instance = null;
+        BackgroudMusic music = MiscScene.Music();
+        TopBarMap top = TopBarMap.instance = Host.Wire(Host.Make<TopBarMap>(), 5);
+        top.txtCoins.text = top.txtGems.text = "0";
+        UIRewardIAP reward = ShopKit.Prefab<UIRewardIAP>("RewardIAP");
+        foreach (Text label in reward.GetComponentsInChildren<Text>(true)) label.gameObject.AddComponent<RectTransform>();
+        UIEffectGem gem = ShopKit.Prefab("EffectGem").AddComponent<UIEffectGem>();
+        UIEffectCoinIAP coin = ShopKit.Prefab("EffectCoin").AddComponent<UIEffectCoinIAP>();
+        UIEffectCoinGem both = ShopKit.Prefab("EffectCoinGem").AddComponent<UIEffectCoinGem>();
+        gem.prefabReward = coin.prefabReward = both.prefabReward = reward.gameObject;
+        UIIAPHandle effects = Host.Make<UIIAPHandle>();
+        Host.Set(effects, "prefabEffectGem", Host.Wire(gem).gameObject);
+        Host.Set(effects, "prefabEffectCoin", Host.Wire(coin).gameObject);
+        Host.Set(effects, "prefabEffectCoinGem", Host.Wire(both).gameObject);
+        foreach (GameObject parent in new[] { gem.gemEffectParent, coin.gemEffectParent, both.gemEffectParent }) parent.SetActive(true);
+        Host.Wire(effects).gameObject.SetActive(true);
+        ((GameObject)Host.Get(effects, "parentEffect")).SetActive(true);
+        EngineHost.RunFrames(2);
+
+        foreach (int[] paid in new[] { new[] { 0, 5 }, new[] { 100, 0 }, new[] { 100, 5 } })
+        {
+            Assert.True(music.audioSouce.isPlaying);
+            effects.OnPlayEffect(paid[0], paid[1]);
+            EngineHost.RunSeconds(2f);
+            Assert.False(music.audioSouce.isPlaying);
+            EngineHost.RunSeconds(15f);
+            Assert.True(music.audioSouce.isPlaying);
+        }
+        music.PauseMusic();
+        effects.OnPlayEffect(0, 5);
+        EngineHost.RunSeconds(15f);
+        Assert.False(music.audioSouce.isPlaying);
+    }
+
     [Fact]
     public void TheStarterPackIsSoldOnceAndItsSalePriceOnlyWhileTheOfferRuns()
     {
