@@ -29,7 +29,7 @@ public class FacebookManager : MonoBehaviour
     public string extenFile = ".fb";
     void Awake()
     {
-        Debug.Log(Application.persistentDataPath + nameFile+extenFile);
+        Debug.Log(Application.persistentDataPath + "/" + nameFile+extenFile);
     }
 
     public void cacheFB()
@@ -44,19 +44,19 @@ public class FacebookManager : MonoBehaviour
         {
             // Avatars are written in index order, so the texture at index i in fbListAvatar
             // becomes ava{i}.png.
-            File.WriteAllBytes(Application.persistentDataPath + "ava"+i.ToString()+".png", fbListAvatar[i].EncodeToPNG());
+            File.WriteAllBytes(Application.persistentDataPath + "/ava"+i.ToString()+".png", fbListAvatar[i].EncodeToPNG());
         }
         Debug.Log(Application.persistentDataPath + "/Avatars/ava");
         // The leaderboard is stored as MiniJSON text, so loadCacheFB can rebuild the same
         // List<object> of dictionaries.
-        File.WriteAllText(Application.persistentDataPath + nameFile+extenFile, Json.Serialize(fbList));
+        File.WriteAllText(Application.persistentDataPath + "/" + nameFile+extenFile, Json.Serialize(fbList));
     }
 
     public void loadCacheFB()
     {
-        if (File.Exists(Application.persistentDataPath + nameFile+extenFile))
+        if (File.Exists(Application.persistentDataPath + "/" + nameFile+extenFile))
         {
-            List<object> cached = Json.Deserialize(File.ReadAllText(Application.persistentDataPath + nameFile+extenFile)) as List<object>;
+            List<object> cached = Json.Deserialize(File.ReadAllText(Application.persistentDataPath + "/" + nameFile+extenFile)) as List<object>;
             if (cached != null)
             {
                 fbList = cached;
@@ -68,7 +68,7 @@ public class FacebookManager : MonoBehaviour
                 // A 1x1 texture is only a placeholder; LoadImage resizes it to the PNG's real
                 // dimensions.
                 Texture2D tex = new Texture2D(1, 1);
-                tex.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "ava"+ i.ToString()+".png"));
+                tex.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/ava"+ i.ToString()+".png"));
                 fbListAvatar.Add(tex);
             }
             Debug.Log(fbListAvatar.Count);

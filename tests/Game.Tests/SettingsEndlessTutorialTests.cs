@@ -345,6 +345,23 @@ public class SettingsEndlessTutorialTests
         Assert.Equal(1000, GameConstan.GetCoin());
     }
 
+
+    [Fact]
+    public void TheLeaderboardCacheIsWrittenInsideTheGamesFolderAndReadBack()
+    {
+        Host.Fresh();
+        FacebookManager board = Host.Make<FacebookManager>();
+        Host.Set(board, "fbList", new System.Collections.Generic.List<object> { "friend" });
+        Host.Set(board, "fbListAvatar", new System.Collections.Generic.List<Texture2D> { new Texture2D(4, 4) });
+        board.cacheFB();
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "facebookdata.fb")));
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "ava0.png")));
+
+        FacebookManager again = Host.Make<FacebookManager>();
+        again.loadCacheFB();
+        Assert.Equal(4, ((System.Collections.Generic.List<Texture2D>)Host.Get(again, "fbListAvatar")).Single().width);
+    }
+
     // ---------- Rating ----------
 
     [Fact]
