@@ -138,12 +138,12 @@ public class MapController : MonoBehaviour
             // This inner check always passes because the outer branch has already tested the same
             // key, so the fallback never runs.
             if (PlayerPrefs.HasKey("WheelDate"))
-                lastSavedDate = System.DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelDate")));
+                lastSavedDate = System.DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelDate"), System.Globalization.CultureInfo.InvariantCulture));
             else
                 lastSavedDate = System.DateTime.FromOADate(System.DateTime.Now.ToOADate());
 
             if (PlayerPrefs.HasKey("WheelTime"))
-                lastSavedTime = System.DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelTime")));
+                lastSavedTime = System.DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelTime"), System.Globalization.CultureInfo.InvariantCulture));
             else
                 lastSavedTime = System.DateTime.FromOADate(System.DateTime.Now.AddHours(24).ToOADate());
             // WheelCount goes up by one on every open that finds a saved WheelDate.

@@ -1,4 +1,5 @@
 using DG.Tweening;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -110,8 +111,8 @@ public class SpinResult : MonoBehaviour
             lastSavedTime = System.DateTime.FromOADate(System.DateTime.Now.AddHours(24).ToOADate());
         }
 
-        PlayerPrefs.SetString("WheelDate", lastSavedDate.ToOADate().ToString());
-        PlayerPrefs.SetString("WheelTime", lastSavedTime.ToOADate().ToString());
+        PlayerPrefs.SetString("WheelDate", lastSavedDate.ToOADate().ToString(CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString("WheelTime", lastSavedTime.ToOADate().ToString(CultureInfo.InvariantCulture));
 
 
         System.DateTime newTime = System.DateTime.Now;

@@ -2,6 +2,7 @@ using DG.Tweening;
 using GameSupport;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -152,11 +153,11 @@ public class WheelScene : MonoBehaviour
         else
         {
             // This assumes "WheelTime" exists whenever "WheelDate" does. onSaveTimeLeft writes
-            // both together. double.Parse uses the current culture, the same culture the values
-            // were written with.
-            lastSavedDate = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelDate")));
+            // both together, in the invariant culture, so a later change of region reads the same
+            // dates.
+            lastSavedDate = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelDate"), CultureInfo.InvariantCulture));
 
-            lastSavedTime = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelTime")));
+            lastSavedTime = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelTime"), CultureInfo.InvariantCulture));
 
             DateTime currentTime = DateTime.Now;
 
@@ -612,7 +613,7 @@ public class WheelScene : MonoBehaviour
             // unreachable. The "WheelTime" fallback still applies.
             if (PlayerPrefs.HasKey("WheelDate"))
             {
-                lastSavedDate = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelDate")));
+                lastSavedDate = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelDate"), CultureInfo.InvariantCulture));
             }
             else
             {
@@ -621,7 +622,7 @@ public class WheelScene : MonoBehaviour
 
             if (PlayerPrefs.HasKey("WheelTime"))
             {
-                lastSavedTime = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelTime")));
+                lastSavedTime = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelTime"), CultureInfo.InvariantCulture));
             }
             else
             {
@@ -700,9 +701,9 @@ public class WheelScene : MonoBehaviour
     /// </summary>
     public double onGetTimeLeft()
     {
-        lastSavedDate = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelDate")));
+        lastSavedDate = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelDate"), CultureInfo.InvariantCulture));
 
-        lastSavedTime = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelTime")));
+        lastSavedTime = DateTime.FromOADate(double.Parse(PlayerPrefs.GetString("WheelTime"), CultureInfo.InvariantCulture));
 
         DateTime currentTime = DateTime.Now;
 
@@ -730,8 +731,8 @@ public class WheelScene : MonoBehaviour
             lastSavedTime = DateTime.FromOADate(DateTime.Now.AddHours(24d).ToOADate());
         }
 
-        PlayerPrefs.SetString("WheelDate", lastSavedDate.ToOADate().ToString());
-        PlayerPrefs.SetString("WheelTime", lastSavedTime.ToOADate().ToString());
+        PlayerPrefs.SetString("WheelDate", lastSavedDate.ToOADate().ToString(CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString("WheelTime", lastSavedTime.ToOADate().ToString(CultureInfo.InvariantCulture));
         DateTime currentTime = DateTime.Now;
 
         TimeSpan currentDifference = currentTime.Subtract(lastSavedDate);

@@ -642,6 +642,35 @@ public class DailyTests
         MiscScene.Net(false);
     }
 
+
+    [Fact]
+    public void TheWheelsWaitSavedUnderOneRegionIsReadUnderAnother()
+    {
+        Host.Fresh();
+        DailyKit.Sound();
+        DailyKit.Map();
+        CultureInfo region = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            WheelRig rig = new WheelRig();
+            MapController.instance.OnShowSpinWheel();
+            rig.scene.spinButton.onClick.AddListener(rig.wheel.Spin);
+            rig.scene.spinButton.onClick.Invoke();
+            rig.Stop();
+            rig.scene.Claim();
+
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            MapController.instance.OnShowSpinWheel();
+            Assert.False(rig.scene.spinButton.gameObject.activeSelf);
+            Assert.InRange(rig.scene.onGetTimeLeft(), 86000, 86400);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = region;
+        }
+    }
+
     // ---- achievements -----------------------------------------------------------------------
 
     static AchievementControl Achievements()
