@@ -604,11 +604,11 @@ public class DailyTaskControl : MonoBehaviour
     {
         string typeLevel;
         int typeValue = (int)type;
-        if (typeValue < 10)
+        if (typeValue < 10 || (typeValue >= 28 && typeValue < 38))
         {
             typeLevel = "TaskEasyType";
         }
-        else if (typeValue < 19)
+        else if (typeValue < 19 || (typeValue >= 38 && typeValue < 49))
         {
             typeLevel = "TaskNormalType";
         }

@@ -849,6 +849,7 @@ public class DailyTests
         Assert.Equal("3/3", easy.txtProcess.text);
         Assert.True(easy.btnClaim.gameObject.activeSelf);
         Assert.Equal("0/5", Task(control, DailyType.Type39).txtProcess.text);
+        Assert.True(control.OnCheckTaskActive(DailyType.Type28));
     }
 
     [Fact]
